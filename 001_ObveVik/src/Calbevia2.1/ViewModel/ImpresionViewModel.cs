@@ -1,0 +1,9 @@
+namespace ObveVik
+{
+    public class ImpresionViewModel : ObjetoObservable
+    {
+        public ImpresionViewModel()
+        {
+        }
+    }
+}

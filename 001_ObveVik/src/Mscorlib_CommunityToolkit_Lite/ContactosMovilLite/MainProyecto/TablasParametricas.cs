@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+
+namespace ObveVik
+{
+    public class TablasParametricas
+    {
+        public ObservableCollection<string> Encabezado { get; set; }
+        public List<string> TiposUnidad { get; set; }
+        public ObservableCollection<string> TiposObservacion { get; set; }
+        public ObservableCollection<string> TiposAnexos { get; set; }
+        public ObservableCollection<Ciudades> Ciudades { get; set; }
+        readonly NumberFormatInfo _norma = new NumberFormatInfo() { NumberDecimalSeparator = "." };
+
+        public void CargarTablas()
+        {
+            TiposUnidad = new List<string>();
+            var listaUnidades = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 1 } });
+            foreach (var item in listaUnidades)
+            {
+                TiposUnidad.Add(item.Descripcion);
+            }
+
+            TiposObservacion = new ObservableCollection<string>();
+            var listaTiposObs = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 3 } });
+            foreach (var item in listaTiposObs)
+            {
+                TiposObservacion.Add(item.Descripcion);
+            }
+
+            TiposAnexos = new ObservableCollection<string>();
+            var listaTiposAnexos = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 4 } });
+            foreach (var item in listaTiposAnexos)
+            {
+                TiposAnexos.Add(item.Descripcion);
+            }
+
+            Encabezado = new ObservableCollection<string>();
+            var items = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 6 } });
+            foreach (var item in items)
+            {
+                Encabezado.Add(item.Descripcion);
+            }
+
+            //Ciudades
+            Ciudades  = new ObservableCollection<Ciudades>();
+            var ciudadesort = App.ModeloGarlarel.MPC.Cargar<Ciudades>();
+            ciudadesort.Sort((x, y) => {
+                if (x.Nombre == null && y.Nombre == null) return 0;
+                else if (x.Nombre == null)
+                    return -1;
+                else if (y.Nombre == null)
+                    return 1;
+                else
+                    return x.Nombre.CompareTo(y.Nombre);
+            });
+
+            foreach (var item in ciudadesort)
+            {
+                Ciudades.Add(item);
+            }
+        }
+
+        public void SetPropiedadesEnvio()
+        {
+            // Obtener de la Tabla "Propio" la Empresa y CodigoProducto
+            string empresa = "";
+            var itemEmpresa = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Empresa" } });
+            if (itemEmpresa.Count > 0)
+            {
+                empresa = itemEmpresa[0].Descripcion;
+            }
+
+            string codpro = "";
+            var itemCodPro = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "CodProducto" } });
+            if (itemCodPro.Count > 0)
+            {
+                codpro = itemCodPro[0].Descripcion;
+            }
+
+            string centroOperativo = ""; 
+            var itemCentroOperativo = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Pais" } });
+            if (itemCentroOperativo.Count > 0)
+            {
+                centroOperativo = itemCentroOperativo[0].Descripcion;
+            }
+
+            string preguntarTarifa = "";
+            var itemPregunta = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 2 }, { "IdPropio", "Tarifa" } });
+            if (itemPregunta.Count > 0)
+            {
+                preguntarTarifa = itemPregunta[0].Campo1;
+            }
+
+            var itemParaUnidad = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 8 } });
+            if(itemParaUnidad.Count > 0)
+            {
+                App.ModeloGarlarel.FacturacionAlternativa = Convert.ToBoolean( itemParaUnidad[0].Descripcion);
+            }
+
+            App.ModeloGarlarel.ModeloFac.SetcamposEnvio(empresa, codpro, centroOperativo, preguntarTarifa);
+        }
+
+        internal ObservableCollection<string> GetTiposUnidad()
+        {
+            return new ObservableCollection<string>(TiposUnidad);
+        }
+
+        internal ObservableCollection<string> GetEncabezado()
+        {
+            if (Encabezado.Count == 0)
+            {
+                Encabezado = new ObservableCollection<string>();
+                var itemsEncabezado = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 6 } });
+                foreach (var item in itemsEncabezado)
+                {
+                    Encabezado.Add(item.Descripcion);
+                }
+            }
+            return new ObservableCollection<string>(Encabezado);
+        }
+    }
+}

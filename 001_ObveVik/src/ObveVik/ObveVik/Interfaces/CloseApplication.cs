@@ -1,0 +1,7 @@
+namespace ObveVik.Interfaces
+{
+    public interface ICloseApplication
+    {
+        void CloseApplication();
+    }
+}

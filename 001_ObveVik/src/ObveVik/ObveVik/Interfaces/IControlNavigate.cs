@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace ObveVik.Interfaces
+{
+    public interface IControlNavegacion
+    {
+        void OnBack(BackButtonPressedEventArgs e);
+    }
+}

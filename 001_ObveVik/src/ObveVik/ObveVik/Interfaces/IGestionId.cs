@@ -1,0 +1,8 @@
+namespace ObveVik.Interfaces
+{
+    public interface IGestionIdDispositivo
+    {
+        string GetIdDispositivoAlmacenado();
+        bool AlmacenarId(string IdDispositivo);
+    }
+}

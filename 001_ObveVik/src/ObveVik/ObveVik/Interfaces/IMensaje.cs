@@ -1,0 +1,8 @@
+namespace ObveVik
+{
+	public interface IMensaje
+	{
+		void AlertaLarga(string message);
+		void AlertaCorta(string message);
+	}
+}

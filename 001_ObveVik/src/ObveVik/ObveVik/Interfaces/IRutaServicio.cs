@@ -1,0 +1,7 @@
+namespace ObveVik
+{
+	public enum RutaServicio
+	{
+		Pruebas, Produccion
+	}
+}

@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace ObveVik
+{
+    public interface ISqlite
+    {
+        SQLiteConnection GetConnection();
+    }
+}

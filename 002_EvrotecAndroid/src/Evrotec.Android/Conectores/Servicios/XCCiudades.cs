@@ -1,0 +1,29 @@
+using ObveVik.Droid.WSObveVikPagos;
+
+namespace ObveVik.Droid
+{
+    public class XCCiudades : XConector
+    {
+        protected override void ConsumirServicio(ref Respuesta rta)
+        {
+            ECiudades[] cuidades = new ECiudades[] { };
+            EError err = _servicioBlu.SolicitarCiudades(ref cuidades);
+
+            if (err.Codigo > 0)
+            {
+                if (cuidades.Length > 0)
+                {
+                    rta = ComunicadorBlu.Instancia.Cast<Ciudades, ECiudades>(cuidades);
+                }
+                else
+                {
+                    rta = new Respuesta { Codigo = -1, Error = "Consulta de ciudades no trajo datos." };
+                }
+            }
+            else
+            {
+                rta = new Respuesta { Codigo = -1, Error = err.Descripcion };
+            }
+        }
+    }
+}
