@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using ObveVik.Modelo;
 using Xamarin.Forms;
 
 namespace ObveVik

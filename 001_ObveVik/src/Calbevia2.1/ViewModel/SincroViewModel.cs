@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using ObveVik.Modelo;
 using Xamarin.Forms;
 
 namespace ObveVik

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
-using ObveVik.Roles_de_Usuario;
 using Xamarin.Forms.Xaml;
 using ObveVik.Interfaces;
-using ObveVik.Models;
 
 namespace ObveVik
 {

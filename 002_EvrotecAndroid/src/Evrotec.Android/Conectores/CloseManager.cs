@@ -2,6 +2,8 @@ using Android.App;
 using ObveVik.Interfaces;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ObveVik.Droid.CloseManager))]
+
 namespace ObveVik.Droid
 {
     public class CloseManager : ICloseApplication

@@ -5,6 +5,8 @@ using System.Reflection;
 using ObveVik.Droid.WSObveVikPagos;
 using ObveVik;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ObveVik.Droid.ComunicadorBlu))]
+
 namespace ObveVik.Droid
 {
     //Comunicador de ObveVik.

@@ -5,6 +5,8 @@ using System.Text;
 using System.Threading.Tasks;
 using Android.Bluetooth;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ObveVik.Droid.DevBluetooth))]
+
 namespace ObveVik.Droid
 {
     public class DevBluetooth : IBluetooth

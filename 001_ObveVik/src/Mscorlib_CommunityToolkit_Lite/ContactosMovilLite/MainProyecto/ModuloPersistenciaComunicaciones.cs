@@ -192,9 +192,25 @@ namespace ObveVik
             }
         }
 
-        internal void Eliminar<T>(T objeto)
+        internal void Eliminar<T>(T objeto) where T : new()
         {
-    
+            var llave = typeof(T).GetProperties().First(p => p.GetCustomAttributes(typeof(SQLite.PrimaryKeyAttribute), true).Length > 0);
+            _persistencia.BorrarX<T>(llave.GetValue(objeto)?.ToString());
+        }
+
+        /// <summary>
+        /// Busca los registros que tienen los mismos valores del ejemplo en sus propiedades no nulas.
+        /// </summary>
+        internal List<T> Buscar<T>(T ejemplo) where T : new()
+        {
+            var valores = typeof(T).GetProperties().Where(p => p.GetValue(ejemplo) != null).ToList();
+            var atributos = new object[valores.Count, 2];
+            for (int i = 0; i < valores.Count; i++)
+            {
+                atributos[i, 0] = valores[i].Name;
+                atributos[i, 1] = valores[i].GetValue(ejemplo);
+            }
+            return _persistencia.BuscarAtributos<T>(atributos);
         }
 
         internal Respuesta ConsultarGeoReferencia(object[] objeto)

@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 namespace ObveVik.Droid
 {
     [Activity(Label = "Fenmebex Fletes Pagos", Icon = "@drawable/exxeico", Theme = "@style/MainTheme",
-        ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, ScreenOrientation = ScreenOrientation.Portrait, MainLauncher = false)]
+        ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, ScreenOrientation = ScreenOrientation.Portrait, MainLauncher = true)]
     public class MainActivity : FormsAppCompatActivity
     {
         readonly string[] PermissionsGroupLocation =

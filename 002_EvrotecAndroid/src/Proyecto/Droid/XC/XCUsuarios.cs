@@ -64,5 +64,10 @@ namespace ObveVik.Droid
 
             return respuesta;
         }
+
+        protected override void ConsumirServicio(ref Respuesta rta)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -1,4 +1,3 @@
-using ObveVik.Estructura.Auxiliares;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,0 +1,22 @@
+using ObveVik.Customizados;
+using Xamarin.Forms;
+
+namespace ObveVik
+{
+    public partial class App : Application
+    {
+        /// <summary>
+        /// El modelo de la aplicación. ModeloBlu y ModeloGarlarel son el mismo objeto.
+        /// </summary>
+        public static MainModelo ModeloBlu { get; private set; }
+
+        public static MainModelo ModeloGarlarel => ModeloBlu;
+
+        public App()
+        {
+            InitializeComponent();
+            ModeloBlu = new MainModelo();
+            MainPage = new CustomNavigationPage(Login.Instancia);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObveVik
+{
+    public interface IGps
+    {
+        CoordenadaGPS GetPosicion();
+    }
+}

@@ -1,0 +1,117 @@
+// Stand-in for the Android device: one folder (OBVEVIK_DISPOSITIVO, default ./dispositivo) holds the app's personal folder,
+// the Android ID, the Bluetooth pairing list, the last GPS position and what each printer received.
+using System;
+using System.IO;
+
+namespace Android.Runtime
+{
+    public static class Dispositivo
+    {
+        public static string Carpeta
+        {
+            get
+            {
+                var ruta = Environment.GetEnvironmentVariable("OBVEVIK_DISPOSITIVO");
+                if (string.IsNullOrEmpty(ruta)) ruta = Path.Combine(Environment.CurrentDirectory, "dispositivo");
+                Directory.CreateDirectory(ruta);
+                return Path.GetFullPath(ruta);
+            }
+        }
+
+        public static string Archivo(params string[] partes)
+        {
+            var ruta = Path.Combine(Carpeta, Path.Combine(partes));
+            Directory.CreateDirectory(Path.GetDirectoryName(ruta));
+            return ruta;
+        }
+    }
+
+    public static class ResourceIdManager
+    {
+        public static void UpdateIdValues() { }
+    }
+}
+
+namespace Android
+{
+    public static class Manifest
+    {
+        public static class Permission
+        {
+            public const string ReadPhoneState = "android.permission.READ_PHONE_STATE";
+            public const string LocationHardware = "android.permission.LOCATION_HARDWARE";
+            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
+            public const string BluetoothScan = "android.permission.BLUETOOTH_SCAN";
+            public const string BluetoothConnect = "android.permission.BLUETOOTH_CONNECT";
+            public const string BluetoothAdvertise = "android.permission.BLUETOOTH_ADVERTISE";
+            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
+        }
+    }
+}
+
+namespace Android.OS
+{
+    public class Bundle { }
+
+    public enum BuildVersionCodes { Lollipop = 21, M = 23, O = 26, P = 28, Q = 29, R = 30, S = 31 }
+
+    public static class Build
+    {
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.S;
+        }
+    }
+}
+
+namespace Android.Graphics
+{
+    public struct Color
+    {
+        public Color(int a, int r, int g, int b) { A = a; R = r; G = g; B = b; }
+        public int A { get; }
+        public int R { get; }
+        public int G { get; }
+        public int B { get; }
+        public static Color Argb(int alpha, int red, int green, int blue) => new Color(alpha, red, green, blue);
+    }
+}
+
+namespace Java.Lang
+{
+    public class Exception : System.Exception
+    {
+        public Exception() { }
+        public Exception(string message) : base(message) { }
+    }
+
+    public class SecurityException : Exception
+    {
+        public SecurityException(string message) : base(message) { }
+    }
+}
+
+namespace Java.IO
+{
+    public class File
+    {
+        public File(string path) { AbsolutePath = path; }
+        public string AbsolutePath { get; }
+    }
+}
+
+namespace Java.Util
+{
+    public sealed class UUID
+    {
+        readonly Guid _valor;
+        UUID(Guid valor) { _valor = valor; }
+        public static UUID FromString(string name) => new UUID(Guid.Parse(name));
+        public override string ToString() => _valor.ToString();
+    }
+}
+
+namespace Java.Time { static class Espacio { } }
+namespace Android.Support.V4.App { static class Espacio { } }
+namespace Android.Support.V4.Widget { static class Espacio { } }
