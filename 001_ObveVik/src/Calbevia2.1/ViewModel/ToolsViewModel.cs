@@ -49,7 +49,7 @@ namespace ObveVik
             GuardarServicioCommand = new Command(GuardarServicioAsync);
             Servicios = new ObservableCollection<string>(new List<String> { "Produccion", "Pruebas" });
             ServicioSeleccionado =
-                App.ModeloBlu.MPC.GetRutaServicio().Contains("testsolex") ? "Pruebas" : "Produccion";
+                App.ModeloBlu.MPC.GetRutaServicio().Contains("/ServicioPre/") ? "Pruebas" : "Produccion";
 
             Administrador = App.ModeloBlu.Acceso.GetRol("Administrador");
             EsImpresoraTSC = App.ModeloBlu.Impresor.TipoImpresoraEsTSC;

@@ -73,7 +73,7 @@ namespace ObveVik {
                 var resolucionVigente = ResolucionVigente(resoluciones);
                 if (resolucionVigente != null && resolucionVigente.NumeroFacturaProxima > 0){
                     string numeroFactura = ConfigurarNumeroFactura(resolucionVigente.NumeroFacturaProxima, resolucionVigente.LimiteNumeroFactura, resolucionVigente.Prefijo);
-                    List<Facturas> facturas = App.ModeloGarlarel.MPC.BuscarAtributos<Facturas>(new object[,] {{ "IdCliente", numeroFactura }});
+                    List<Facturas> facturas = App.ModeloGarlarel.MPC.BuscarAtributos<Facturas>(new object[,] {{ "IdFactura", numeroFactura }});
                     if (facturas.Count == 0){   //Verificar que el número de factura no exista ya
                         string almacenado = (string) LeerRegWM("NumeroFactura");
                         if (numeroFactura != almacenado){

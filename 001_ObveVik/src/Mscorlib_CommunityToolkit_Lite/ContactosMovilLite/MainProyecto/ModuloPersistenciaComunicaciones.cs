@@ -291,9 +291,14 @@ namespace ObveVik
         /// <returns></returns>
         internal string GetRutaServicio()
         {
-            ConfigurarRutaServicio();
-            _conector.SetUrlServicio(RutaProduccion);
-            return RutaProduccion;
+            string ruta = GetUrl();
+            if (string.IsNullOrEmpty(ruta))
+            {
+                var servicio = BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "Servicio" } });
+                ruta = servicio.Count > 0 && servicio[0].Dato == ((int)RutaServicio.Pruebas).ToString() ? RutaTest : RutaProduccion;
+                _conector.SetUrlServicio(ruta);
+            }
+            return ruta;
         }
 
         public Respuesta ConfigurarRutaServicio(RutaServicio rs = RutaServicio.Produccion)
@@ -301,6 +306,7 @@ namespace ObveVik
             Respuesta res = new Respuesta() { Codigo = -1, Error = "Se ha configurado la ruta del servicio, pero no se ha podido guardar la configuración" };
             Parametros para = new Parametros() { IdParametro = "Servicio" };
             RutaInicial = rs == RutaServicio.Produccion ? RutaProduccion : RutaTest;
+            _conector.SetUrlServicio(RutaInicial);
             para.Dato = (int)rs + string.Empty;
             res = App.ModeloGarlarel?.MPC.Guardar(para);
             if (res.Codigo > 0)

@@ -64,7 +64,13 @@ namespace ObveVik
 			Version = App.ModeloBlu.Version;
 			OnPropertyChanged ("Version");
 			Ruta = App.ModeloBlu.MPC.GetRutaServicio ();
+			SinUrl = string.IsNullOrEmpty (App.ModeloBlu.MPC.GetUrl ());
+			OnPropertyChanged ("SinUrl");
 			ElId = App.ModeloBlu.Acceso.GetIdMaquinaBD ();
+			SinID = string.IsNullOrEmpty (ElId);
+			OnPropertyChanged ("SinID");
+			SinLogin = SinID || SinUrl;
+			OnPropertyChanged ("SinLogin");
 			IdConfigurado = (SinID) ? IdDispositivo : ElId;
 			OnPropertyChanged ("IdConfigurado");
 		}
@@ -116,7 +122,7 @@ namespace ObveVik
 			Respuesta rta = new Respuesta { Codigo = -1, Error = "Sin ejecutar" };
 			Task t1 = new Task (() =>  rta = App.ModeloBlu.Acceso.ValidarUsuario (Usuario, Clave));
 			t1.Start ();
-			await t1.ContinueWith(async t => await ConfigurarSesion(rta));
+			await t1.ContinueWith(async t => await ConfigurarSesion(rta)).Unwrap();
 		}
 
 		private async Task ConfigurarSesion(Respuesta rta)
@@ -309,7 +315,7 @@ namespace ObveVik
 
 		public void RevisarRutaUrl()
 		{
-			Pruebas = (App.ModeloBlu.MPC.GetRutaServicio ().Contains ("testsolex"));
+			Pruebas = (App.ModeloBlu.MPC.GetRutaServicio ().Contains ("/ServicioPre/"));
 			OnPropertyChanged ("Pruebas");
 		}
 	}

@@ -38,14 +38,13 @@ namespace ObveVik.Droid.Renderers
             BackButtonPressedEventArgs arg = new BackButtonPressedEventArgs { Handled = false };
             if (Element.CurrentPage is Liquidacion)
             {
-                Continuar(arg);
                 Element.CurrentPage.DisplayAlert("Advertencia", "¿Desea salir de la Liquidación? si continua perdera todos los datos", "Aceptar", "Cancelar").ContinueWith(t =>
                 {
                     if (t.Result)
                     {
-                        arg = new BackButtonPressedEventArgs { Handled = false };
-                        ((LiquidacionViewModel)Element.CurrentPage.BindingContext).Salir();
+                        arg = new BackButtonPressedEventArgs { Handled = true };
                         ((LiquidacionViewModel)Element.CurrentPage.BindingContext).Limpiar();
+                        ((LiquidacionViewModel)Element.CurrentPage.BindingContext).Salir();
                     }
                     else arg = new BackButtonPressedEventArgs { Handled = true };
                     Continuar(arg);
