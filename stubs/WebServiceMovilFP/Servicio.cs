@@ -154,7 +154,7 @@ namespace WebServiceMovilFP
             else if (_facturas.Any(x => x.IdFactura == f.IdFactura)) l.Error = Mal("La factura " + f.IdFactura + " ya fue registrada.");
             else if (!_datos.Rutas.Any(r => r.IdOrigen == f.IdOrigen && r.IdDestino == f.IdDestino)) l.Error = Mal("No existe ruta " + f.IdOrigen + " - " + f.IdDestino + ".");
             else if (f.Total != f.ValorFlete.GetValueOrDefault() + f.Manejo.GetValueOrDefault()) l.Error = Mal("El total no es la suma de flete y manejo.");
-            else if (guia == null || !int.TryParse(Regex.Match(f.Guia ?? "", @"\d+$").Value, out numero) || numero > guia.LimiteNumeroGuia)
+            else if (guia == null || !(f.Guia ?? "").StartsWith(guia.PrefijoGuia ?? "") || !int.TryParse(f.Guia.Substring((guia.PrefijoGuia ?? "").Length), out numero) || numero > guia.LimiteNumeroGuia)
                 l.Error = Mal("La guía " + f.Guia + " no pertenece al rango de la terminal.");
             else
             {

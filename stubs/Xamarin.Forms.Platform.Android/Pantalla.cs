@@ -61,6 +61,8 @@ namespace Xamarin.Forms.Platform.Android
             string objetivo = resto, texto = "";
             var espacio = resto.IndexOf(' ');
             if (espacio > 0) { objetivo = resto.Substring(0, espacio); texto = resto.Substring(espacio + 1); }
+            bool hayAlerta; lock (Alerta.Abiertas) hayAlerta = Alerta.Abiertas.Count > 0;
+            if (hayAlerta && orden != "answer" && orden != "quit") throw new InvalidOperationException("hay una alerta abierta: responda con answer");
             switch (orden)
             {
                 case "type":
@@ -76,16 +78,18 @@ namespace Xamarin.Forms.Platform.Android
                     if (c is Entry en2) en2.Completar(); else if (c is SearchBar sb2) sb2.Buscar();
                     break;
                 case "tap":
-                    var t = Buscar<View>(resto, v => v is Button b ? b.Text : null);
+                    var t = Buscar<View>(resto, v => v is Button b ? b.Text : v is Label l ? l.Text?.Trim() : null);
                     if (t is Button boton)
                     {
                         if (!boton.Habilitado) throw new InvalidOperationException("el botón está deshabilitado");
                         boton.SendClicked();
+                        break;
                     }
-                    else
+                    for (Element v = t; ; v = v.Parent)
                     {
-                        var gesto = t.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() ?? throw new InvalidOperationException(resto + " no se puede tocar");
-                        gesto.Tocar(t);
+                        if (!(v is View vista)) throw new InvalidOperationException(resto + " no se puede tocar");
+                        var gesto = vista.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                        if (gesto != null) { gesto.Tocar(vista); break; }
                     }
                     break;
                 case "item":

@@ -484,9 +484,8 @@ namespace Xamarin.Forms
 
         void CambioFuente()
         {
-            var i = SelectedIndex;
-            if (i >= Elementos.Count) SelectedIndex = Elementos.Count - 1;
-            else CambioIndice();
+            if (SelectedIndex >= Elementos.Count) SelectedIndex = -1;
+            else SelectedItem = SelectedIndex >= 0 ? Elementos[SelectedIndex] : null;
         }
 
         void CambioIndice()

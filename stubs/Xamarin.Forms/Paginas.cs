@@ -247,17 +247,11 @@ namespace Xamarin.Forms
     {
         static Application _actual;
         Page _principal;
-        internal readonly ResourceDictionary RecursosApp = new ResourceDictionary();
+        internal ResourceDictionary RecursosApp => Resources;
 
         public Application() { _actual = this; }
 
         public static Application Current { get => _actual; set => _actual = value; }
-
-        public new ResourceDictionary Resources
-        {
-            get => RecursosApp;
-            set { foreach (var kv in value) RecursosApp.Add(kv.Key, kv.Value); }
-        }
 
         public Page MainPage
         {

@@ -60,6 +60,7 @@ namespace ObveVik
                 r2 = App.ModeloBlu.MPC.Guardar<Parametros>(p2);
                 if (r1.Codigo > 0 && r2.Codigo > 0)
                 {
+                    resp.Codigo = 1;
                     resp.Error = String.Empty;
                     resp.Mensaje = "Se ha configurado la impresora Correctamente";
                 }

@@ -30,6 +30,8 @@ namespace ObveVik
                 EstaValidado = true;
                 SetHoraInicioLabor(); // si no existe, se crea.
                 App.ModeloGarlarel.Liquidador.SetCiudadUsuario(Usuario.IdCiudad);
+                App.ModeloGarlarel.LasTablas.CargarTablas();
+                App.ModeloGarlarel.LasTablas.SetPropiedadesEnvio();
             }
             return usuarioMovil;
         }

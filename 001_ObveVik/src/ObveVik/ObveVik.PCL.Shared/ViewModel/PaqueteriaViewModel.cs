@@ -260,6 +260,9 @@ namespace ObveVik
             OnPropertyChanged("Peso");
             KgVol = _kgvol != decimal.Zero ? _kgvol.ToString(MainModelo.MiCultura) : string.Empty;
             OnPropertyChanged("KgVol");
+            OnPropertyChanged("Factor");
+            OnPropertyChanged("SugerenciaContenido");
+            OnPropertyChanged("PaquetesRec");
         }
 
         public ICommand AddPaqueteCommand { get; private set; }
@@ -301,6 +304,8 @@ namespace ObveVik
                         {
                             Mensaje = string.Empty;
                             OnPropertyChanged("PaquetesRec");
+                            OnPropertyChanged("PesoTotal");
+                            OnPropertyChanged("Kgxvol");
                         }
                         else
                         {
@@ -345,6 +350,8 @@ namespace ObveVik
             {
                 App.ModeloBlu.LosPaquetes.EliminarPaquete(p);
                 OnPropertyChanged("PaquetesRec");
+                OnPropertyChanged("PesoTotal");
+                OnPropertyChanged("Kgxvol");
             }
             catch (Exception ex)
             {
@@ -355,6 +362,7 @@ namespace ObveVik
         public void LimpiarPaquetes()
         {
             App.ModeloBlu.LosPaquetes.LimpiarPaquetes();
+            OnPropertyChanged(null);
         }
 
         public void LimpiarValores()
