@@ -36,6 +36,32 @@ namespace ObveVik.Tests
             return ruta;
         }
 
+        /// <summary>Un teléfono de la terminal que el servicio conoce, con una impresora vinculada y posición GPS.</summary>
+        public static string Terminal()
+        {
+            var ruta = NuevoDispositivo();
+            File.WriteAllText(Path.Combine(ruta, "android_id"), "100000000000001");
+            File.WriteAllText(Path.Combine(ruta, "bluetooth.txt"), "ZEBRA-01;00:11:22:33:44:55\n");
+            File.WriteAllText(Path.Combine(ruta, "gps.txt"), "4.6510;-74.0600");
+            return ruta;
+        }
+
+        /// <summary>La aplicación apuntada al servicio web desde el Login y con la sesión del usuario iniciada.</summary>
+        public static Sesion Ingresada(ServicioWeb servicio, string usuario = "operador", string clave = "1234", string dispositivo = null)
+        {
+            var app = new Sesion(dispositivo ?? Terminal());
+            app.Hacer("type txtUrl " + servicio.Url, "tap Guardar Url");
+            app.Hacer("type txtUsuario " + usuario, "type txtClave " + clave, "tap Ingresar");
+            return app;
+        }
+
+        /// <summary>Lo que recibió la impresora vinculada.</summary>
+        public string Impreso()
+        {
+            var ruta = Path.Combine(Dispositivo, "impresoras", "ZEBRA-01.txt");
+            return File.Exists(ruta) ? File.ReadAllText(ruta) : string.Empty;
+        }
+
         string Leer()
         {
             var sb = new StringBuilder();
@@ -51,6 +77,7 @@ namespace ObveVik.Tests
             {
                 _proceso.StandardInput.WriteLine(c);
                 Pantalla = Leer();
+                File.AppendAllText(Path.Combine(Dispositivo, "pantallas.log"), "> " + c + Environment.NewLine + Pantalla);
             }
             return Pantalla;
         }

@@ -63,6 +63,7 @@ namespace Xamarin.Forms.Platform.Android
             if (espacio > 0) { objetivo = resto.Substring(0, espacio); texto = resto.Substring(espacio + 1); }
             bool hayAlerta; lock (Alerta.Abiertas) hayAlerta = Alerta.Abiertas.Count > 0;
             if (hayAlerta && orden != "answer" && orden != "quit") throw new InvalidOperationException("hay una alerta abierta: responda con answer");
+            if (orden != "type" && orden != "enter" && orden != "item" && orden != "answer") VisualElement.ConFoco?.Unfocus();
             switch (orden)
             {
                 case "type":
@@ -71,7 +72,6 @@ namespace Xamarin.Forms.Platform.Android
                     if (e is Entry entrada) entrada.Text = texto.Length > entrada.MaxLength ? texto.Substring(0, entrada.MaxLength) : texto;
                     else if (e is SearchBar barra) barra.Text = texto;
                     else throw new InvalidOperationException(objetivo + " no recibe texto");
-                    e.Unfocus();
                     break;
                 case "enter":
                     var c = Buscar<View>(resto, v => v is Entry en ? en.Placeholder : null);

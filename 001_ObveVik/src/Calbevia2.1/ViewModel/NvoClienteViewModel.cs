@@ -123,6 +123,13 @@ namespace ObveVik
                     OnPropertyChanged("Mensaje");
                     DependencyService.Get<IMensaje>().AlertaCorta(rta.Mensaje);
                 }
+                else
+                {
+                    MostrarMensajes = true;
+                    OnPropertyChanged("MostrarMensajes");
+                    Mensaje = rta.Error;
+                    OnPropertyChanged("Mensaje");
+                }
             }
             else
             {
