@@ -138,7 +138,7 @@ namespace WebServiceMovilFP
             }
             foreach (var c in clientes)
             {
-                c.IdCliente = (_datos.Clientes.Select(x => long.TryParse(x.IdCliente, out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1).ToString();
+                c.IdCliente = (_datos.Clientes.Select(x => long.TryParse(x.IdCliente, out var n) ? n : 0).Concat(new long[] { 10000 }).Max() + 1).ToString();
                 c.HabilitadoCartera = true;
                 _datos.Clientes.Add(c);
                 Registrar("RegistrarCliente", c);

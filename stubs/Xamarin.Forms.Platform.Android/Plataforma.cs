@@ -16,9 +16,10 @@ namespace Xamarin.Forms
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class ExportRendererAttribute : Attribute
     {
-        public ExportRendererAttribute(Type handler, Type target) { Handler = handler; Target = target; }
-        public Type Handler { get; }
-        public Type Target { get; }
+        /// <summary>El elemento de Xamarin.Forms (handler) y el renderer que lo muestra (target).</summary>
+        public ExportRendererAttribute(Type handler, Type target) { HandlerType = handler; TargetType = target; }
+        public Type HandlerType { get; }
+        public Type TargetType { get; }
     }
 }
 
@@ -46,8 +47,8 @@ namespace Xamarin.Forms.Platform.Android
             {
                 var tipo = AppDomain.CurrentDomain.GetAssemblies()
                     .SelectMany(a => a.GetCustomAttributes(typeof(ExportRendererAttribute), false).Cast<ExportRendererAttribute>())
-                    .Where(r => r.Target.IsAssignableFrom(navegacion.GetType()))
-                    .OrderByDescending(r => Profundidad(r.Target)).Select(r => r.Handler).FirstOrDefault() ?? typeof(AppCompat.NavigationPageRenderer);
+                    .Where(r => r.HandlerType.IsAssignableFrom(navegacion.GetType()))
+                    .OrderByDescending(r => Profundidad(r.HandlerType)).Select(r => r.TargetType).FirstOrDefault() ?? typeof(AppCompat.NavigationPageRenderer);
                 Renderer = (AppCompat.NavigationPageRenderer)Activator.CreateInstance(tipo);
                 Renderer.Element = navegacion;
                 navegacion.Navego += (s, e) => Renderer.Disponer();

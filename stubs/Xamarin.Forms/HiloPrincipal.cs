@@ -15,7 +15,7 @@ namespace Xamarin.Forms
         readonly Queue<Action> _cola = new Queue<Action>();
         readonly Thread _hilo;
         int _enCurso;
-        bool _fin;
+        bool _fin, _ejecutando;
 
         HiloPrincipal(Thread hilo) { _hilo = hilo; }
 
@@ -75,7 +75,8 @@ namespace Xamarin.Forms
         /// <summary>Métodos async void que aún no terminan.</summary>
         public int EnCurso => Volatile.Read(ref _enCurso);
 
-        public bool ColaVacia { get { lock (_cola) return _cola.Count == 0; } }
+        /// <summary>Nada en cola y nada ejecutándose en el hilo principal.</summary>
+        public bool ColaVacia { get { lock (_cola) return _cola.Count == 0 && !_ejecutando; } }
 
         public void Detener() { lock (_cola) { _fin = true; Monitor.PulseAll(_cola); } }
 
@@ -89,9 +90,11 @@ namespace Xamarin.Forms
                     while (_cola.Count == 0 && !_fin) Monitor.Wait(_cola);
                     if (_fin) return;
                     trabajo = _cola.Dequeue();
+                    _ejecutando = true;
                 }
                 try { trabajo(); }
                 catch (Exception ex) { Console.Error.WriteLine("Excepción en el hilo principal: " + ex); }
+                finally { lock (_cola) _ejecutando = false; }
             }
         }
     }

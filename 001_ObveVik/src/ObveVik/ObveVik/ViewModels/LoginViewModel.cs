@@ -64,6 +64,7 @@ namespace ObveVik
 			Version = App.ModeloBlu.Version;
 			OnPropertyChanged ("Version");
 			Ruta = App.ModeloBlu.MPC.GetRutaServicio ();
+			OnPropertyChanged ("Ruta");
 			SinUrl = string.IsNullOrEmpty (App.ModeloBlu.MPC.GetUrl ());
 			OnPropertyChanged ("SinUrl");
 			ElId = App.ModeloBlu.Acceso.GetIdMaquinaBD ();
