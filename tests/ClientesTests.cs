@@ -45,6 +45,8 @@ namespace ObveVik.Tests
                 Assert.Contains("\"Identificacion\":\"1015000111\"", Assert.Single(_servicio.Registrado("RegistrarCliente")));
 
                 app.Hacer("back", "tap LSincro", "tap Sincronizar todo");
+                foreach (var tabla in new[] { "Acuerdos", "Ciudades", "Clientes", "Descuentos", "OrigenDestino", "Tablas", "ResolucionFactura", "Destinatarios", "NumerosGuia" })
+                    Assert.Matches("Se insertaron [1-9][0-9]* " + tabla, app.Pantalla);
                 Assert.Contains("La sincronización terminó correctamente.", app.Pantalla);
                 app.Hacer("back", "tap LClientes", "type barraBusqueda Norte");
                 Assert.Contains("[0] Ferretería Norte", app.Pantalla);

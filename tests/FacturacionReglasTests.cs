@@ -33,6 +33,7 @@ namespace ObveVik.Tests
             M.Liquidador.CelularDestino = "3100000001";
             M.Liquidador.EmailDestino = "destino@correo.example";
             M.Liquidador.IdentificacionDestino = "71234567";
+            M.Liquidador.Obs = "ENTREGAR-EN-PORTERIA-DEL-EDIFICIO-CENTRAL-TORRE-NORTE";
             return M.ModeloFac.ConsolidarFactura();
         }
 
@@ -118,6 +119,8 @@ namespace ObveVik.Tests
             var impreso = File.ReadAllText(archivo).Substring(antes);
             Assert.Contains("Factura No. FP1800", impreso);
             Assert.Contains("Total:                          $ 151.920", impreso);
+            Assert.Contains("OBS:ENTREGAR-EN-PORTERIA-DEL-EDIFICIO-CE\r\n", impreso);   // una palabra larga se corta sin perder letras
+            Assert.Contains(" NTRAL-TORRE-NORTE\r\n", impreso);
             Assert.Contains("VB 128 3 20 132 40 871 4157717005001MED-0290070001", impreso);   // una etiqueta por paquete,
             Assert.Contains("VB 128 3 20 132 40 871 4157717005001MED-0290070002", impreso);   // con su código de barras
         }

@@ -43,7 +43,7 @@ namespace ObveVik
 			grid.Children.Add (NombreEmpresa, 1, 4, 2, 3);
 			grid.Children.Add (FormaPago, 1, 3);
 			grid.Children.Add (Cantidad, 3, 3);
-			grid.Children.Add (Total, 3, 3);
+			grid.Children.Add (Total, 4, 3);
 			View = grid;
 		}
 	}

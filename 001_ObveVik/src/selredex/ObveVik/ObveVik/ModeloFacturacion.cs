@@ -537,7 +537,7 @@ namespace ObveVik
 
             ObservableCollection<string> configEncabezado = App.ModeloBlu.LasTablas.GetEncabezado();
 
-            if (configEncabezado.Count >= 7)
+            if (configEncabezado.Count >= 9)
             {
                 campos.Add(new object[] { configEncabezado[0], y, 135, 5 });
                 y += (inter + 14);
@@ -1255,7 +1255,7 @@ namespace ObveVik
                 int ult = tam - (i * tamano);
                 if (ult > tamano)
                 {
-                    cadenasProc.Add(item.Substring(i * tamano, tamano - 1));
+                    cadenasProc.Add(item.Substring(i * tamano, tamano));
                 }
                 else
                 {
