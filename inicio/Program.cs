@@ -13,7 +13,6 @@ namespace ObveVik.Inicio
     {
         static void Main()
         {
-            if (Environment.GetEnvironmentVariable("DEPURAR") != null) { System.Diagnostics.Debug.Listeners.Add(new System.Diagnostics.ConsoleTraceListener(true)); AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine("FCE " + e.Exception.GetType().Name + ": " + e.Exception.Message + " @ " + e.Exception.StackTrace); }
             var tipo = typeof(ObveVik.Droid.MainActivity).Assembly.GetTypes()
                 .First(t => t.GetCustomAttributes(typeof(ActivityAttribute), false).Cast<ActivityAttribute>().Any(a => a.MainLauncher));
             var pantalla = Pantalla.Iniciar(() => Instrumentation.CallActivityOnCreate((Activity)Activator.CreateInstance(tipo), null));

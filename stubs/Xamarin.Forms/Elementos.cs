@@ -477,7 +477,6 @@ namespace Xamarin.Forms
         public Color TitleColor { get; set; }
         public double FontSize { get; set; } = 14;
         public IList<string> Items { get; } = new List<string>();
-        public BindingBase ItemDisplayBinding { get; set; }
         public event EventHandler SelectedIndexChanged;
 
         internal IList Elementos => ItemsSource ?? (IList)Items;

@@ -248,7 +248,6 @@ namespace Xamarin.Forms
             if (_enlaces.TryGetValue(property, out var e)) { e.Desconectar(); _enlaces.Remove(property); }
         }
 
-        internal void EmpujarATodos(BindableProperty property) { if (_enlaces.TryGetValue(property, out var e)) e.ActualizarFuente(GetValue(property)); }
 
         protected virtual void OnPropertyChanging(string propertyName = null) { }
 

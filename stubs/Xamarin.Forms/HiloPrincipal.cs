@@ -15,7 +15,7 @@ namespace Xamarin.Forms
         readonly Queue<Action> _cola = new Queue<Action>();
         readonly Thread _hilo;
         int _enCurso;
-        bool _fin, _ejecutando;
+        bool _ejecutando;
 
         HiloPrincipal(Thread hilo) { _hilo = hilo; }
 
@@ -78,7 +78,6 @@ namespace Xamarin.Forms
         /// <summary>Nada en cola y nada ejecutándose en el hilo principal.</summary>
         public bool ColaVacia { get { lock (_cola) return _cola.Count == 0 && !_ejecutando; } }
 
-        public void Detener() { lock (_cola) { _fin = true; Monitor.PulseAll(_cola); } }
 
         void Bucle()
         {
@@ -87,8 +86,7 @@ namespace Xamarin.Forms
                 Action trabajo;
                 lock (_cola)
                 {
-                    while (_cola.Count == 0 && !_fin) Monitor.Wait(_cola);
-                    if (_fin) return;
+                    while (_cola.Count == 0) Monitor.Wait(_cola);
                     trabajo = _cola.Dequeue();
                     _ejecutando = true;
                 }
