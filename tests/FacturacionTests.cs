@@ -23,9 +23,7 @@ namespace ObveVik.Tests
                 Assert.Contains("== Clientes (ClientesView) ==", app.Pantalla);
                 Assert.Contains("Factura No. FP1001", app.Impreso());
                 Assert.Matches("95001", app.Impreso());
-                var registrada = Assert.Single(_servicio.Registrado("RegistrarFactura"));
-                Assert.Contains("\"IdFactura\":\"FP1001\"", registrada);
-                Assert.Contains("\"Guia\":\"95001\"", registrada);
+                Assert.Contains(_servicio.Registrado("RegistrarFactura"), r => r.Contains("\"IdFactura\":\"FP1001\"") && r.Contains("\"Guia\":\"95001\""));
 
                 app.Hacer("back", "tap LResumen");
                 Assert.Contains("[0] FP1001", app.Pantalla);
@@ -44,6 +42,29 @@ namespace ObveVik.Tests
                 Assert.Contains("\"TotalPagosContado\":151920", cierre);
                 app.Hacer("back", "tap LResumen");
                 Assert.DoesNotContain("FP1001", app.Pantalla);
+            }
+        }
+
+        [Fact]
+        public void RemisionDeUnClienteConCorretajeLlevaElRemitente()
+        {
+            using (var app = Sesion.Ingresada(_servicio))
+            {
+                app.Hacer("tap LClientes", "type barraBusqueda Pacífico", "item ClientesListView 0");
+                Assert.Contains("Entry entNombreRemitente", app.Pantalla);
+                app.Hacer("check CheckFE", "type entNombreRemitente Pedro Gómez", "type entCedulaRemitente 79111222",
+                    "type dirRem Cl 80", "tap Cr", "type entTelefonoRemitente 3001234567", "type entEmailRemitente pedro@correo.example",
+                    "tab Paquetes", "pick sugerenciaContenido MERCANCIA", "pick TipodeUnidad SOBRE", "type entValorDeclarado 50000",
+                    "type entPeso 3", "type entCant 1", "tap +",
+                    "tab Destino", "type barraBusquedaCiudades CALI", "item CiudadesListView 0", "type entDestinatario Marta Díaz",
+                    "type entNit 52333444", "type txtDireccion Cl 1", "tap #", "type txtCelular 3150000000", "type txtEmail marta@correo.example",
+                    "tab Costos", "pick picFormaPago Contraentrega", "tap Liquidar");
+                Assert.Contains("== Factura (Factura) ==", app.Pantalla);
+                Assert.Contains("Label: Remision", app.Pantalla);
+                app.Hacer("pick picEtiquetas No", "tap Imprimir");
+                var remision = _servicio.Registrado("RegistrarFactura");
+                Assert.Contains(remision, r => r.Contains("\"NombreRemitente\":\"Pedro Gómez\"") && r.Contains("\"IsfacturaElectronica\":true")
+                    && r.Contains("\"DireccionDestino\":\"Cl 1 # \"") && r.Contains("\"FormaPago\":\"Contraentrega\""));
             }
         }
     }

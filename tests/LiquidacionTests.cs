@@ -109,8 +109,12 @@ namespace ObveVik.Tests
         {
             _app.NuevaLiquidacion("1003");
             _app.Destino("05001");
+            Assert.StartsWith("Para esta cuenta se maneja un rango entre 6kg", _app.Paquetes(1, 10, 10, 10, 12).Error);
+            _app.NuevaLiquidacion("1003");
+            _app.Destino("05001");
             _app.Paquetes(3, 10, 10, 10, 2);
             Assert.Single(_app.Modelo.LosPaquetes.PaquetesRecogidos);
+            Assert.Equal(6, _app.Modelo.LosPaquetes.PesoTotal);   // el peso mínimo por guía
         }
     }
 }
