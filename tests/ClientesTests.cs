@@ -59,8 +59,9 @@ namespace ObveVik.Tests
         public void SinConexionElClienteQuedaEnColaYSeEnviaDesdeElCierre()
         {
             var dispositivo = Sesion.Terminal();
+            int puerto;
             using (var servicio = new ServicioWeb())
-            using (Sesion.Ingresada(servicio, dispositivo: dispositivo)) { }
+            using (Sesion.Ingresada(servicio, dispositivo: dispositivo)) puerto = servicio.Puerto;
             using (var app = new Sesion(dispositivo))
             {
                 app.Hacer("type txtUsuario operador", "type txtClave 1234", "tap Ingresar", "tap LClientes", "tap Nuevo Cliente",
@@ -68,6 +69,12 @@ namespace ObveVik.Tests
                     "type entContacto Luis", "type entDireccion Cr 5 # 6-7", "type entCelular 3001112233", "tap Guardar", "back", "tap LCierre");
                 Assert.Contains("Label: Transacciones Pendientes: 1", app.Pantalla);
                 Assert.Contains("ObveVik.Clientes", app.Pantalla);
+                using (var servicio = new ServicioWeb(puerto))
+                {
+                    app.Hacer("tap Enviar pendientes");
+                    Assert.Contains("Label: Transacciones Pendientes: 0", app.Pantalla);
+                    Assert.Contains("\"Identificacion\":\"1015000222\"", Assert.Single(servicio.Registrado("RegistrarCliente")));
+                }
             }
         }
 

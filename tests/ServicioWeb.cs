@@ -15,15 +15,23 @@ namespace ObveVik.Tests
     {
         readonly Process _proceso;
         public string Url { get; }
+        public int Puerto { get; }
         public string Registros { get; }
 
-        public ServicioWeb()
+        /// <summary>El servicio en el puerto dado, o en uno libre.</summary>
+        public ServicioWeb() : this(0) { }
+
+        internal ServicioWeb(int puerto)
         {
             var carpeta = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "WebServiceMovilFP", "Debug", "net48"));
-            var escucha = new TcpListener(IPAddress.Loopback, 0);
-            escucha.Start();
-            var puerto = ((IPEndPoint)escucha.LocalEndpoint).Port;
-            escucha.Stop();
+            if (puerto == 0)
+            {
+                var escucha = new TcpListener(IPAddress.Loopback, 0);
+                escucha.Start();
+                puerto = ((IPEndPoint)escucha.LocalEndpoint).Port;
+                escucha.Stop();
+            }
+            Puerto = puerto;
             Registros = Sesion.NuevoDispositivo();
             Url = "http://127.0.0.1:" + puerto + "/WebServiceMovilFP.asmx";
             _proceso = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(carpeta, "WebServiceMovilFP.exe")}\" {puerto} \"{Path.Combine(carpeta, "datos.json")}\" \"{Registros}\"")
@@ -45,7 +53,7 @@ namespace ObveVik.Tests
 
         public void Dispose()
         {
-            if (!_proceso.HasExited) _proceso.Kill();
+            if (!_proceso.HasExited) { _proceso.Kill(); _proceso.WaitForExit(); }
         }
     }
 }
