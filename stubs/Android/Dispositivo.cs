@@ -45,7 +45,6 @@ namespace Android
             public const string BluetoothScan = "android.permission.BLUETOOTH_SCAN";
             public const string BluetoothConnect = "android.permission.BLUETOOTH_CONNECT";
             public const string BluetoothAdvertise = "android.permission.BLUETOOTH_ADVERTISE";
-            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
         }
     }
 }

@@ -43,19 +43,16 @@ namespace Android.Bluetooth
     {
         readonly BluetoothDevice _dispositivo;
         internal BluetoothSocket(BluetoothDevice dispositivo) { _dispositivo = dispositivo; }
-        public bool IsConnected { get; private set; }
         public Stream OutputStream { get; private set; }
 
         public void Connect()
         {
             OutputStream = new FileStream(Dispositivo.Archivo("impresoras", _dispositivo.Name + ".txt"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite, 1);
-            IsConnected = true;
         }
 
         public void Dispose()
         {
             OutputStream?.Dispose();
-            IsConnected = false;
         }
     }
 }

@@ -74,8 +74,7 @@ namespace Xamarin.Forms.Platform.Android
                     else throw new InvalidOperationException(objetivo + " no recibe texto");
                     break;
                 case "enter":
-                    var c = Buscar<View>(resto, v => v is Entry en ? en.Placeholder : null);
-                    if (c is Entry en2) en2.Completar(); else if (c is SearchBar sb2) sb2.Buscar();
+                    Buscar<Entry>(resto, v => ((Entry)v).Placeholder).Completar();
                     break;
                 case "tap":
                     var t = Buscar<View>(resto, v => v is Button b ? b.Text : v is Label l ? l.Text?.Trim() : null);

@@ -62,7 +62,6 @@ namespace Xamarin.Forms
         internal Dictionary<string, object> AmbitoNombres;
 
         public string StyleId { get; set; }
-        public string AutomationId { get; set; }
 
         public Element Parent
         {
@@ -72,11 +71,8 @@ namespace Xamarin.Forms
                 _padre = value;
                 if (value != null && !ContextoPropio) FijarContexto(value.BindingContext);
                 ResolverDinamicos();
-                OnParentSet();
             }
         }
-
-        protected virtual void OnParentSet() { }
 
         public ResourceDictionary Resources
         {
@@ -172,7 +168,6 @@ namespace Xamarin.Forms
         public event EventHandler Tapped;
         public ICommand Command { get; set; }
         public object CommandParameter { get; set; }
-        public int NumberOfTapsRequired { get; set; } = 1;
 
         internal void Tocar(View vista)
         {
@@ -202,11 +197,8 @@ namespace Xamarin.Forms
         public double HeightRequest { get => (double)GetValue(HeightRequestProperty); set => SetValue(HeightRequestProperty, value); }
         public double WidthRequest { get => (double)GetValue(WidthRequestProperty); set => SetValue(WidthRequestProperty, value); }
         public double MinimumHeightRequest { get; set; }
-        public double MinimumWidthRequest { get; set; }
         public bool InputTransparent { get; set; }
         public double Scale { get; set; } = 1;
-        public double TranslationX { get; set; }
-        public double TranslationY { get; set; }
         public IList<Behavior> Behaviors => _comportamientos ?? (_comportamientos = new ListaComportamientos(this));
 
         public bool IsFocused { get; private set; }
@@ -248,20 +240,17 @@ namespace Xamarin.Forms
 
     public static class ViewExtensions
     {
-        public static Task<bool> FadeTo(this VisualElement view, double opacity, uint length = 250, Easing easing = null)
+        public static Task<bool> FadeTo(this VisualElement view, double opacity, uint length = 250)
         {
             view.Opacity = opacity;
             return Task.FromResult(true);
         }
     }
 
-    public class Easing { }
-
     public abstract class Layout : View
     {
         public static readonly BindableProperty PaddingProperty = BindableProperty.Create("Padding", typeof(Thickness), typeof(Layout));
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
-        public bool IsClippedToBounds { get; set; }
     }
 
     public abstract class Layout<T> : Layout where T : View
@@ -292,13 +281,10 @@ namespace Xamarin.Forms
         public static void SetColumn(BindableObject b, int value) => b.SetValue(ColumnProperty, value);
         public static void SetRowSpan(BindableObject b, int value) => b.SetValue(RowSpanProperty, value);
         public static void SetColumnSpan(BindableObject b, int value) => b.SetValue(ColumnSpanProperty, value);
-        public static int GetRow(BindableObject b) => (int)b.GetValue(RowProperty);
-        public static int GetColumn(BindableObject b) => (int)b.GetValue(ColumnProperty);
 
         public RowDefinitionCollection RowDefinitions { get; set; } = new RowDefinitionCollection();
         public ColumnDefinitionCollection ColumnDefinitions { get; set; } = new ColumnDefinitionCollection();
         public double RowSpacing { get; set; } = 6;
-        public double ColumnSpacing { get; set; } = 6;
 
         GridChildren _hijosGrid;
         public new GridChildren Children => _hijosGrid ?? (_hijosGrid = new GridChildren(this));
@@ -357,7 +343,6 @@ namespace Xamarin.Forms
         public FontAttributes FontAttributes { get; set; }
         public TextAlignment HorizontalTextAlignment { get; set; }
         public TextAlignment VerticalTextAlignment { get; set; }
-        public LineBreakMode LineBreakMode { get; set; }
     }
 
     public class Entry : View
@@ -372,7 +357,6 @@ namespace Xamarin.Forms
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
         public Color PlaceholderColor { get; set; }
         public bool IsPassword { get; set; }
-        public bool IsReadOnly { get; set; }
         public Keyboard Keyboard { get; set; } = Keyboard.Default;
         public int MaxLength { get; set; } = int.MaxValue;
         public int CursorPosition { get; set; }
@@ -396,10 +380,7 @@ namespace Xamarin.Forms
         public string Placeholder { get; set; }
         public Color PlaceholderColor { get; set; }
         public double FontSize { get; set; } = 14;
-        public Color CancelButtonColor { get; set; }
         public event EventHandler<TextChangedEventArgs> TextChanged;
-        public event EventHandler SearchButtonPressed;
-        internal void Buscar() => SearchButtonPressed?.Invoke(this, EventArgs.Empty);
     }
 
     public class Button : View
@@ -415,12 +396,9 @@ namespace Xamarin.Forms
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public double FontSize { get; set; } = 14;
         public FontAttributes FontAttributes { get; set; }
-        public int BorderRadius { get; set; }
         public int CornerRadius { get; set; }
-        public double BorderWidth { get; set; }
         public Color BorderColor { get; set; }
         public Thickness Padding { get; set; }
-        public ImageSource ImageSource { get; set; }
         public event EventHandler Clicked;
 
         void CambioComando(ICommand anterior, ICommand nuevo)
@@ -474,7 +452,6 @@ namespace Xamarin.Forms
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public Color TitleColor { get; set; }
         public double FontSize { get; set; } = 14;
         public IList<string> Items { get; } = new List<string>();
         public event EventHandler SelectedIndexChanged;
@@ -509,25 +486,19 @@ namespace Xamarin.Forms
         public object CreateContent() => _crear();
     }
 
-    public abstract class Cell : Element
-    {
-        public event EventHandler Tapped;
-        internal abstract View Vista { get; }
-    }
+    public abstract class Cell : Element { }
 
     public class ViewCell : Cell
     {
         View _vista;
         public View View { get => _vista; set { _vista = value; if (value != null) value.Parent = this; } }
-        internal override View Vista => _vista;
         internal override IEnumerable<Element> Hijos { get { if (_vista != null) yield return _vista; } }
     }
 
     public class ListView : View
     {
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create("ItemsSource", typeof(IEnumerable), typeof(ListView));
-        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create("SelectedItem", typeof(object), typeof(ListView), null, BindingMode.TwoWay,
-            (b, o, n) => ((ListView)b).ItemSelected?.Invoke(b, new SelectedItemChangedEventArgs(n)));
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create("SelectedItem", typeof(object), typeof(ListView), null, BindingMode.TwoWay);
 
         readonly Dictionary<object, Cell> _celdas = new Dictionary<object, Cell>();
         View _encabezado;
@@ -536,13 +507,10 @@ namespace Xamarin.Forms
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public DataTemplate ItemTemplate { get; set; }
         public int RowHeight { get; set; } = -1;
-        public bool HasUnevenRows { get; set; }
-        public Color SeparatorColor { get; set; }
         public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
         public object Header { get => _encabezado; set { _encabezado = value as View; if (_encabezado != null) _encabezado.Parent = this; } }
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
-        public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
 
         internal override IEnumerable<Element> Hijos { get { if (_encabezado != null) yield return _encabezado; } }
 

@@ -179,11 +179,7 @@ namespace Xamarin.Forms
         object _contexto;
         internal bool ContextoPropio;
 
-        public static readonly BindableProperty BindingContextProperty =
-            BindableProperty.Create("BindingContext", typeof(object), typeof(BindableObject));
-
         public event PropertyChangedEventHandler PropertyChanged;
-        public event EventHandler BindingContextChanged;
 
         public object BindingContext
         {
@@ -197,7 +193,6 @@ namespace Xamarin.Forms
             _contexto = contexto;
             foreach (var e in new List<EnlaceActivo>(_enlaces.Values)) e.Conectar(contexto);
             OnBindingContextChanged();
-            BindingContextChanged?.Invoke(this, EventArgs.Empty);
             OnPropertyChanged("BindingContext");
         }
 
@@ -227,13 +222,10 @@ namespace Xamarin.Forms
             var anterior = GetValue(property);
             _valores[property] = value;
             if (Equals(anterior, value)) return;
-            OnPropertyChanging(property.PropertyName);
             property.AlCambiar?.Invoke(this, anterior, value);
             OnPropertyChanged(property.PropertyName);
             if (haciaFuente && _enlaces.TryGetValue(property, out var e)) e.ActualizarFuente(value);
         }
-
-        public void ClearValue(BindableProperty property) => _valores.Remove(property);
 
         public void SetBinding(BindableProperty targetProperty, BindingBase binding)
         {
@@ -248,8 +240,6 @@ namespace Xamarin.Forms
             if (_enlaces.TryGetValue(property, out var e)) { e.Desconectar(); _enlaces.Remove(property); }
         }
 
-
-        protected virtual void OnPropertyChanging(string propertyName = null) { }
 
         protected virtual void OnPropertyChanged(string propertyName = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -32,12 +32,10 @@ namespace Xamarin.Forms
 
     public interface INavigation
     {
-        IReadOnlyList<Page> NavigationStack { get; }
         Task PushAsync(Page page);
         Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
-        Task PopToRootAsync();
     }
 
     public class Page : VisualElement
@@ -45,9 +43,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(Page));
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public Thickness Padding { get; set; }
-        public bool IsBusy { get; set; }
-        public event EventHandler Appearing;
-        public event EventHandler Disappearing;
         internal bool Visible;
 
         public INavigation Navigation
@@ -93,7 +88,6 @@ namespace Xamarin.Forms
             if (Visible) return;
             Visible = true;
             OnAppearing();
-            Appearing?.Invoke(this, EventArgs.Empty);
         }
 
         internal virtual void Desaparecer()
@@ -101,7 +95,6 @@ namespace Xamarin.Forms
             if (!Visible) return;
             Visible = false;
             OnDisappearing();
-            Disappearing?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>La página que el usuario ve dentro de ésta.</summary>
@@ -118,23 +111,14 @@ namespace Xamarin.Forms
     public class NavigationPage : Page, INavigation
     {
         public static readonly BindableProperty HasNavigationBarProperty = BindableProperty.CreateAttached("HasNavigationBar", typeof(bool), typeof(NavigationPage), true);
-        public static readonly BindableProperty HasBackButtonProperty = BindableProperty.CreateAttached("HasBackButton", typeof(bool), typeof(NavigationPage), true);
         readonly List<Page> _pila = new List<Page>();
 
         public NavigationPage() { }
         public NavigationPage(Page root) { Empujar(root); }
 
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
-        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
-        public static void SetHasBackButton(BindableObject page, bool value) => page.SetValue(HasBackButtonProperty, value);
 
-        public Color BarBackgroundColor { get; set; }
-        public Color BarTextColor { get; set; }
         public Page CurrentPage => _pila.LastOrDefault();
-        public Page RootPage => _pila.FirstOrDefault();
-        public IReadOnlyList<Page> NavigationStack => _pila.ToList();
-        public event EventHandler<NavigationEventArgs> Pushed;
-        public event EventHandler<NavigationEventArgs> Popped;
 
         /// <summary>Avisa a la plataforma (el renderer) de cada cambio de página.</summary>
         internal event EventHandler Navego;
@@ -161,7 +145,6 @@ namespace Xamarin.Forms
             if (Visible) anterior?.Desaparecer();
             Empujar(page);
             if (Visible) page.Aparecer();
-            Pushed?.Invoke(this, new NavigationEventArgs(page));
             Navego?.Invoke(this, EventArgs.Empty);
         });
 
@@ -177,15 +160,9 @@ namespace Xamarin.Forms
                 if (Visible) sacada.Desaparecer();
                 _pila.RemoveAt(_pila.Count - 1);
                 if (Visible) CurrentPage.Aparecer();
-                Popped?.Invoke(this, new NavigationEventArgs(sacada));
                 Navego?.Invoke(this, EventArgs.Empty);
             });
             return sacada;
-        }
-
-        public async Task PopToRootAsync()
-        {
-            while (_pila.Count > 1) await PopAsync();
         }
 
         protected override bool OnBackButtonPressed()
@@ -199,19 +176,12 @@ namespace Xamarin.Forms
         internal override void Desaparecer() { CurrentPage?.Desaparecer(); base.Desaparecer(); }
     }
 
-    public class NavigationEventArgs : EventArgs
-    {
-        public NavigationEventArgs(Page page) { Page = page; }
-        public Page Page { get; }
-    }
-
     public abstract class MultiPage<T> : Page where T : Page
     {
         readonly ElementCollection<T> _hijos;
         T _actual;
         protected MultiPage() { _hijos = new ElementCollection<T>(this); }
         public IList<T> Children => _hijos;
-        public event EventHandler CurrentPageChanged;
 
         public T CurrentPage
         {
@@ -223,25 +193,16 @@ namespace Xamarin.Forms
                 if (Visible) anterior?.Desaparecer();
                 _actual = value;
                 if (Visible) value?.Aparecer();
-                OnCurrentPageChanged();
-                CurrentPageChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
-        protected virtual void OnCurrentPageChanged() { }
         internal override IEnumerable<Element> Hijos => _hijos.ToList();
         internal override Page PaginaVisible => this;
         internal override void Aparecer() { base.Aparecer(); CurrentPage?.Aparecer(); }
         internal override void Desaparecer() { CurrentPage?.Desaparecer(); base.Desaparecer(); }
     }
 
-    public class TabbedPage : MultiPage<Page>
-    {
-        public Color BarBackgroundColor { get; set; }
-        public Color BarTextColor { get; set; }
-        public Color SelectedTabColor { get; set; }
-        public Color UnselectedTabColor { get; set; }
-    }
+    public class TabbedPage : MultiPage<Page> { }
 
     public class Application : Element
     {
@@ -261,9 +222,6 @@ namespace Xamarin.Forms
 
         internal override IEnumerable<Element> Hijos { get { if (_principal != null) yield return _principal; } }
 
-        protected virtual void OnStart() { }
-        protected virtual void OnSleep() { }
-        protected virtual void OnResume() { }
-        internal void Iniciar() { OnStart(); _principal?.Aparecer(); }
+        internal void Iniciar() => _principal?.Aparecer();
     }
 }

@@ -98,12 +98,6 @@ namespace Xamarin.Forms
         public object Item { get; }
     }
 
-    public class SelectedItemChangedEventArgs : EventArgs
-    {
-        public SelectedItemChangedEventArgs(object selectedItem) { SelectedItem = selectedItem; }
-        public object SelectedItem { get; }
-    }
-
     public class FocusEventArgs : EventArgs
     {
         public FocusEventArgs(VisualElement visualElement, bool isFocused) { VisualElement = visualElement; IsFocused = isFocused; }
@@ -114,12 +108,6 @@ namespace Xamarin.Forms
     public class BackButtonPressedEventArgs : EventArgs
     {
         public bool Handled { get; set; }
-    }
-
-    public class ToggledEventArgs : EventArgs
-    {
-        public ToggledEventArgs(bool value) { Value = value; }
-        public bool Value { get; }
     }
 }
 

@@ -15,8 +15,6 @@ namespace Xamarin.Forms
         public double A { get; }
         readonly bool EsDefault;
 
-        public static Color FromRgb(int r, int g, int b) => new Color(r / 255.0, g / 255.0, b / 255.0);
-
         public static Color FromHex(string hex)
         {
             hex = hex.Trim().TrimStart('#');
@@ -27,17 +25,12 @@ namespace Xamarin.Forms
         }
 
         public static readonly Color Default = new Color(true);
-        public static readonly Color Transparent = new Color(1, 1, 1, 0);
         public static readonly Color White = new Color(1, 1, 1);
         public static readonly Color Black = new Color(0, 0, 0);
         public static readonly Color Red = new Color(1, 0, 0);
-        public static readonly Color Green = new Color(0, 0.5, 0);
-        public static readonly Color Blue = new Color(0, 0, 1);
         public static readonly Color Gray = FromHex("808080");
         public static readonly Color LightBlue = FromHex("ADD8E6");
         public static readonly Color Gainsboro = FromHex("DCDCDC");
-        public static readonly Color Yellow = new Color(1, 1, 0);
-        public static readonly Color Orange = FromHex("FFA500");
 
         public override string ToString() => EsDefault ? "Default" : string.Format(CultureInfo.InvariantCulture, "#{0:X2}{1:X2}{2:X2}{3:X2}",
             (int)(A * 255), (int)(R * 255), (int)(G * 255), (int)(B * 255));
@@ -93,7 +86,6 @@ namespace Xamarin.Forms
     public enum ScrollOrientation { Vertical, Horizontal, Both }
     public enum ScrollBarVisibility { Default, Always, Never }
     public enum Aspect { AspectFit, AspectFill, Fill }
-    public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
 
     public class Keyboard
     {
@@ -102,9 +94,6 @@ namespace Xamarin.Forms
         public static readonly Keyboard Default = new Keyboard("Default");
         public static readonly Keyboard Numeric = new Keyboard("Numeric");
         public static readonly Keyboard Email = new Keyboard("Email");
-        public static readonly Keyboard Text = new Keyboard("Text");
-        public static readonly Keyboard Telephone = new Keyboard("Telephone");
-        public static readonly Keyboard Plain = new Keyboard("Plain");
         public override string ToString() => _nombre;
     }
 
