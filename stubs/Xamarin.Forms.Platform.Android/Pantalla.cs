@@ -34,10 +34,11 @@ namespace Xamarin.Forms.Platform.Android
             while (quieto < 5 && DateTime.Now < limite)
             {
                 Thread.Sleep(20);
-                bool hayAlerta; lock (Alerta.Abiertas) hayAlerta = Alerta.Abiertas.Count > 0;
-                quieto = _hilo.ColaVacia && (_hilo.EnCurso == 0 || hayAlerta) ? quieto + 1 : 0;
+                quieto = _hilo.ColaVacia && (_hilo.EnCurso == 0 || HayAlerta) ? quieto + 1 : 0;
             }
         }
+
+        static bool HayAlerta { get { lock (Alerta.Abiertas) return Alerta.Abiertas.Count > 0; } }
 
         /// <summary>Ejecuta un comando del usuario y devuelve la pantalla resultante.</summary>
         public string Ejecutar(string linea)
@@ -61,8 +62,7 @@ namespace Xamarin.Forms.Platform.Android
             string objetivo = resto, texto = "";
             var espacio = resto.IndexOf(' ');
             if (espacio > 0) { objetivo = resto.Substring(0, espacio); texto = resto.Substring(espacio + 1); }
-            bool hayAlerta; lock (Alerta.Abiertas) hayAlerta = Alerta.Abiertas.Count > 0;
-            if (hayAlerta && orden != "answer" && orden != "quit") throw new InvalidOperationException("hay una alerta abierta: responda con answer");
+            if (HayAlerta && orden != "answer" && orden != "quit") throw new InvalidOperationException("hay una alerta abierta: responda con answer");
             if (orden != "type" && orden != "enter" && orden != "item" && orden != "answer") VisualElement.ConFoco?.Unfocus();
             switch (orden)
             {
