@@ -11,9 +11,16 @@ namespace ObveVik.Tests
         [Fact]
         public void LiquidaImprimeEnviaResumeYCierraElDia()
         {
-            using (var app = Sesion.Ingresada(_servicio))
+            var dispositivo = Sesion.Terminal();
+            using (var app = Sesion.Ingresada(_servicio, dispositivo: dispositivo))
+                app.Hacer("tap LTools", "pick picImpresoras ZEBRA-01", "check chkTSC", "tap Configurar impresora");
+            // La impresora configurada se recuerda al arrancar de nuevo.
+            using (var app = new Sesion(dispositivo))
             {
-                Pasos.ConfigurarImpresora(app);
+                app.Hacer("type txtUsuario operador", "type txtClave 1234", "tap Ingresar", "tap LTools");
+                Assert.Contains("Label: Impresora: ZEBRA-01", app.Pantalla);
+                Assert.Contains("CheckBox chkTSC: [x]", app.Pantalla);
+                app.Hacer("back");
                 var factura = Pasos.Liquidar(app);
                 Assert.Contains("== Factura (Factura) ==", factura);
                 Assert.Contains("Factura No. FP1001", factura);
@@ -23,6 +30,7 @@ namespace ObveVik.Tests
                 Assert.Contains("== Clientes (ClientesView) ==", app.Pantalla);
                 Assert.Contains("Factura No. FP1001", app.Impreso());
                 Assert.Matches("95001", app.Impreso());
+                Assert.Contains("FEED 40", app.Impreso());
                 Assert.Contains(_servicio.Registrado("RegistrarFactura"), r => r.Contains("\"IdFactura\":\"FP1001\"") && r.Contains("\"Guia\":\"95001\""));
 
                 app.Hacer("back", "tap LResumen");
@@ -42,6 +50,13 @@ namespace ObveVik.Tests
                 Assert.Contains("\"TotalPagosContado\":151920", cierre);
                 app.Hacer("back", "tap LResumen");
                 Assert.DoesNotContain("FP1001", app.Pantalla);
+            }
+            // Otro teléfono de la misma terminal descarga la numeración que sigue a la factura registrada.
+            using (var app = Sesion.Ingresada(_servicio))
+            {
+                Assert.Contains("Factura No. FP1002", Pasos.Liquidar(app));
+                app.Hacer("pick picEtiquetas No", "tap Imprimir");
+                Assert.Contains(_servicio.Registrado("RegistrarFactura"), r => r.Contains("\"IdFactura\":\"FP1002\"") && r.Contains("\"Guia\":\"95002\""));
             }
         }
 

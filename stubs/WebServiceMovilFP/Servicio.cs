@@ -1,6 +1,6 @@
 // Stand-in for the WebServiceMovilFP.asmx operations: each call is checked against its users, the Solicitar*
 // operations answer from the data file, GetGeoreferenciacion computes the location, and the Registrar* operations
-// check and record what they receive (registros/<operación>.jsonl).
+// check and record what they receive (registros/<operación>.jsonl); a registered invoice uses up its number and guía.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -159,6 +159,11 @@ namespace WebServiceMovilFP
             else
             {
                 _facturas.Add(f);
+                int factura = 0;
+                var resolucion = _datos.Resoluciones.FirstOrDefault(r => r.Terminal == terminal && f.IdFactura.StartsWith(r.Prefijo ?? "")
+                    && int.TryParse(f.IdFactura.Substring((r.Prefijo ?? "").Length), out factura));
+                if (resolucion != null) resolucion.NumeroFacturaProxima = Math.Max(resolucion.NumeroFacturaProxima, factura + 1);
+                guia.NumeroGuiaProxima = Math.Max(guia.NumeroGuiaProxima, numero + 1);
                 Registrar("RegistrarFactura", f);
                 l.Error = new EError { Codigo = 1, Descripcion = "Factura " + f.IdFactura + " registrada.", FacturaId = _facturas.Count };
             }

@@ -16,6 +16,7 @@ namespace ObveVik
         {
             InitializeComponent();
             ModeloBlu = new MainModelo();
+            ModeloBlu.Impresor.ConfiguracionExistente();
             MainPage = new CustomNavigationPage(Login.Instancia);
         }
     }
