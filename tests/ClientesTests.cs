@@ -42,7 +42,10 @@ namespace ObveVik.Tests
                 Assert.Contains("== Clientes (ClientesView) ==", app.Pantalla);
                 Assert.Contains("TOAST: Cliente creado correctamente.", app.Pantalla);
                 Assert.Contains("Ferretería Norte", app.Pantalla);
-                Assert.Contains("\"Identificacion\":\"1015000111\"", Assert.Single(_servicio.Registrado("RegistrarCliente")));
+                // El teléfono va como lo deja el límite de 7 caracteres de la pantalla.
+                var registrado = Assert.Single(_servicio.Registrado("RegistrarCliente"));
+                Assert.Contains("\"Identificacion\":\"1015000111\"", registrado);
+                Assert.Contains("\"Telefono\":\"6044440\"", registrado);
 
                 app.Hacer("back", "tap LSincro", "tap Sincronizar todo");
                 foreach (var tabla in new[] { "Acuerdos", "Ciudades", "Clientes", "Descuentos", "OrigenDestino", "Tablas", "ResolucionFactura", "Destinatarios", "NumerosGuia" })

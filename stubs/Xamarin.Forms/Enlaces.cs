@@ -222,9 +222,9 @@ namespace Xamarin.Forms
             var anterior = GetValue(property);
             _valores[property] = value;
             if (Equals(anterior, value)) return;
+            if (haciaFuente && _enlaces.TryGetValue(property, out var e)) e.ActualizarFuente(value);
             property.AlCambiar?.Invoke(this, anterior, value);
             OnPropertyChanged(property.PropertyName);
-            if (haciaFuente && _enlaces.TryGetValue(property, out var e)) e.ActualizarFuente(value);
         }
 
         public void SetBinding(BindableProperty targetProperty, BindingBase binding)
