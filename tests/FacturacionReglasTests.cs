@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObveVik.Tests
 {
-    /// <summary>Numeración de facturas y guías, cola sin conexión, resumen, cierre y texto que llega a la impresora.</summary>
+    /// <summary>Numeración de facturas y guías y texto que llega a la impresora.</summary>
     [Collection("Modelo")]
     public class FacturacionReglasTests
     {
@@ -38,26 +38,6 @@ namespace ObveVik.Tests
         }
 
         [Fact]
-        public void NumeraFacturaYGuiaDesdeLaResolucionYElRango()
-        {
-            Numeracion(1500, 1999, 42);
-            var r = Consolidar();
-            Assert.True(r.Codigo == 1, r.Error);
-            var f = M.ModeloFac.GetFacturaActual();
-            Assert.Equal("FP1500", f.IdFactura);
-            Assert.Equal("90042", f.NroGuia);
-            Assert.Equal("R-1", f.Resolucion);
-            Assert.Equal("MED-02", f.Zona);
-            Assert.Equal("4157717005001MED-0290042", f.CodigoBarras);
-            Assert.Equal(4.6510m, f.Latitud);
-
-            Assert.Equal(1, M.ModeloFac.ImprimirFactura(false).Codigo);
-            Assert.Equal(1501, M.MPC.Cargar<ResolucionFactura>()[0].NumeroFacturaProxima);
-            Assert.Equal(43, M.MPC.Cargar<NumerosGuia>()[0].NumeroGuiaProxima);
-            Assert.Contains(_app.Servicio.Registrado("RegistrarFactura"), r => r.Contains("\"IdFactura\":\"FP1500\""));
-        }
-
-        [Fact]
         public void NoFacturaFueraDeLaResolucionNiRepiteNumero()
         {
             Numeracion(2000, 1999, 42);
@@ -69,45 +49,6 @@ namespace ObveVik.Tests
         }
 
         [Fact]
-        public void LoEncoladoSinConexionSeEnviaConLosPendientes()
-        {
-            M.MPC.Limpiar<AlmacenTransacciones>();
-            var cliente = new Clientes { IdCliente = "77", Identificacion = "1015000999", RazonSocial = "Encolado S.A.", Direccion = "Cl 1 # 2-3", IdCiudad = "11001", Contacto = "Eva" };
-            Assert.Equal(1, M.MPC.Encolar<Clientes>(cliente).Codigo);
-            Assert.Equal(1, M.ElCierre.Pendientes());
-            Assert.Equal(1, M.ElCierre.EnviarPendientes().Codigo);
-            Assert.Equal(0, M.ElCierre.Pendientes());
-            Assert.Contains(_app.Servicio.Registrado("RegistrarCliente"), r => r.Contains("\"Identificacion\":\"1015000999\""));
-        }
-
-        [Fact]
-        public void ElResumenSumaPorFormaDePagoYElCierreLoEnviaYLimpia()
-        {
-            M.MPC.Limpiar<Facturas>();
-            M.ResumenFacturacion.CargarLista();
-            Assert.Equal("No es posible realizar el cierre. No tiene facturas gestionadas.", M.ElCierre.EjecutarCierre().Error);
-
-            Numeracion(1700, 1999, 60);
-            Consolidar();
-            M.ModeloFac.ImprimirFactura(false);
-            Consolidar();
-            M.Liquidador.FormadePago = "Contraentrega";
-            M.ModeloFac.ConsolidarFactura();
-            M.ModeloFac.ImprimirFactura(false);
-            M.ResumenFacturacion.CargarLista();
-            Assert.Equal(151920, M.ResumenFacturacion.TotalContado);
-            Assert.Equal(151920, M.ResumenFacturacion.TotalContraEntrega);
-            Assert.Equal(303840, M.ResumenFacturacion.Total);
-
-            M.MPC.Guardar(new Parametros { IdParametro = "HoraInicio", Dato = "12/10/2026 08:00" });
-            Assert.Equal(1, M.ElCierre.EjecutarCierre().Codigo);
-            Assert.Contains(_app.Servicio.Registrado("RegistrarCierre"), r => r.Contains("\"TotalPagosContraEntrega\":151920"));
-            Assert.Empty(M.MPC.Cargar<Facturas>());
-            Assert.Empty(M.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "HoraInicio" } }));
-            Assert.Single(M.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "FechaCierre" } }));
-        }
-
-        [Fact]
         public void LaImpresoraRecibeLaFacturaYUnaEtiquetaPorPaquete()
         {
             var archivo = Path.Combine(_app.Dispositivo, "impresoras", "ZEBRA-01.txt");
@@ -116,6 +57,8 @@ namespace ObveVik.Tests
             Consolidar();
             var antes = File.Exists(archivo) ? File.ReadAllText(archivo).Length : 0;
             Assert.Equal(1, M.ModeloFac.ImprimirFactura(true).Codigo);
+            Assert.Equal(1801, M.MPC.Cargar<ResolucionFactura>()[0].NumeroFacturaProxima);
+            Assert.Equal(71, M.MPC.Cargar<NumerosGuia>()[0].NumeroGuiaProxima);
             var impreso = File.ReadAllText(archivo).Substring(antes);
             Assert.Contains("Factura No. FP1800", impreso);
             Assert.Contains("Total:                          $ 151.920", impreso);

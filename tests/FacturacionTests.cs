@@ -48,6 +48,10 @@ namespace ObveVik.Tests
                 app.Hacer("tap Cerrar", "answer Aceptar");
                 var cierre = Assert.Single(_servicio.Registrado("RegistrarCierre"));
                 Assert.Contains("\"TotalPagosContado\":151920", cierre);
+                // Sin facturas no hay cierre (los mensajes se ven desde que se envían los pendientes).
+                app.Hacer("tap Enviar pendientes", "tap Cerrar", "answer Aceptar");
+                Assert.Contains("Label: No es posible realizar el cierre. No tiene facturas gestionadas.", app.Pantalla);
+                Assert.Single(_servicio.Registrado("RegistrarCierre"));
                 app.Hacer("back", "tap LResumen");
                 Assert.DoesNotContain("FP1001", app.Pantalla);
             }
@@ -80,6 +84,8 @@ namespace ObveVik.Tests
                 var remision = _servicio.Registrado("RegistrarFactura");
                 Assert.Contains(remision, r => r.Contains("\"NombreRemitente\":\"Pedro Gómez\"") && r.Contains("\"IsfacturaElectronica\":true")
                     && r.Contains("\"DireccionDestino\":\"Cl 1 # \"") && r.Contains("\"FormaPago\":\"Contraentrega\""));
+                app.Hacer("back", "tap LResumen");
+                Assert.Contains("Label: Contraentrega: $16.000", app.Pantalla);
             }
         }
     }

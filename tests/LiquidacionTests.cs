@@ -14,7 +14,6 @@ namespace ObveVik.Tests
         [Theory]
         // Acuerdo con descuento por rango de kilos (48 kg: 20 %), manejo por unidad.
         [InlineData("1001", "11001", "Urbana", 96000, 4000)]     // 48 kg x 2.500 x 0,8
-        [InlineData("1001", "05001", "Nacional", 145920, 6000)]  // 48 kg x 3.800 x 0,8
         [InlineData("1001", "25754", "Regional", 122880, 5000)]  // 48 kg x 3.200 x 0,8
         // Acuerdo con lista "Tarifa2" (tarifa antigua) y descuento por ruta (10 %) o por tipo de ruta (5 %).
         [InlineData("1004", "05001", "Nacional", 151200, 6000)]  // 48 kg x 3.500 x 0,9

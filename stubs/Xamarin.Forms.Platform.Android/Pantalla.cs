@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using XLabs.Forms.Controls;
@@ -142,7 +143,7 @@ namespace Xamarin.Forms.Platform.Android
         static T Buscar<T>(string nombre, Func<View, string> texto) where T : View
         {
             var visibles = Visibles(Contenido()).Select(x => x.Item1).OfType<T>().ToList();
-            return visibles.FirstOrDefault(v => v.StyleId == nombre) ?? visibles.FirstOrDefault(v => texto(v) == nombre)
+            return visibles.FirstOrDefault(v => NombreDe(v) == nombre) ?? visibles.FirstOrDefault(v => texto(v) == nombre)
                    ?? throw new InvalidOperationException("no hay en pantalla: " + nombre);
         }
 
@@ -189,7 +190,15 @@ namespace Xamarin.Forms.Platform.Android
             return sb.ToString();
         }
 
-        static string Nombre(Element e) => string.IsNullOrEmpty(e.StyleId) ? "" : " " + e.StyleId;
+        /// <summary>El x:Name del elemento o, en una página hecha por código, el campo de la página que lo guarda.</summary>
+        static string NombreDe(Element e)
+        {
+            if (!string.IsNullOrEmpty(e.StyleId)) return e.StyleId;
+            var pagina = Contenido();
+            return pagina.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(c => ReferenceEquals(c.GetValue(pagina), e))?.Name;
+        }
+
+        static string Nombre(Element e) => NombreDe(e) is string n ? " " + n : "";
 
         static string Linea(Element e)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Xamarin.Forms;
 
 namespace ObveVik
@@ -22,8 +21,6 @@ namespace ObveVik
             InitializeComponent();
             BindingContext = new RemitenteViewModel();
             CiudadesOrigenListView.ItemTemplate = new DataTemplate(typeof(CiudadesCell));
-            foreach (var campo in GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                if (campo.GetValue(this) is Element elemento) elemento.StyleId = campo.Name;
         }
 
         protected override void OnAppearing()

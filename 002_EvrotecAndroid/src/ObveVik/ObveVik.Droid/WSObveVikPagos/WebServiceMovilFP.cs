@@ -13,10 +13,6 @@ namespace ObveVik.Droid.WSObveVikPagos {
 
         private EEncabezado eEncabezadoValueField;
 
-        /// <remarks/>
-        public WebServiceMovilFP() {
-        }
-
         public EEncabezado EEncabezadoValue {
             get {
                 return this.eEncabezadoValueField;
@@ -150,421 +146,63 @@ namespace ObveVik.Droid.WSObveVikPagos {
         }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class ActualizarFechaHoraCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal ActualizarFechaHoraCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
+        internal ActualizarFechaHoraCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class AutenticarCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal AutenticarCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EUsuario usuario {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EUsuario)(this.results[1]));
-            }
-        }
+        internal AutenticarCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class GetGeoreferenciacionCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal GetGeoreferenciacionCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EUbicacion ubicacion {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EUbicacion)(this.results[1]));
-            }
-        }
+        internal GetGeoreferenciacionCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class RegistrarCierreCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal RegistrarCierreCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
+        internal RegistrarCierreCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class RegistrarClienteCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal RegistrarClienteCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
+        internal RegistrarClienteCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class RegistrarFacturaCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal RegistrarFacturaCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
+        internal RegistrarFacturaCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarAcuerdosCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarAcuerdosCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EAcuerdo[] acuerdos {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EAcuerdo[])(this.results[1]));
-            }
-        }
+        internal SolicitarAcuerdosCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarCiudadesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarCiudadesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public ECiudades[] ciudades {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((ECiudades[])(this.results[1]));
-            }
-        }
+        internal SolicitarCiudadesCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarClientesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarClientesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EClientes[] clientes {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EClientes[])(this.results[1]));
-            }
-        }
+        internal SolicitarClientesCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarConsecutivosGuiaCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarConsecutivosGuiaCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EManejoGuia guia {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EManejoGuia)(this.results[1]));
-            }
-        }
+        internal SolicitarConsecutivosGuiaCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarDescuentosCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarDescuentosCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EDescuentos[] descuentos {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EDescuentos[])(this.results[1]));
-            }
-        }
+        internal SolicitarDescuentosCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarDestinatariosCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarDestinatariosCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EDestinatario[] destinatarios {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EDestinatario[])(this.results[1]));
-            }
-        }
+        internal SolicitarDestinatariosCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarResolucionesFacturacionCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarResolucionesFacturacionCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public EManejoFactura[] resoluciones {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EManejoFactura[])(this.results[1]));
-            }
-        }
+        internal SolicitarResolucionesFacturacionCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarTablasCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarTablasCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public ETablas[] tablas {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((ETablas[])(this.results[1]));
-            }
-        }
+        internal SolicitarTablasCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.9221.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class SolicitarTarifasRutaCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        internal SolicitarTarifasRutaCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        /// <remarks/>
-        public EError Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((EError)(this.results[0]));
-            }
-        }
-
-        /// <remarks/>
-        public ETarifasRutas[] tarifas {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((ETarifasRutas[])(this.results[1]));
-            }
-        }
+        internal SolicitarTarifasRutaCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
     }
 }
