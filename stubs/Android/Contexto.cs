@@ -51,8 +51,8 @@ namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
     [Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024 }
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
-    [Flags] public enum PackageInfoFlags { None = 0 }
+    public enum ScreenOrientation { Portrait = 1 }
+    [Flags] public enum PackageInfoFlags { }
 
     public class PackageInfo
     {
@@ -87,8 +87,7 @@ namespace Android.App
 
     public class Window
     {
-        public Android.Graphics.Color StatusBarColor { get; private set; }
-        public void SetStatusBarColor(Android.Graphics.Color color) { StatusBarColor = color; }
+        public void SetStatusBarColor(Android.Graphics.Color color) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

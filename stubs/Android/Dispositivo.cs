@@ -53,7 +53,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { Lollipop = 21, M = 23, O = 26, P = 28, Q = 29, R = 30, S = 31 }
+    public enum BuildVersionCodes { Lollipop = 21, M = 23, O = 26, Q = 29, S = 31 }
 
     public static class Build
     {
@@ -68,12 +68,7 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int a, int r, int g, int b) { A = a; R = r; G = g; B = b; }
-        public int A { get; }
-        public int R { get; }
-        public int G { get; }
-        public int B { get; }
-        public static Color Argb(int alpha, int red, int green, int blue) => new Color(alpha, red, green, blue);
+        public static Color Argb(int alpha, int red, int green, int blue) => new Color();
     }
 }
 
@@ -81,7 +76,6 @@ namespace Java.Lang
 {
     public class Exception : System.Exception
     {
-        public Exception() { }
         public Exception(string message) : base(message) { }
     }
 
@@ -104,10 +98,8 @@ namespace Java.Util
 {
     public sealed class UUID
     {
-        readonly Guid _valor;
-        UUID(Guid valor) { _valor = valor; }
-        public static UUID FromString(string name) => new UUID(Guid.Parse(name));
-        public override string ToString() => _valor.ToString();
+        UUID() { }
+        public static UUID FromString(string name) => new UUID();
     }
 }
 

@@ -9,8 +9,7 @@ namespace Android.Views
 {
     public class View
     {
-        public View(Android.Content.Context context) { Context = context; }
-        public Android.Content.Context Context { get; }
+        public View(Android.Content.Context context) { }
         public int Id { get; set; }
     }
 

@@ -18,9 +18,7 @@ namespace Xamarin.Forms
         readonly Dictionary<string, object> _datos = new Dictionary<string, object>();
         public void Add(string key, object value) => _datos[key] = value;
         public void Add(Style implicitStyle) => _datos[implicitStyle.TargetType.FullName] = implicitStyle;
-        public bool ContainsKey(string key) => _datos.ContainsKey(key);
         public bool TryGetValue(string key, out object value) => _datos.TryGetValue(key, out value);
-        public object this[string key] { get => _datos[key]; set => _datos[key] = value; }
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => _datos.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -35,12 +33,10 @@ namespace Xamarin.Forms
     {
         public Style(Type targetType) { TargetType = targetType; }
         public Type TargetType { get; }
-        public Style BasedOn { get; set; }
         public IList<Setter> Setters { get; } = new List<Setter>();
 
         internal void Aplicar(BindableObject destino)
         {
-            BasedOn?.Aplicar(destino);
             foreach (var s in Setters) destino.FijarDeEstilo(s.Property, s.Value);
         }
     }
@@ -51,7 +47,6 @@ namespace Xamarin.Forms
         readonly Element _dueño;
         internal ElementCollection(Element dueño) { _dueño = dueño; }
         protected override void InsertItem(int index, T item) { base.InsertItem(index, item); item.Parent = _dueño; }
-        protected override void RemoveItem(int index) { this[index].Parent = null; base.RemoveItem(index); }
     }
 
     public abstract class Element : BindableObject
@@ -115,8 +110,6 @@ namespace Xamarin.Forms
             foreach (var h in Hijos.ToList()) h?.ResolverDinamicos();
         }
 
-        internal Element Raiz { get { var e = this; while (e.Parent != null) e = e.Parent; return e; } }
-
         /// <summary>Recorre el árbol en orden.</summary>
         internal IEnumerable<Element> Descendientes()
         {
@@ -142,7 +135,6 @@ namespace Xamarin.Forms
     public abstract class Behavior : BindableObject
     {
         internal abstract void Adjuntar(BindableObject b);
-        internal abstract void Separar(BindableObject b);
     }
 
     public abstract class Behavior<T> : Behavior where T : BindableObject
@@ -150,7 +142,6 @@ namespace Xamarin.Forms
         protected virtual void OnAttachedTo(T bindable) { }
         protected virtual void OnDetachingFrom(T bindable) { }
         internal override void Adjuntar(BindableObject b) => OnAttachedTo((T)b);
-        internal override void Separar(BindableObject b) => OnDetachingFrom((T)b);
     }
 
     sealed class ListaComportamientos : Collection<Behavior>
@@ -158,7 +149,6 @@ namespace Xamarin.Forms
         readonly BindableObject _dueño;
         public ListaComportamientos(BindableObject dueño) { _dueño = dueño; }
         protected override void InsertItem(int index, Behavior item) { base.InsertItem(index, item); item.Adjuntar(_dueño); }
-        protected override void RemoveItem(int index) { this[index].Separar(_dueño); base.RemoveItem(index); }
     }
 
     public interface IGestureRecognizer { }
@@ -166,14 +156,7 @@ namespace Xamarin.Forms
     public class TapGestureRecognizer : Element, IGestureRecognizer
     {
         public event EventHandler Tapped;
-        public ICommand Command { get; set; }
-        public object CommandParameter { get; set; }
-
-        internal void Tocar(View vista)
-        {
-            if (Command != null && Command.CanExecute(CommandParameter)) Command.Execute(CommandParameter);
-            Tapped?.Invoke(vista, EventArgs.Empty);
-        }
+        internal void Tocar(View vista) => Tapped?.Invoke(vista, EventArgs.Empty);
     }
 
     public class VisualElement : Element
@@ -213,7 +196,7 @@ namespace Xamarin.Forms
             ConFoco?.Unfocus();
             IsFocused = true;
             ConFoco = this;
-            Focused?.Invoke(this, new FocusEventArgs(this, true));
+            Focused?.Invoke(this, new FocusEventArgs());
             return true;
         }
 
@@ -222,7 +205,7 @@ namespace Xamarin.Forms
             if (!IsFocused) return;
             IsFocused = false;
             if (ConFoco == this) ConFoco = null;
-            Unfocused?.Invoke(this, new FocusEventArgs(this, false));
+            Unfocused?.Invoke(this, new FocusEventArgs());
         }
     }
 
@@ -289,7 +272,7 @@ namespace Xamarin.Forms
         GridChildren _hijosGrid;
         public new GridChildren Children => _hijosGrid ?? (_hijosGrid = new GridChildren(this));
 
-        public class GridChildren : IEnumerable<View>
+        public class GridChildren
         {
             readonly Grid _grid;
             internal GridChildren(Grid grid) { _grid = grid; }
@@ -299,10 +282,6 @@ namespace Xamarin.Forms
             {
                 SetColumn(view, left); SetRow(view, top); SetColumnSpan(view, right - left); SetRowSpan(view, bottom - top); Add(view);
             }
-            public int Count => _grid.HijosLayout.Count;
-            public void Clear() => _grid.HijosLayout.Clear();
-            public IEnumerator<View> GetEnumerator() => _grid.HijosLayout.GetEnumerator();
-            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }
     }
 
@@ -328,7 +307,6 @@ namespace Xamarin.Forms
     {
         public ScrollOrientation Orientation { get; set; }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
     }
 
     public class Label : View
@@ -348,7 +326,7 @@ namespace Xamarin.Forms
     public class Entry : View
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(Entry), null, BindingMode.TwoWay,
-            (b, o, n) => ((Entry)b).TextChanged?.Invoke(b, new TextChangedEventArgs((string)o, (string)n)));
+            (b, o, n) => ((Entry)b).TextChanged?.Invoke(b, new TextChangedEventArgs((string)n)));
         public static readonly BindableProperty TextColorProperty = BindableProperty.Create("TextColor", typeof(Color), typeof(Entry), Color.Default);
         public static readonly BindableProperty PlaceholderProperty = BindableProperty.Create("Placeholder", typeof(string), typeof(Entry));
 
@@ -357,11 +335,10 @@ namespace Xamarin.Forms
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
         public Color PlaceholderColor { get; set; }
         public bool IsPassword { get; set; }
-        public Keyboard Keyboard { get; set; } = Keyboard.Default;
+        public Keyboard Keyboard { get; set; }
         public int MaxLength { get; set; } = int.MaxValue;
         public int CursorPosition { get; set; }
         public double FontSize { get; set; } = 14;
-        public FontAttributes FontAttributes { get; set; }
         public TextAlignment HorizontalTextAlignment { get; set; }
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -372,14 +349,12 @@ namespace Xamarin.Forms
     public class SearchBar : View
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(SearchBar), null, BindingMode.TwoWay,
-            (b, o, n) => ((SearchBar)b).TextChanged?.Invoke(b, new TextChangedEventArgs((string)o, (string)n)));
+            (b, o, n) => ((SearchBar)b).TextChanged?.Invoke(b, new TextChangedEventArgs((string)n)));
         public static readonly BindableProperty TextColorProperty = BindableProperty.Create("TextColor", typeof(Color), typeof(SearchBar), Color.Default);
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public string Placeholder { get; set; }
-        public Color PlaceholderColor { get; set; }
-        public double FontSize { get; set; } = 14;
         public event EventHandler<TextChangedEventArgs> TextChanged;
     }
 
@@ -388,17 +363,12 @@ namespace Xamarin.Forms
         public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(Button));
         public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(Button),
             propertyChanged: (b, o, n) => ((Button)b).CambioComando((ICommand)o, (ICommand)n));
+        /// <summary>Lo fija el estilo buttonStyleBase de App.xaml.</summary>
         public static readonly BindableProperty TextColorProperty = BindableProperty.Create("TextColor", typeof(Color), typeof(Button), Color.Default);
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-        public object CommandParameter { get; set; }
-        public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public double FontSize { get; set; } = 14;
-        public FontAttributes FontAttributes { get; set; }
-        public int CornerRadius { get; set; }
-        public Color BorderColor { get; set; }
-        public Thickness Padding { get; set; }
         public event EventHandler Clicked;
 
         void CambioComando(ICommand anterior, ICommand nuevo)
@@ -411,12 +381,12 @@ namespace Xamarin.Forms
         void AvisoComando(object s, EventArgs e) => OnPropertyChanged("IsEnabled");
 
         /// <summary>Habilitado como lo ve el usuario: IsEnabled y CanExecute del comando.</summary>
-        internal bool Habilitado => IsEnabled && (Command == null || Command.CanExecute(CommandParameter));
+        internal bool Habilitado => IsEnabled && (Command == null || Command.CanExecute(null));
 
         public void SendClicked()
         {
             if (!Habilitado) return;
-            Command?.Execute(CommandParameter);
+            Command?.Execute(null);
             Clicked?.Invoke(this, EventArgs.Empty);
         }
     }
@@ -431,9 +401,9 @@ namespace Xamarin.Forms
     public class ActivityIndicator : View
     {
         public static readonly BindableProperty IsRunningProperty = BindableProperty.Create("IsRunning", typeof(bool), typeof(ActivityIndicator));
+        /// <summary>Lo fija el estilo LoadingDefault de App.xaml.</summary>
         public static readonly BindableProperty ColorProperty = BindableProperty.Create("Color", typeof(Color), typeof(ActivityIndicator), Color.Default);
         public bool IsRunning { get => (bool)GetValue(IsRunningProperty); set => SetValue(IsRunningProperty, value); }
-        public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
     }
 
     public class Picker : View
@@ -452,7 +422,6 @@ namespace Xamarin.Forms
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public double FontSize { get; set; } = 14;
         public IList<string> Items { get; } = new List<string>();
         public event EventHandler SelectedIndexChanged;
 
@@ -508,7 +477,6 @@ namespace Xamarin.Forms
         public DataTemplate ItemTemplate { get; set; }
         public int RowHeight { get; set; } = -1;
         public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
         public object Header { get => _encabezado; set { _encabezado = value as View; if (_encabezado != null) _encabezado.Parent = this; } }
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
 
@@ -541,7 +509,7 @@ namespace Xamarin.Forms
         internal void Tocar(object item)
         {
             SelectedItem = item;
-            ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, item));
+            ItemTapped?.Invoke(this, new ItemTappedEventArgs(item));
         }
     }
 }

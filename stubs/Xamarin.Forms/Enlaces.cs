@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace Xamarin.Forms
 {
-    public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource, OneTime }
+    public enum BindingMode { Default, TwoWay, OneWay }
 
     public delegate void BindingPropertyChangedDelegate(BindableObject bindable, object oldValue, object newValue);
 
@@ -15,7 +15,6 @@ namespace Xamarin.Forms
     {
         public string PropertyName { get; private set; }
         public Type ReturnType { get; private set; }
-        public Type DeclaringType { get; private set; }
         public object DefaultValue { get; private set; }
         public BindingMode DefaultBindingMode { get; private set; }
         internal BindingPropertyChangedDelegate AlCambiar;
@@ -24,7 +23,7 @@ namespace Xamarin.Forms
             BindingMode defaultBindingMode = BindingMode.OneWay, BindingPropertyChangedDelegate propertyChanged = null)
         {
             if (defaultValue == null && returnType.IsValueType) defaultValue = Activator.CreateInstance(returnType);
-            return new BindableProperty { PropertyName = propertyName, ReturnType = returnType, DeclaringType = declaringType,
+            return new BindableProperty { PropertyName = propertyName, ReturnType = returnType,
                 DefaultValue = defaultValue, DefaultBindingMode = defaultBindingMode, AlCambiar = propertyChanged };
         }
 
@@ -69,16 +68,13 @@ namespace Xamarin.Forms
     {
         public Binding() { }
 
-        public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null,
-            object converterParameter = null, string stringFormat = null, object source = null)
+        public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null)
         {
-            Path = path; Mode = mode; Converter = converter; ConverterParameter = converterParameter; StringFormat = stringFormat; Source = source;
+            Path = path; Mode = mode; Converter = converter; StringFormat = stringFormat;
         }
 
         public string Path { get; set; }
         public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
-        public object Source { get; set; }
     }
 
     /// <summary>Un enlace aplicado a una propiedad de un objeto: sigue a la fuente y, en TwoWay, la actualiza.</summary>
@@ -103,7 +99,7 @@ namespace Xamarin.Forms
         internal void Conectar(object contexto)
         {
             Desconectar();
-            _fuente = Enlace.Source ?? contexto;
+            _fuente = contexto;
             _fuenteObservada = _fuente as INotifyPropertyChanged;
             if (_fuenteObservada != null) _fuenteObservada.PropertyChanged += FuenteCambio;
             Aplicar();
@@ -141,13 +137,13 @@ namespace Xamarin.Forms
 
         internal void Aplicar()
         {
-            if (_aplicando || Modo == BindingMode.OneWayToSource) return;
+            if (_aplicando) return;
             _aplicando = true;
             try
             {
                 if (_fuente == null || !Leer(out var valor, out _, out _)) return;
                 if (Enlace.Converter != null)
-                    valor = Enlace.Converter.Convert(valor, _propiedad.ReturnType, Enlace.ConverterParameter, CultureInfo.CurrentUICulture);
+                    valor = Enlace.Converter.Convert(valor, _propiedad.ReturnType, null, CultureInfo.CurrentUICulture);
                 if (!string.IsNullOrEmpty(Enlace.StringFormat) && valor != null)
                     valor = string.Format(CultureInfo.CurrentCulture, Enlace.StringFormat, valor);
                 _destino.FijarDesdeEnlace(_propiedad, BindableProperty.Convertir(valor, _propiedad.ReturnType));
@@ -158,13 +154,13 @@ namespace Xamarin.Forms
 
         internal void ActualizarFuente(object valor)
         {
-            if (_aplicando || (Modo != BindingMode.TwoWay && Modo != BindingMode.OneWayToSource)) return;
+            if (_aplicando || Modo != BindingMode.TwoWay) return;
             if (_fuente == null || Ruta == "." || !Leer(out _, out var info, out var dueño) || info == null || !info.CanWrite) return;
             _aplicando = true;
             try
             {
                 if (Enlace.Converter != null)
-                    valor = Enlace.Converter.ConvertBack(valor, info.PropertyType, Enlace.ConverterParameter, CultureInfo.CurrentUICulture);
+                    valor = Enlace.Converter.ConvertBack(valor, info.PropertyType, null, CultureInfo.CurrentUICulture);
                 info.SetValue(dueño, BindableProperty.Convertir(valor, info.PropertyType));
             }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine("Binding " + Ruta + " (hacia la fuente): " + ex.Message); }
@@ -204,7 +200,7 @@ namespace Xamarin.Forms
         /// <summary>Valor puesto por código: como en Xamarin.Forms, quita los enlaces OneWay y alimenta los TwoWay.</summary>
         public void SetValue(BindableProperty property, object value)
         {
-            if (_enlaces.TryGetValue(property, out var e) && e.Modo != BindingMode.TwoWay && e.Modo != BindingMode.OneWayToSource)
+            if (_enlaces.TryGetValue(property, out var e) && e.Modo != BindingMode.TwoWay)
                 RemoveBinding(property);
             Fijar(property, value, true);
         }
@@ -249,6 +245,6 @@ namespace Xamarin.Forms
     {
         public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path,
             BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null)
-            => self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat: stringFormat));
+            => self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat));
     }
 }

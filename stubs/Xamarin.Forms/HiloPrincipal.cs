@@ -19,8 +19,6 @@ namespace Xamarin.Forms
 
         HiloPrincipal(Thread hilo) { _hilo = hilo; }
 
-        public static HiloPrincipal Actual => _actual;
-
         internal static bool EsOtroHilo => _actual != null && Thread.CurrentThread != _actual._hilo;
 
         /// <summary>Arranca el hilo principal; la acción inicial corre en él.</summary>

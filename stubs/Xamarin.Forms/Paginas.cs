@@ -33,7 +33,6 @@ namespace Xamarin.Forms
     public interface INavigation
     {
         Task PushAsync(Page page);
-        Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
     }
@@ -42,7 +41,6 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(Page));
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
-        public Thickness Padding { get; set; }
         internal bool Visible;
 
         public INavigation Navigation
@@ -78,7 +76,6 @@ namespace Xamarin.Forms
         }
 
         protected virtual void OnAppearing() { }
-        protected virtual void OnDisappearing() { }
         protected virtual bool OnBackButtonPressed() => false;
 
         public bool SendBackButtonPressed() => OnBackButtonPressed();
@@ -90,12 +87,7 @@ namespace Xamarin.Forms
             OnAppearing();
         }
 
-        internal virtual void Desaparecer()
-        {
-            if (!Visible) return;
-            Visible = false;
-            OnDisappearing();
-        }
+        internal virtual void Desaparecer() => Visible = false;
 
         /// <summary>La página que el usuario ve dentro de ésta.</summary>
         internal virtual Page PaginaVisible => this;
@@ -113,7 +105,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty HasNavigationBarProperty = BindableProperty.CreateAttached("HasNavigationBar", typeof(bool), typeof(NavigationPage), true);
         readonly List<Page> _pila = new List<Page>();
 
-        public NavigationPage() { }
         public NavigationPage(Page root) { Empujar(root); }
 
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
@@ -136,9 +127,7 @@ namespace Xamarin.Forms
             return tcs.Task;
         }
 
-        public Task PushAsync(Page page) => PushAsync(page, true);
-
-        public Task PushAsync(Page page, bool animated) => EnHiloPrincipal(() =>
+        public Task PushAsync(Page page) => EnHiloPrincipal(() =>
         {
             if (_pila.Contains(page)) return;
             var anterior = CurrentPage;

@@ -15,17 +15,14 @@ namespace Xamarin.Forms
         {
             switch (size)
             {
-                case NamedSize.Micro: return 10;
                 case NamedSize.Small: return 14;
                 case NamedSize.Large: return 22;
                 default: return 17;
             }
         }
-
-        public static double GetNamedSize(NamedSize size, Element targetElement) => GetNamedSize(size, targetElement?.GetType());
     }
 
-    public enum NamedSize { Default, Micro, Small, Medium, Large }
+    public enum NamedSize { Default, Small, Medium, Large }
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class DependencyAttribute : Attribute
@@ -76,7 +73,6 @@ namespace Xamarin.Forms
         public Command(Action execute) : this(o => execute()) { }
         public Command(Action<object> execute) { _ejecutar = execute; }
         public Command(Action execute, Func<bool> canExecute) : this(o => execute()) { _puede = o => canExecute(); }
-        public Command(Action<object> execute, Func<object, bool> canExecute) : this(execute) { _puede = canExecute; }
 
         public event EventHandler CanExecuteChanged;
         public bool CanExecute(object parameter) => _puede == null || _puede(parameter);
@@ -86,24 +82,17 @@ namespace Xamarin.Forms
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(string oldTextValue, string newTextValue) { OldTextValue = oldTextValue; NewTextValue = newTextValue; }
-        public string OldTextValue { get; }
+        public TextChangedEventArgs(string newTextValue) { NewTextValue = newTextValue; }
         public string NewTextValue { get; }
     }
 
     public class ItemTappedEventArgs : EventArgs
     {
-        public ItemTappedEventArgs(object group, object item) { Group = group; Item = item; }
-        public object Group { get; }
+        public ItemTappedEventArgs(object item) { Item = item; }
         public object Item { get; }
     }
 
-    public class FocusEventArgs : EventArgs
-    {
-        public FocusEventArgs(VisualElement visualElement, bool isFocused) { VisualElement = visualElement; IsFocused = isFocused; }
-        public VisualElement VisualElement { get; }
-        public bool IsFocused { get; }
-    }
+    public class FocusEventArgs : EventArgs { }
 
     public class BackButtonPressedEventArgs : EventArgs
     {
@@ -113,12 +102,11 @@ namespace Xamarin.Forms
 
 namespace Xamarin.Forms.Xaml
 {
-    public enum XamlCompilationOptions { Skip = 1, Compile = 2 }
+    public enum XamlCompilationOptions { Compile = 2 }
 
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Module | AttributeTargets.Class, Inherited = false)]
     public sealed class XamlCompilationAttribute : Attribute
     {
-        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { XamlCompilationOptions = xamlCompilationOptions; }
-        public XamlCompilationOptions XamlCompilationOptions { get; set; }
+        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { }
     }
 }

@@ -6,14 +6,12 @@ namespace Xamarin.Forms
 {
     public struct Color
     {
-        public Color(double r, double g, double b, double a = 1) { R = r; G = g; B = b; A = a; EsDefault = false; }
-        Color(bool esDefault) : this(-1, -1, -1, -1) { EsDefault = esDefault; }
+        public Color(double r, double g, double b, double a = 1) { R = r; G = g; B = b; A = a; }
 
         public double R { get; }
         public double G { get; }
         public double B { get; }
         public double A { get; }
-        readonly bool EsDefault;
 
         public static Color FromHex(string hex)
         {
@@ -24,16 +22,13 @@ namespace Xamarin.Forms
             return new Color((v >> 16 & 0xFF) / 255.0, (v >> 8 & 0xFF) / 255.0, (v & 0xFF) / 255.0, a);
         }
 
-        public static readonly Color Default = new Color(true);
+        public static readonly Color Default = new Color(-1, -1, -1, -1);
         public static readonly Color White = new Color(1, 1, 1);
         public static readonly Color Black = new Color(0, 0, 0);
         public static readonly Color Red = new Color(1, 0, 0);
         public static readonly Color Gray = FromHex("808080");
         public static readonly Color LightBlue = FromHex("ADD8E6");
         public static readonly Color Gainsboro = FromHex("DCDCDC");
-
-        public override string ToString() => EsDefault ? "Default" : string.Format(CultureInfo.InvariantCulture, "#{0:X2}{1:X2}{2:X2}{3:X2}",
-            (int)(A * 255), (int)(R * 255), (int)(G * 255), (int)(B * 255));
     }
 
     public struct Thickness
@@ -45,8 +40,6 @@ namespace Xamarin.Forms
         public double Top { get; set; }
         public double Right { get; set; }
         public double Bottom { get; set; }
-
-        public static implicit operator Thickness(double uniformSize) => new Thickness(uniformSize);
     }
 
     public enum LayoutAlignment { Start, Center, End, Fill }
@@ -81,20 +74,17 @@ namespace Xamarin.Forms
     }
 
     public enum TextAlignment { Start, Center, End }
-    [Flags] public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
+    [Flags] public enum FontAttributes { Bold = 1 }
     public enum StackOrientation { Vertical, Horizontal }
-    public enum ScrollOrientation { Vertical, Horizontal, Both }
-    public enum ScrollBarVisibility { Default, Always, Never }
-    public enum Aspect { AspectFit, AspectFill, Fill }
+    public enum ScrollOrientation { Vertical, Horizontal }
+    public enum ScrollBarVisibility { Always, Never }
+    public enum Aspect { AspectFit }
 
     public class Keyboard
     {
-        readonly string _nombre;
-        Keyboard(string nombre) { _nombre = nombre; }
-        public static readonly Keyboard Default = new Keyboard("Default");
-        public static readonly Keyboard Numeric = new Keyboard("Numeric");
-        public static readonly Keyboard Email = new Keyboard("Email");
-        public override string ToString() => _nombre;
+        Keyboard() { }
+        public static readonly Keyboard Numeric = new Keyboard();
+        public static readonly Keyboard Email = new Keyboard();
     }
 
     public abstract class ImageSource
