@@ -31,6 +31,7 @@ namespace ObveVik.Tests
         [Fact]
         public void CreaUnClienteNuevoQueElServicioRegistraYDevuelve()
         {
+            using (var otro = Sesion.Ingresada(_servicio))   // otro teléfono, con los clientes de antes
             using (var app = Sesion.Ingresada(_servicio))
             {
                 app.Hacer("tap LClientes", "tap Nuevo Cliente");
@@ -46,6 +47,17 @@ namespace ObveVik.Tests
                 var registrado = Assert.Single(_servicio.Registrado("RegistrarCliente"));
                 Assert.Contains("\"Identificacion\":\"1015000111\"", registrado);
                 Assert.Contains("\"Telefono\":\"6044440\"", registrado);
+                // El siguiente cliente pide otra vez la ciudad.
+                app.Hacer("tap Nuevo Cliente", "type entNit 1015000333", "type entNombre Otro", "type entContacto Ana", "type entDireccion Cl 1",
+                    "type entTelefono 6044440001", "tap Guardar");
+                Assert.Contains("Se debe completar toda la información antes de enviar", app.Pantalla);
+                app.Hacer("back");
+                // Si el servicio lo rechaza, el otro teléfono no lo guarda.
+                otro.Hacer("tap LClientes");
+                Pasos.CrearCliente(otro, "1015000111");
+                Assert.Contains("Label: Error al enviar.", otro.Pantalla);
+                otro.Hacer("tap Guardar");
+                Assert.Contains("Label: Error al enviar.", otro.Pantalla);
 
                 app.Hacer("back", "tap LSincro", "tap Sincronizar todo");
                 foreach (var tabla in new[] { "Acuerdos", "Ciudades", "Clientes", "Descuentos", "OrigenDestino", "Tablas", "ResolucionFactura", "Destinatarios", "NumerosGuia" })
@@ -67,9 +79,9 @@ namespace ObveVik.Tests
             using (Sesion.Ingresada(servicio, dispositivo: dispositivo)) puerto = servicio.Puerto;
             using (var app = new Sesion(dispositivo))
             {
-                app.Hacer("type txtUsuario operador", "type txtClave 1234", "tap Ingresar", "tap LClientes", "tap Nuevo Cliente",
-                    "type barraBusquedaCiudades CALI", "item CiudadesListView 0", "type entNit 1015000222", "type entNombre Taller Sur",
-                    "type entContacto Luis", "type entDireccion Cr 5 # 6-7", "type entCelular 3001112233", "tap Guardar", "back", "tap LCierre");
+                app.Hacer("type txtUsuario operador", "type txtClave 1234", "tap Ingresar", "tap LClientes");
+                Pasos.CrearCliente(app, "1015000222");
+                app.Hacer("back", "tap LCierre");
                 Assert.Contains("Label: Transacciones Pendientes: 1", app.Pantalla);
                 Assert.Contains("ObveVik.Clientes", app.Pantalla);
                 using (var servicio = new ServicioWeb(puerto))

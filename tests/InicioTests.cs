@@ -1,3 +1,5 @@
+using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ObveVik.Tests
@@ -13,6 +15,18 @@ namespace ObveVik.Tests
                 Assert.Matches(@"Label: ID: \d{15}", app.Pantalla);
                 Assert.Contains("Label: Versión: 1.2.2", app.Pantalla);
             }
+        }
+
+        [Theory]
+        [InlineData(22)]   // sin permisos en tiempo de ejecución
+        [InlineData(33)]   // nunca concede escribir en el almacenamiento
+        public void ArrancaEnLoginEnAndroid5YEnAndroid13(int sdk)
+        {
+            var dispositivo = Sesion.NuevoDispositivo();
+            File.WriteAllText(Path.Combine(dispositivo, "sdk"), sdk.ToString());
+            var inicio = Task.Run(() => new Sesion(dispositivo));
+            Assert.True(inicio.Wait(60000), "la aplicación no terminó de arrancar");
+            using (var app = inicio.Result) Assert.Contains("== Login (Login) ==", app.Pantalla);
         }
     }
 }

@@ -91,6 +91,8 @@ namespace ObveVik.Tests
             _app.Destino("05001");
             Assert.Equal(24, _app.Modelo.LosPaquetes.CalculoKgVol(30, 40, 50));   // 0,06 m3 x 400
             Assert.Equal(0, _app.Modelo.LosPaquetes.CalculoKgVol(1, 1, 1));
+            _app.Paquetes(2, 30, 40, 50, 12);
+            Assert.Equal(48, _app.Modelo.LosPaquetes.GetValorPesoVolumen());
         }
 
         [Fact]
@@ -109,6 +111,7 @@ namespace ObveVik.Tests
             _app.NuevaLiquidacion("1003");
             _app.Destino("05001");
             Assert.StartsWith("Para esta cuenta se maneja un rango entre 6kg", _app.Paquetes(1, 10, 10, 10, 12).Error);
+            Assert.Equal(0, _app.Modelo.LosPaquetes.PesoTotal);   // lo rechazado no queda en los totales
             _app.NuevaLiquidacion("1003");
             _app.Destino("05001");
             _app.Paquetes(3, 10, 10, 10, 2);

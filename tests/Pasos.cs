@@ -15,6 +15,13 @@ namespace ObveVik.Tests
             return app.Hacer("tap Liquidar");
         }
 
+        /// <summary>Desde Clientes: un cliente nuevo de Cali con esa identificación, hasta Guardar.</summary>
+        public static string CrearCliente(Sesion app, string nit)
+        {
+            return app.Hacer("tap Nuevo Cliente", "type barraBusquedaCiudades CALI", "item CiudadesListView 0", "type entNit " + nit,
+                "type entNombre Taller Sur", "type entContacto Luis", "type entDireccion Cr 5 # 6-7", "type entCelular 3001112233", "tap Guardar");
+        }
+
         /// <summary>Configura la impresora vinculada desde el Menú y vuelve a él.</summary>
         public static void ConfigurarImpresora(Sesion app)
         {

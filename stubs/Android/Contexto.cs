@@ -34,9 +34,9 @@ namespace Android.Content
             }
         }
 
-        /// <summary>Los permisos se conceden como lo haría el usuario.</summary>
+        /// <summary>Los permisos se conceden como lo haría el usuario; antes de Android 6 se conceden al instalar.</summary>
         public Permission CheckSelfPermission(string permission) =>
-            Android.App.Activity.Concedidos.Contains(permission) ? Permission.Granted : Permission.Denied;
+            Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.M || Android.App.Activity.Concedidos.Contains(permission) ? Permission.Granted : Permission.Denied;
 
         public object GetSystemService(string name)
         {
@@ -113,10 +113,12 @@ namespace Android.App
 
         internal void Crear(Android.OS.Bundle estado) => OnCreate(estado);
 
-        /// <summary>El usuario concede los permisos que se le piden.</summary>
+        /// <summary>El usuario concede los permisos que se le piden (API 23 en adelante); desde Android 13 nunca el de escribir en el almacenamiento.</summary>
         public void RequestPermissions(string[] permissions, int requestCode)
         {
-            lock (Concedidos) foreach (var p in permissions) Concedidos.Add(p);
+            var sdk = Android.OS.Build.VERSION.SdkInt;
+            if (sdk < Android.OS.BuildVersionCodes.M) throw new Java.Lang.Exception("No method with name='requestPermissions' in API " + (int)sdk);
+            lock (Concedidos) foreach (var p in permissions) if (sdk < Android.OS.BuildVersionCodes.Tiramisu || p != Android.Manifest.Permission.WriteExternalStorage) Concedidos.Add(p);
         }
 
         public void FinishAffinity() { IsFinishing = true; }

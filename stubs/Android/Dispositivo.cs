@@ -1,5 +1,5 @@
 // Stand-in for the Android device: one folder (OBVEVIK_DISPOSITIVO, default ./dispositivo) holds the app's personal folder,
-// the Android ID, the Bluetooth pairing list, the last GPS position and what each printer received.
+// the Android ID, the Android version (sdk), the Bluetooth pairing list, the last GPS position and what each printer received.
 using System;
 using System.IO;
 
@@ -53,13 +53,21 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { Lollipop = 21, M = 23, O = 26, Q = 29, S = 31 }
+    public enum BuildVersionCodes { Lollipop = 21, M = 23, O = 26, Q = 29, S = 31, Tiramisu = 33 }
 
     public static class Build
     {
         public static class VERSION
         {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.S;
+            /// <summary>La versión de Android del dispositivo: su archivo sdk, o 31.</summary>
+            public static BuildVersionCodes SdkInt
+            {
+                get
+                {
+                    var ruta = Android.Runtime.Dispositivo.Archivo("sdk");
+                    return File.Exists(ruta) ? (BuildVersionCodes)int.Parse(File.ReadAllText(ruta).Trim()) : BuildVersionCodes.S;
+                }
+            }
         }
     }
 }

@@ -79,6 +79,8 @@ namespace Xamarin.Forms.Platform.Android
                     break;
                 case "tap":
                     var t = Buscar<View>(resto, v => v is Button b ? b.Text : v is Label l ? l.Text?.Trim() : null);
+                    for (Element v = t; v != null; v = v.Parent)   // InputTransparent también vale para lo que contiene
+                        if (v is VisualElement ve && ve.InputTransparent) throw new InvalidOperationException(resto + " no recibe toques");
                     if (t is Button boton)
                     {
                         if (!boton.Habilitado) throw new InvalidOperationException("el botón está deshabilitado");

@@ -135,7 +135,7 @@ namespace ObveVik
 							}
 							else
 							{
-								PaquetesRecogidos = null;
+								PaquetesRecogidos = new ObservableCollection<Paquetes>();
 							}
 							CalcularTotales();
 							res.Codigo = -1;
@@ -577,7 +577,7 @@ namespace ObveVik
 		/// </summary>
 		public decimal GetValorPesoVolumen()
 		{
-			return (decimal)(int)_resultadoCalculoPesoVolumen;
+			return (decimal)(int)KilosVolumenTotal;
 		}
 		
 		/// <summary>

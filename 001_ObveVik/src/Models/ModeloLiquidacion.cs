@@ -98,7 +98,7 @@ namespace ObveVik
         private void SetAcuerdo(string idCliente)
         {
             var lista = App.ModeloGarlarel.MPC.BuscarAtributos<Acuerdos>(new object[,] { { "IdCliente", idCliente } });
-            if (lista != null & lista.Count > 0)
+            if (lista != null && lista.Count > 0)
             {
                 _acuerdo = lista[0];
             }
@@ -154,7 +154,7 @@ namespace ObveVik
         private void FiltrarDestinos(string idCiudadOrigen)
         {
             List<OrigenDestino> lista = App.ModeloGarlarel.MPC.BuscarAtributos<OrigenDestino>(new object[,] { { "IdOrigen", idCiudadOrigen } });
-            lista.Sort((x, y) =>
+            lista?.Sort((x, y) =>
             {
                 if (x.CiudadDestino == null && y.CiudadDestino == null) return 0;
                 else if (x.CiudadDestino == null) return -1;
@@ -773,7 +773,7 @@ namespace ObveVik
             {
                 EsClienteEsporadico = false;
             }
-            SetAcuerdo(clienteActual.IdCliente);
+            SetAcuerdo(clienteActual?.IdCliente);
             decimal factor = GetFactor();
             App.ModeloGarlarel.LosPaquetes.SetParametrosXCliente(factor);
             GetContenido();

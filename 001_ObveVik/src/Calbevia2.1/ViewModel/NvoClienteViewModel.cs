@@ -152,6 +152,7 @@ namespace ObveVik
             Contacto = string.Empty;
             OnPropertyChanged("Contacto");
             Ciudad = string.Empty;
+            _ciudadActual = null;
             OnPropertyChanged("Ciudad");
             Direccion = string.Empty;
             OnPropertyChanged("Direccion");

@@ -71,6 +71,7 @@ namespace ObveVik
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
                     rta = await LimpiarBaseDatos(rta);
+                    if (rta.Codigo < 0) return;
                     App.ModeloBlu.MPC.ConfigurarRutaServicio(RutaServicio.Produccion);
                     DependencyService.Get<IMensaje>().AlertaCorta("Fue configurado: Producción");
                 }
@@ -79,6 +80,7 @@ namespace ObveVik
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
                     rta = await LimpiarBaseDatos(rta);
+                    if (rta.Codigo < 0) return;
                     App.ModeloBlu.MPC.ConfigurarRutaServicio(RutaServicio.Pruebas);
                     DependencyService.Get<IMensaje>().AlertaCorta("Fue configurado: Pruebas");
                 }

@@ -337,9 +337,12 @@ namespace ObveVik
             try 
             {
               var listUsuario1 = database.Query<T> (query);
+              contador++;
             }
             catch (Exception ex2) 
             {
+              hayError = true;
+              registrosConErrores++;
               Debug.WriteLine ("ERROR {0}", ex2.Message);
             }
           }         
@@ -408,7 +411,7 @@ namespace ObveVik
           break;		
 
         case "System.Boolean":	
-          Valor += " '" + ((bool)propiedad.GetValue(objeto, null)) + "' ";
+          Valor += " '" + (((bool)propiedad.GetValue(objeto, null)) ? 1 : 0) + "' ";
           break;								
 
         case "System.String":	
@@ -424,7 +427,7 @@ namespace ObveVik
           Valor += " '" + ((double)propiedad.GetValue (objeto, null)).ToString (CultureInfo.InvariantCulture) + "' ";	
           break;
 		
-        case "System.Float":
+        case "System.Single":
           Valor += " '" + ((float)propiedad.GetValue (objeto, null)).ToString (CultureInfo.InvariantCulture) + "' ";	
           break;								
 		

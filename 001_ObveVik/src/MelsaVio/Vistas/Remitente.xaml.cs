@@ -381,7 +381,7 @@ namespace ObveVik
 
 			// Address abbreviation buttons
 			var scrollBotones = new ScrollView {
-				InputTransparent = true,
+				InputTransparent = false,
 				Orientation = ScrollOrientation.Horizontal,
 				HorizontalScrollBarVisibility = ScrollBarVisibility.Never
 			};

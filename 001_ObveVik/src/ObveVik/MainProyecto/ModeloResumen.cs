@@ -52,7 +52,7 @@ namespace ObveVik
         {
             List<Facturas> filtro = new List<Facturas>();
 
-            filtro = ListaFacturas.FindAll(c =>
+            filtro = App.ModeloGarlarel.MPC.Cargar<Facturas>().FindAll(c =>
                    (c.NombreCliente != null && c.NombreCliente.IndexOf(cadena, 0, StringComparison.OrdinalIgnoreCase) != -1) ||
                    (c.IdFactura != null && c.IdFactura.IndexOf(cadena, 0, StringComparison.OrdinalIgnoreCase) != -1) ||
                    (c.IdCliente != null && c.IdCliente.IndexOf(cadena, 0, StringComparison.OrdinalIgnoreCase) != -1)

@@ -115,8 +115,8 @@ namespace ObveVik {
         }
 
         internal String GetResolucion(string idfactura){
-            List<ResolucionFactura> resoluciones = App.ModeloGarlarel.MPC.BuscarAtributos<ResolucionFactura>(new object[,]{{ "IdResolucion", "1" }});
-            return resoluciones[0].Resolucion;
+            List<ResolucionFactura> resoluciones = App.ModeloGarlarel.MPC.Cargar<ResolucionFactura>().FindAll(r => idfactura.StartsWith(r.Prefijo ?? string.Empty));
+            return resoluciones.Count > 0 ? resoluciones[0].Resolucion : string.Empty;
         }
 
         internal Respuesta GenNroEnvio(){

@@ -27,6 +27,7 @@ namespace ObveVik
                             int i;
                             for (i = 0; i < len; i++){
                                 object ao = AlistarObjeto(l[i].Objeto, l[i].Destino, l[i].Tipo);
+                                if (ao == null) continue;
                                 System.Diagnostics.Debug.WriteLine("<Enviando> " + l[i].IdAlmacenamiento + " del tipo " + l[i].Tipo + ".");
                                 Respuesta r = _conector.Enviar(App.ModeloGarlarel.Acceso.Usuario, ao);
                                 if (r.Codigo > 0){
@@ -48,9 +49,9 @@ namespace ObveVik
         }
 
         private static Object AlistarObjeto(string objeto, int destino, string tipoObjetoAlmacenado){
-            object ao=new object();
+            object ao=null;
             try{
-                Type t=Type.GetType(tipoObjetoAlmacenado);
+                Type t=Type.GetType(tipoObjetoAlmacenado, true);
                 object o = JsonConvert.DeserializeObject(objeto, t);
                 ao = o;
             }catch (Exception ex){

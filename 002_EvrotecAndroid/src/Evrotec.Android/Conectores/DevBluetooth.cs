@@ -46,7 +46,7 @@ namespace ObveVik.Droid
 
                     socket.OutputStream.Write(buffer, 0, buffer.Length);
 
-                    Task.Delay(4000);
+                    Task.Delay(intSleepTime).Wait();
                 }
                 catch (Exception ex)
                 {

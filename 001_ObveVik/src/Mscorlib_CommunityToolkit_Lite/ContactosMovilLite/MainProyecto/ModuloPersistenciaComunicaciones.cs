@@ -126,6 +126,10 @@ namespace ObveVik
                         // Rollback
                         _persistencia.BorrarX<Facturas>(f.IdFactura);
                     }
+                    else if (res.Codigo < 0 && objeto is Clientes)
+                    {
+                        _persistencia.BorrarX<Clientes>((objeto as Clientes).IdCliente);
+                    }
                 }
                 else
                 {

@@ -19,7 +19,7 @@ namespace ObveVik
 
         async void PaquetesListView_ItemTappedAsync(object sender, ItemTappedEventArgs e)
         {
-            var action = await DisplayActionSheet("Acción", "Eliminar", "Limpiar");
+            var action = await DisplayActionSheet("Acción", "Eliminar", "Limpiar") ?? string.Empty;
             if(action.Contains("Eliminar"))
             {                    
                 new System.Threading.Tasks.Task(() => ((PaqueteriaViewModel)this.BindingContext).EliminarPaquete((Paquetes)e.Item)).Start();

@@ -30,7 +30,7 @@ namespace ObveVik.Droid
 
         const int RequestLocationId = 0x0;
 
-        protected override void OnCreate(Android.OS.Bundle bundle)
+        protected override async void OnCreate(Android.OS.Bundle bundle)
         {
             FormsAppCompatActivity.TabLayoutResource = Resource.Layout.Tabbar;
             FormsAppCompatActivity.ToolbarResource = Resource.Layout.Toolbar;
@@ -44,11 +44,11 @@ namespace ObveVik.Droid
 
             int cuantos = 0;
 
-            while (ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadPhoneState) != Permission.Granted ||
+            while ((ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadPhoneState) != Permission.Granted ||
                         ContextCompat.CheckSelfPermission(this, Manifest.Permission.ReadExternalStorage) != Permission.Granted ||
-                        ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) != Permission.Granted)
+                        (version < BuildVersionCodes.Tiramisu && ContextCompat.CheckSelfPermission(this, Manifest.Permission.WriteExternalStorage) != Permission.Granted)) && cuantos++ < 10)
             {
-                Task.Delay(1000);
+                await Task.Delay(1000);
             }      
 
             LoadApplication(new App());
@@ -72,7 +72,7 @@ namespace ObveVik.Droid
             {
                 //viiewtop colores de fondo del dispositivo
                 Window.SetStatusBarColor(Android.Graphics.Color.Argb(255, 0, 51, 102));
-                GetPermissions();
+                if (versionSDK >= BuildVersionCodes.M) GetPermissions();
 
             }
           
