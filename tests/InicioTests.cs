@@ -20,13 +20,13 @@ namespace ObveVik.Tests
         [Theory]
         [InlineData(22)]   // sin permisos en tiempo de ejecución
         [InlineData(33)]   // nunca concede escribir en el almacenamiento
-        public void ArrancaEnLoginEnAndroid5YEnAndroid13(int sdk)
+        public async Task ArrancaEnLoginEnAndroid5YEnAndroid13(int sdk)
         {
             var dispositivo = Sesion.NuevoDispositivo();
             File.WriteAllText(Path.Combine(dispositivo, "sdk"), sdk.ToString());
             var inicio = Task.Run(() => new Sesion(dispositivo));
-            Assert.True(inicio.Wait(60000), "la aplicación no terminó de arrancar");
-            using (var app = inicio.Result) Assert.Contains("== Login (Login) ==", app.Pantalla);
+            Assert.True(await Task.WhenAny(inicio, Task.Delay(60000)) == inicio, "la aplicación no terminó de arrancar");
+            using (var app = await inicio) Assert.Contains("== Login (Login) ==", app.Pantalla);
         }
     }
 }
