@@ -6,11 +6,9 @@ namespace ObveVik
     public partial class App : Application
     {
         /// <summary>
-        /// El modelo de la aplicación. ModeloBlu y ModeloGarlarel son el mismo objeto.
+        /// El modelo de la aplicación.
         /// </summary>
         public static MainModelo ModeloBlu { get; private set; }
-
-        public static MainModelo ModeloGarlarel => ModeloBlu;
 
         public App()
         {

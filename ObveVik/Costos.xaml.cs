@@ -17,9 +17,9 @@ namespace ObveVik
 
         protected override void OnAppearing()
         {
-            if (!App.ModeloGarlarel.Liquidador.FacturaIniciadaCostos)
+            if (!App.ModeloBlu.Liquidador.FacturaIniciadaCostos)
             {
-                App.ModeloGarlarel.Liquidador.FacturaIniciadaCostos = true;
+                App.ModeloBlu.Liquidador.FacturaIniciadaCostos = true;
                 picDescuentoFlete.SelectedIndex = -1;
                 picDescuentoManejo.SelectedIndex = -1;
                 picFormaPago.SelectedIndex = -1;
@@ -44,12 +44,12 @@ namespace ObveVik
 
         private void OnFormaPago(object sender, EventArgs e)
         {
-            App.ModeloGarlarel.Liquidador.FormadePago = (string)picFormaPago.SelectedItem ?? string.Empty;
+            App.ModeloBlu.Liquidador.FormadePago = (string)picFormaPago.SelectedItem ?? string.Empty;
         }
 
         private void OnModalidad(object sender, EventArgs e)
         {
-            App.ModeloGarlarel.Liquidador.ModalidadDePago = (string)picModalidad.SelectedItem;
+            App.ModeloBlu.Liquidador.ModalidadDePago = (string)picModalidad.SelectedItem;
         }
     }
 }

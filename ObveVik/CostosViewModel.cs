@@ -65,13 +65,13 @@ namespace ObveVik
 
         internal void SetDctoFlete(string item)
         {
-            App.ModeloGarlarel.Liquidador.SetDescuentoFlete(Decimal.Parse(item, NumberStyles.Currency, CultureInfo.InvariantCulture));
+            App.ModeloBlu.Liquidador.SetDescuentoFlete(Decimal.Parse(item, NumberStyles.Currency, CultureInfo.InvariantCulture));
             Actualizar();
         }
 
         internal void SetDctoManejo(string item)
         {
-            App.ModeloGarlarel.Liquidador.SetDescuentoManejo(Decimal.Parse(item, NumberStyles.Currency, CultureInfo.InvariantCulture));
+            App.ModeloBlu.Liquidador.SetDescuentoManejo(Decimal.Parse(item, NumberStyles.Currency, CultureInfo.InvariantCulture));
             Actualizar();
         }
 
@@ -93,15 +93,15 @@ namespace ObveVik
 
         public void Actualizar()
         {
-            Cantidad = App.ModeloGarlarel.LosPaquetes.CantidadTotal.ToString();
+            Cantidad = App.ModeloBlu.LosPaquetes.CantidadTotal.ToString();
             OnPropertyChanged("Cantidad");
-            Peso = App.ModeloGarlarel.LosPaquetes.PesoTotal.ToString();
+            Peso = App.ModeloBlu.LosPaquetes.PesoTotal.ToString();
             OnPropertyChanged("Peso");
             
             ModalidadesdePago = new ObservableCollection<string> { "Efectivo", "Transferencia" };
             OnPropertyChanged("ModalidadesdePago");
 
-            EsReexpedicion = App.ModeloGarlarel.Liquidador.TieneReexpedicion;
+            EsReexpedicion = App.ModeloBlu.Liquidador.TieneReexpedicion;
             OnPropertyChanged("EsReexpedicion");
             if (EsReexpedicion)
             {
@@ -110,31 +110,31 @@ namespace ObveVik
             }
             else
             {
-                if (String.IsNullOrEmpty(App.ModeloGarlarel.Liquidador.FormadePago))
+                if (String.IsNullOrEmpty(App.ModeloBlu.Liquidador.FormadePago))
                 {
                     FormasdePago = new ObservableCollection<string> { "Contado", "Contraentrega" };
                     OnPropertyChanged("FormasdePago");
                 }
             }
 
-            ValorDeclaradoTotal = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloGarlarel.Liquidador.ValorDeclaradoTotal);
+            ValorDeclaradoTotal = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloBlu.Liquidador.ValorDeclaradoTotal);
             OnPropertyChanged("ValorDeclaradoTotal");
-            ValorFlete = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloGarlarel.Liquidador.ValorFlete);
+            ValorFlete = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloBlu.Liquidador.ValorFlete);
             OnPropertyChanged("ValorFlete");
-            Manejo = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloGarlarel.Liquidador.ValorManejo);
+            Manejo = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloBlu.Liquidador.ValorManejo);
             OnPropertyChanged("Manejo");
-            Total = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloGarlarel.Liquidador.TotalDespacho);
+            Total = String.Format(MainModelo.MiCultura, "{0:C0}", App.ModeloBlu.Liquidador.TotalDespacho);
             OnPropertyChanged("Total");
 
-            EsClienteEsporadico = App.ModeloGarlarel.Liquidador.EsClienteEsporadico;
+            EsClienteEsporadico = App.ModeloBlu.Liquidador.EsClienteEsporadico;
             OnPropertyChanged("EsClienteEsporadico");
 
-            TieneCorretaje = App.ModeloGarlarel.LosClientes.ClienteSeleccionado?.IdTipoCredito == "4";
+            TieneCorretaje = App.ModeloBlu.LosClientes.ClienteSeleccionado?.IdTipoCredito == "4";
             OnPropertyChanged("TieneCorretaje");
 
-            Tarifa = App.ModeloGarlarel.Liquidador.TarifaActual;
+            Tarifa = App.ModeloBlu.Liquidador.TarifaActual;
             OnPropertyChanged("Tarifa");
-            Ruta = App.ModeloGarlarel.Liquidador.TipoRuta;
+            Ruta = App.ModeloBlu.Liquidador.TipoRuta;
             OnPropertyChanged("Ruta");
         }
 
@@ -142,23 +142,23 @@ namespace ObveVik
         {
             EnProgreso = true;
             OnPropertyChanged("EnProgreso");
-            if (!App.ModeloGarlarel.Liquidador.NoFacturable)
+            if (!App.ModeloBlu.Liquidador.NoFacturable)
             {
-                if (App.ModeloGarlarel.LosPaquetes.HayPaquetes())
+                if (App.ModeloBlu.LosPaquetes.HayPaquetes())
                 {
-                    if (App.ModeloGarlarel.LosClientes.HayClienteActual())
+                    if (App.ModeloBlu.LosClientes.HayClienteActual())
                     {
                         try
                         {
                             Respuesta rta = new Respuesta { Codigo = -1, Error = "Sin ejecutar" };
-                            var t1 = new Task(() => { rta = App.ModeloGarlarel.ModeloFac.ConsolidarFactura(); });
+                            var t1 = new Task(() => { rta = App.ModeloBlu.ModeloFac.ConsolidarFactura(); });
                             t1.Start();
                             await t1;
                             if (rta.Codigo > 0)
                             {
                                 Mensaje = rta.Mensaje;
                                 OnPropertyChanged("Mensaje");
-                                App.ModeloGarlarel.ModeloFac.DesdeResumen = false;
+                                App.ModeloBlu.ModeloFac.DesdeResumen = false;
                                 await Application.Current.MainPage.Navigation.PushAsync(Factura.Instancia);
                                 Mensaje = string.Empty;
                                 OnPropertyChanged("Mensaje");

@@ -99,9 +99,9 @@ namespace ObveVik
 
         protected override void OnAppearing()
         {
-            if (!App.ModeloGarlarel.Liquidador.FacturaIniciadaDestinatario)
+            if (!App.ModeloBlu.Liquidador.FacturaIniciadaDestinatario)
             {
-                App.ModeloGarlarel.Liquidador.FacturaIniciadaDestinatario = true;
+                App.ModeloBlu.Liquidador.FacturaIniciadaDestinatario = true;
                 barraBusquedaCiudades.Text = string.Empty;
                 CiudadesListView.SelectedItem = null;
                 ((DestinatarioViewModel)this.BindingContext).LimpiarValores();

@@ -9,7 +9,7 @@ namespace ObveVik
     {
         List<OrigenDestino> _ciudades = new List<OrigenDestino>();
 
-        ModeloLiquidacion Liquidador => App.ModeloGarlarel.Liquidador;
+        ModeloLiquidacion Liquidador => App.ModeloBlu.Liquidador;
 
         public string Ciudad { get; set; }
         public ObservableCollection<OrigenDestino> ListaCiudadesFiltradas { get; set; }
@@ -53,8 +53,8 @@ namespace ObveVik
             _ciudades = Liquidador.GetCiudadesDestino();
             ListaCiudadesFiltradas = new ObservableCollection<OrigenDestino>(_ciudades);
             sugDestinatarios = Liquidador.DestinatariosClienteActual;
-            sugObservaciones = App.ModeloGarlarel.LasTablas.TiposObservacion;
-            sugAnexos = App.ModeloGarlarel.LasTablas.TiposAnexos;
+            sugObservaciones = App.ModeloBlu.LasTablas.TiposObservacion;
+            sugAnexos = App.ModeloBlu.LasTablas.TiposAnexos;
             OnPropertyChanged(null);
         }
     }

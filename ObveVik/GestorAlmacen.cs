@@ -29,7 +29,7 @@ namespace ObveVik
                                 object ao = AlistarObjeto(l[i].Objeto, l[i].Destino, l[i].Tipo);
                                 if (ao == null) continue;
                                 System.Diagnostics.Debug.WriteLine("<Enviando> " + l[i].IdAlmacenamiento + " del tipo " + l[i].Tipo + ".");
-                                Respuesta r = _conector.Enviar(App.ModeloGarlarel.Acceso.Usuario, ao);
+                                Respuesta r = _conector.Enviar(App.ModeloBlu.Acceso.Usuario, ao);
                                 if (r.Codigo > 0){
                                     _persistencia.BorrarX<AlmacenTransacciones>(l[i].IdAlmacenamiento);
                                 }else{

@@ -15,14 +15,14 @@ namespace ObveVik {
         internal Respuesta IncrementarNumeroFactura(){
             Respuesta respuesta=new Respuesta{Codigo=-1,Error="No se pudo incrementar el número de factura"};
             try {
-                List<ResolucionFactura> resoluciones = App.ModeloGarlarel.MPC.Cargar<ResolucionFactura>();
+                List<ResolucionFactura> resoluciones = App.ModeloBlu.MPC.Cargar<ResolucionFactura>();
                 int hay = resoluciones.Count;
                 if (hay > 0){
                     //Leer resoluciones
                     for (int i=0;i<hay;i++){
                         if (resoluciones[i].NumeroFacturaProxima<= resoluciones[i].LimiteNumeroFactura){
                             resoluciones[i].NumeroFacturaProxima++;
-                            Respuesta r = App.ModeloGarlarel.MPC.Guardar<ResolucionFactura>(resoluciones[i]);
+                            Respuesta r = App.ModeloBlu.MPC.Guardar<ResolucionFactura>(resoluciones[i]);
                             if (r.Codigo == 1){
                                 respuesta.Codigo = 1;
                                 respuesta.Error = "";
@@ -68,12 +68,12 @@ namespace ObveVik {
 
         private Respuesta NextIdFactura() {
             Respuesta respuesta = new Respuesta(){Codigo = -1,Error = "Método NextIdFactura con errores."};
-            List<ResolucionFactura> resoluciones = App.ModeloGarlarel.MPC.Cargar<ResolucionFactura>();
+            List<ResolucionFactura> resoluciones = App.ModeloBlu.MPC.Cargar<ResolucionFactura>();
             if (resoluciones.Count > 0){ //Leer resoluciones
                 var resolucionVigente = ResolucionVigente(resoluciones);
                 if (resolucionVigente != null && resolucionVigente.NumeroFacturaProxima > 0){
                     string numeroFactura = ConfigurarNumeroFactura(resolucionVigente.NumeroFacturaProxima, resolucionVigente.LimiteNumeroFactura, resolucionVigente.Prefijo);
-                    List<Facturas> facturas = App.ModeloGarlarel.MPC.BuscarAtributos<Facturas>(new object[,] {{ "IdFactura", numeroFactura }});
+                    List<Facturas> facturas = App.ModeloBlu.MPC.BuscarAtributos<Facturas>(new object[,] {{ "IdFactura", numeroFactura }});
                     if (facturas.Count == 0){   //Verificar que el número de factura no exista ya
                         string almacenado = (string) LeerRegWM("NumeroFactura");
                         if (numeroFactura != almacenado){
@@ -115,18 +115,18 @@ namespace ObveVik {
         }
 
         internal String GetResolucion(string idfactura){
-            List<ResolucionFactura> resoluciones = App.ModeloGarlarel.MPC.Cargar<ResolucionFactura>().FindAll(r => idfactura.StartsWith(r.Prefijo ?? string.Empty));
+            List<ResolucionFactura> resoluciones = App.ModeloBlu.MPC.Cargar<ResolucionFactura>().FindAll(r => idfactura.StartsWith(r.Prefijo ?? string.Empty));
             return resoluciones.Count > 0 ? resoluciones[0].Resolucion : string.Empty;
         }
 
         internal Respuesta GenNroEnvio(){
             Respuesta respuesta=new Respuesta{Codigo=-1,Error="Generación de NroEnvio con errores."};
-            List<NumerosGuia> guias = App.ModeloGarlarel.MPC.Cargar<NumerosGuia>();
+            List<NumerosGuia> guias = App.ModeloBlu.MPC.Cargar<NumerosGuia>();
             if (guias.Count > 0){   //Leer guias
                 NumerosGuia buscada=GuiaVigente(guias);
                 if (buscada != null&&buscada.NumeroGuiaProxima>0){
                     String numeroGuia=ConfigurarNumeroGuia(buscada.NumeroGuiaProxima,buscada.LimiteNumeroGuia,buscada.PrefijoGuia);
-                    List<Facturas> facts = App.ModeloGarlarel.MPC.BuscarAtributos<Facturas>(new object[,]{{ "NroGuia", numeroGuia }});
+                    List<Facturas> facts = App.ModeloBlu.MPC.BuscarAtributos<Facturas>(new object[,]{{ "NroGuia", numeroGuia }});
                     if (facts.Count == 0){   //Verificar que el número de guia no exista ya en Facturas
                         var almacenado=(string) LeerRegWM("NumeroGuia");
                         if (numeroGuia != almacenado){
@@ -192,14 +192,14 @@ namespace ObveVik {
         internal Respuesta IncrementarNumeroGuia(){
             Respuesta respuesta=new Respuesta{Codigo=-1,Error="No se pudo incrementar el número de guía."};
             try{
-                List<NumerosGuia> guias = App.ModeloGarlarel.MPC.Cargar<NumerosGuia>();
+                List<NumerosGuia> guias = App.ModeloBlu.MPC.Cargar<NumerosGuia>();
                 int hay = guias.Count;
                 if (hay > 0){
                     //Leer guias
                     for (int i=0;i<hay;i++){
                         if (guias[i].NumeroGuiaProxima<= guias[i].LimiteNumeroGuia){
                             guias[i].NumeroGuiaProxima++;
-                            Respuesta r = App.ModeloGarlarel.MPC.Guardar<NumerosGuia>(guias[i]);
+                            Respuesta r = App.ModeloBlu.MPC.Guardar<NumerosGuia>(guias[i]);
                             if (r.Codigo == 1){
                                 respuesta.Codigo = 1;
                                 respuesta.Error = "";

@@ -23,7 +23,7 @@ namespace ObveVik
         /// </summary>
         public void Reiniciar()
         {
-            var liquidador = App.ModeloGarlarel.Liquidador;
+            var liquidador = App.ModeloBlu.Liquidador;
             liquidador.FacturaIniciadaRemitente = false;
             liquidador.FacturaIniciadaPaqueteria = false;
             liquidador.FacturaIniciadaDestinatario = false;

@@ -23,14 +23,14 @@ namespace ObveVik
 
         protected override async void OnAppearing()
         {
-            string IdDispositivoBD = App.ModeloGarlarel.Acceso.GetIdMaquinaBD();
+            string IdDispositivoBD = App.ModeloBlu.Acceso.GetIdMaquinaBD();
 
             if (string.IsNullOrEmpty(IdDispositivoBD))
             {
-                await App.ModeloGarlarel.GetDeviceIdAsync();
+                await App.ModeloBlu.GetDeviceIdAsync();
             }
 
-            App.ModeloGarlarel.IdDispositivoBD = IdDispositivoBD;
+            App.ModeloBlu.IdDispositivoBD = IdDispositivoBD;
 
             ((LoginViewModel)BindingContext).GetIDevice();
             ((LoginViewModel)BindingContext).RevisarRutaUrl();
@@ -43,7 +43,7 @@ namespace ObveVik
         {
             if (string.IsNullOrWhiteSpace(((LoginViewModel)BindingContext).IdDispositivo))
             {
-                await App.ModeloGarlarel.GetDeviceIdAsync();
+                await App.ModeloBlu.GetDeviceIdAsync();
                 Lbl_Imei.Text = ((LoginViewModel)BindingContext).IdDispositivo;
             }
 

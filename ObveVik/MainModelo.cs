@@ -55,8 +55,8 @@ namespace ObveVik
                 IdMaquina = DependencyService.Get<IDispositivo>().IdDispositivo;
                 if (string.IsNullOrEmpty(IdMaquina)) IdMaquina = await GenerarIdMaquina();  // esto dura un momento.
 
-                App.ModeloGarlarel.IdDispositivoBD = IdMaquina;
-                App.ModeloGarlarel.Acceso.SetID(IdMaquina);
+                App.ModeloBlu.IdDispositivoBD = IdMaquina;
+                App.ModeloBlu.Acceso.SetID(IdMaquina);
                 Login.Instancia.Actualizar();
             }
             catch(Exception ex)

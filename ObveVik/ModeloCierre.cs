@@ -6,7 +6,7 @@ namespace ObveVik
 {
     public class ModeloCierre{
          public int Pendientes(){
-            return App.ModeloGarlarel.MPC.CuantosHay<AlmacenTransacciones>();
+            return App.ModeloBlu.MPC.CuantosHay<AlmacenTransacciones>();
         }
 
         public Respuesta EjecutarCierre(){
@@ -15,15 +15,15 @@ namespace ObveVik
             r.Mensaje = "";
             r.Error = "Ejecución de método EjecutarCierre con errores.";
             try{
-                App.ModeloGarlarel.MPC.EnviarPendientes();
-                var o = App.ModeloGarlarel.ResumenFacturacion.GetValoresTotales();
+                App.ModeloBlu.MPC.EnviarPendientes();
+                var o = App.ModeloBlu.ResumenFacturacion.GetValoresTotales();
                 if (o != null && o.CantidadFacturasElaboradas != 0){
-                    Respuesta rt = App.ModeloGarlarel.MPC.Enviar<ObjetoCierre>(o);
+                    Respuesta rt = App.ModeloBlu.MPC.Enviar<ObjetoCierre>(o);
                     if (rt.Codigo == 1){
-                        App.ModeloGarlarel.MPC.Eliminar<Parametros>(new Parametros { IdParametro = "HoraInicio" });
-                        App.ModeloGarlarel.MPC.Limpiar<AlmacenTransacciones>();
-                        App.ModeloGarlarel.MPC.Limpiar<Facturas>();
-                        App.ModeloGarlarel.ResumenFacturacion.Limpiar();
+                        App.ModeloBlu.MPC.Eliminar<Parametros>(new Parametros { IdParametro = "HoraInicio" });
+                        App.ModeloBlu.MPC.Limpiar<AlmacenTransacciones>();
+                        App.ModeloBlu.MPC.Limpiar<Facturas>();
+                        App.ModeloBlu.ResumenFacturacion.Limpiar();
                         FijarCierre();
                         r.Codigo = 1;
                         r.Error = "";
@@ -44,12 +44,12 @@ namespace ObveVik
         }
 
         public Respuesta EnviarPendientes(){
-            return App.ModeloGarlarel.MPC.EnviarPendientes();
+            return App.ModeloBlu.MPC.EnviarPendientes();
         }
 
         public bool FueEjecutadoCierre(){
             bool rta = false;
-            var s = App.ModeloGarlarel.MPC.Buscar(new Parametros {IdParametro="FechaCierre"});
+            var s = App.ModeloBlu.MPC.Buscar(new Parametros {IdParametro="FechaCierre"});
             if (s.Count > 0){
                 if (!String.IsNullOrEmpty(s[0].Dato)){//Si tiene algo es porque ya hizo un cierre
                     var dt = Convert.ToDateTime(s[0].Dato, CultureInfo.InvariantCulture);
@@ -66,7 +66,7 @@ namespace ObveVik
             Parametros p=new Parametros();
             p.IdParametro = "FechaCierre";
             p.Dato = DateTime.Now.ToString(CultureInfo.InvariantCulture);
-            App.ModeloGarlarel.MPC.Guardar<Parametros>(p);
+            App.ModeloBlu.MPC.Guardar<Parametros>(p);
         }
     }
 

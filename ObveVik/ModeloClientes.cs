@@ -12,13 +12,13 @@ namespace ObveVik
             Respuesta res = new Respuesta() { Codigo = -1, Mensaje = "", Error = "Ejecución de método CrearCliente con errores." };
             try
             {
-                var resPersistencia = App.ModeloGarlarel.MPC;
+                var resPersistencia = App.ModeloBlu.MPC;
                 var conAbierto = resPersistencia.BuscarAtributos<Clientes>(new object[,] { { "Identificacion", cli.Identificacion } });
                 if (conAbierto.Count == 0)
                 {
                     cli.IdCliente = GeneradorNumRaiz.GenIdCliente();
                     cli.Creado = true;
-                    res = App.ModeloGarlarel.MPC.GuardarEnviar(cli);
+                    res = App.ModeloBlu.MPC.GuardarEnviar(cli);
                     if (res.Codigo > 0)
                     {
                         res.Mensaje = "Cliente creado correctamente.";
@@ -56,7 +56,7 @@ namespace ObveVik
                 string idSubciudad = cli.IdCiudad;
 
                 if (cli.IdCiudad.Length < 5) idSubciudad = "0" + cli.IdCiudad;
-                var res = App.ModeloGarlarel.MPC.BuscarAtributos<Ciudades>(new object[,] { { "IdCiudad", idSubciudad } });
+                var res = App.ModeloBlu.MPC.BuscarAtributos<Ciudades>(new object[,] { { "IdCiudad", idSubciudad } });
                 if (res.Count > 0)
                 {
                     CiudadOrigen = res[0];
@@ -66,8 +66,8 @@ namespace ObveVik
             {
                 System.Diagnostics.Debug.WriteLine("Error> en SetCliente: " + ex.Message);
             }
-            App.ModeloGarlarel.Liquidador.SetCliente(cli);
-            App.ModeloGarlarel.Liquidador.GetContenido();
+            App.ModeloBlu.Liquidador.SetCliente(cli);
+            App.ModeloBlu.Liquidador.GetContenido();
         }
 
         internal void LimpiarValores()

@@ -41,7 +41,7 @@ namespace ObveVik
         public string GetIdCiudadDestino() => _idCiudadDestino;
 
         public bool NoFacturable =>
-          App.ModeloGarlarel.LosClientes.ClienteSeleccionado.SmallBox == 1
+          App.ModeloBlu.LosClientes.ClienteSeleccionado.SmallBox == 1
           && _ruta.TipoRuta == "Reexpedición";
 
         public ObservableCollection<Destinatarios> DestinatariosClienteActual
@@ -97,14 +97,14 @@ namespace ObveVik
         public string ModalidadDePago { get; set; }
         private void SetAcuerdo(string idCliente)
         {
-            var lista = App.ModeloGarlarel.MPC.BuscarAtributos<Acuerdos>(new object[,] { { "IdCliente", idCliente } });
+            var lista = App.ModeloBlu.MPC.BuscarAtributos<Acuerdos>(new object[,] { { "IdCliente", idCliente } });
             if (lista != null && lista.Count > 0)
             {
                 _acuerdo = lista[0];
             }
             else
             {
-                var listaNatural = App.ModeloGarlarel.MPC.BuscarAtributos<Acuerdos>(new object[,] { { "IdAcuerdo", 2739 } });// cliente natural
+                var listaNatural = App.ModeloBlu.MPC.BuscarAtributos<Acuerdos>(new object[,] { { "IdAcuerdo", 2739 } });// cliente natural
                 _acuerdo = listaNatural[0];
             }
         }
@@ -139,7 +139,7 @@ namespace ObveVik
         internal void SetCiudadUsuario(string idCiudad)
         {
             _idCiudadOrigen = idCiudad;
-            var ciudad = App.ModeloGarlarel.MPC.BuscarAtributos<Ciudades>(new object[,] { { "IdCiudad", idCiudad } });
+            var ciudad = App.ModeloBlu.MPC.BuscarAtributos<Ciudades>(new object[,] { { "IdCiudad", idCiudad } });
             if (ciudad.Count > 0)
             {
                 _idCiudadOrigen = idCiudad;
@@ -153,7 +153,7 @@ namespace ObveVik
 
         private void FiltrarDestinos(string idCiudadOrigen)
         {
-            List<OrigenDestino> lista = App.ModeloGarlarel.MPC.BuscarAtributos<OrigenDestino>(new object[,] { { "IdOrigen", idCiudadOrigen } });
+            List<OrigenDestino> lista = App.ModeloBlu.MPC.BuscarAtributos<OrigenDestino>(new object[,] { { "IdOrigen", idCiudadOrigen } });
             lista?.Sort((x, y) =>
             {
                 if (x.CiudadDestino == null && y.CiudadDestino == null) return 0;
@@ -179,8 +179,8 @@ namespace ObveVik
         public List<Ciudades> GetCiudades()
         {
             _ciudades = new List<Ciudades>();
-            var resultadosCiudades = App.ModeloGarlarel.MPC.Cargar<Ciudades>();
-            var resultadosOrigenDestino = App.ModeloGarlarel.MPC.Cargar<OrigenDestino>();
+            var resultadosCiudades = App.ModeloBlu.MPC.Cargar<Ciudades>();
+            var resultadosOrigenDestino = App.ModeloBlu.MPC.Cargar<OrigenDestino>();
             var ciudadesEnOrigen = resultadosOrigenDestino.Select(c => c.IdOrigen).Distinct().ToList();
             foreach (var item in ciudadesEnOrigen)
             {
@@ -198,14 +198,14 @@ namespace ObveVik
 
         private void CargarDestinatariosClienteActual()
         {
-            Clientes clienteActual = App.ModeloGarlarel.LosClientes.ClienteSeleccionado;
+            Clientes clienteActual = App.ModeloBlu.LosClientes.ClienteSeleccionado;
             if (_idCiudadDestino.Length > 0)
             {
-                _destinatariosActual = App.ModeloGarlarel.MPC.BuscarAtributos<Destinatarios>(new object[,] { { "IdCliente", clienteActual.IdCliente }, { "IdCiudad", _idCiudadDestino } });
+                _destinatariosActual = App.ModeloBlu.MPC.BuscarAtributos<Destinatarios>(new object[,] { { "IdCliente", clienteActual.IdCliente }, { "IdCiudad", _idCiudadDestino } });
             }
             else
             {
-                _destinatariosActual = App.ModeloGarlarel.MPC.BuscarAtributos<Destinatarios>(new object[,] { { "IdCliente", clienteActual.IdCliente } });
+                _destinatariosActual = App.ModeloBlu.MPC.BuscarAtributos<Destinatarios>(new object[,] { { "IdCliente", clienteActual.IdCliente } });
             }
         }
 
@@ -227,13 +227,13 @@ namespace ObveVik
             {
                 if (_idCiudadOrigen.Length > 0 & _idCiudadDestino.Length > 0)
                 {
-                    List<OrigenDestino> listaRutas = App.ModeloGarlarel.MPC.BuscarAtributos<OrigenDestino>(new object[,] { { "IdOrigen", _idCiudadOrigen }, { "IdDestino", _idCiudadDestino } });
+                    List<OrigenDestino> listaRutas = App.ModeloBlu.MPC.BuscarAtributos<OrigenDestino>(new object[,] { { "IdOrigen", _idCiudadOrigen }, { "IdDestino", _idCiudadDestino } });
                     if (listaRutas != null && listaRutas.Count > 0)
                     {
                         _ruta = listaRutas[0];
                         TieneReexpedicion = _ruta.TipoRuta == "Reexpedición";
                         decimal factor = GetFactor();
-                        App.ModeloGarlarel.LosPaquetes.SetParametrosXCliente(factor);
+                        App.ModeloBlu.LosPaquetes.SetParametrosXCliente(factor);
                         r.Codigo = 1;
                         r.Error = "";
                     }
@@ -315,7 +315,7 @@ namespace ObveVik
         {
             try
             {
-                var resultados = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 2 }, { "IdPropio", "Tarifa" } });
+                var resultados = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 2 }, { "IdPropio", "Tarifa" } });
                 if (resultados.Count > 0)
                 {
                     var tarifas = resultados[0];
@@ -337,7 +337,7 @@ namespace ObveVik
             {
                 if (_acuerdo.IdAcuerdo != 2739 & _acuerdo.IdAcuerdo != 2740) // natural y otros
                 {
-                    var lista = App.ModeloGarlarel.MPC.BuscarAtributos<Descuentos>(new object[,] { { "IdAcuerdo", _acuerdo.IdAcuerdo } });
+                    var lista = App.ModeloBlu.MPC.BuscarAtributos<Descuentos>(new object[,] { { "IdAcuerdo", _acuerdo.IdAcuerdo } });
                     if (lista != null && lista.Count > 0)
                     {
                         var buscada = lista.Find(a => a.IdRuta == _ruta.IdRuta);
@@ -775,7 +775,7 @@ namespace ObveVik
             }
             SetAcuerdo(clienteActual?.IdCliente);
             decimal factor = GetFactor();
-            App.ModeloGarlarel.LosPaquetes.SetParametrosXCliente(factor);
+            App.ModeloBlu.LosPaquetes.SetParametrosXCliente(factor);
             GetContenido();
             CalcularTodo();
         }
@@ -785,7 +785,7 @@ namespace ObveVik
             FacturaIniciadaCostos = false;
             FacturaIniciadaDestinatario = false;
             FacturaIniciadaRemitente = false;
-            if (App.ModeloGarlarel.Acceso.Usuario.IdCiudad != null) { SetCiudadUsuario(App.ModeloGarlarel.Acceso.Usuario.IdCiudad); };
+            if (App.ModeloBlu.Acceso.Usuario.IdCiudad != null) { SetCiudadUsuario(App.ModeloBlu.Acceso.Usuario.IdCiudad); };
             _idCiudadDestino = string.Empty;
             FormadePago = string.Empty;
             DiceContener = string.Empty;
@@ -830,10 +830,10 @@ namespace ObveVik
                 Contenido = DiceContener,
                 IdDestino = _idCiudadDestino,
                 IdOrigen = _idCiudadOrigen,
-                IdCliente = App.ModeloGarlarel.LosClientes.ClienteSeleccionado.IdCliente,
-                NombreCliente = App.ModeloGarlarel.LosClientes.ClienteSeleccionado.RazonSocial,
-                TelefonoCliente = App.ModeloGarlarel.LosClientes.ClienteSeleccionado.Telefono,
-                Identificacion = App.ModeloGarlarel.LosClientes.ClienteSeleccionado.Identificacion,
+                IdCliente = App.ModeloBlu.LosClientes.ClienteSeleccionado.IdCliente,
+                NombreCliente = App.ModeloBlu.LosClientes.ClienteSeleccionado.RazonSocial,
+                TelefonoCliente = App.ModeloBlu.LosClientes.ClienteSeleccionado.Telefono,
+                Identificacion = App.ModeloBlu.LosClientes.ClienteSeleccionado.Identificacion,
                 ValorFlete = ValorFlete,
                 Manejo = ValorManejo,
                 FormaPago = FormadePago,
@@ -854,7 +854,7 @@ namespace ObveVik
         public void GetContenido()
         {
             string[] productos = new string[] { };
-            Clientes cliente = App.ModeloGarlarel.LosClientes.ClienteSeleccionado;
+            Clientes cliente = App.ModeloBlu.LosClientes.ClienteSeleccionado;
             if (cliente != null && !string.IsNullOrEmpty(cliente.Productos))
             {
                 string cadena = cliente.Productos;

@@ -82,7 +82,7 @@ namespace ObveVik
 							{
 								PaquetesRecogidos = new ObservableCollection<Paquetes>();
 							}
-							if (App.ModeloGarlarel.LosClientes.ClienteSeleccionado.SmallBox != 1)
+							if (App.ModeloBlu.LosClientes.ClienteSeleccionado.SmallBox != 1)
 							{
 								//alimentar objeto interno.
 								Paquetes nuevoObjeto = new Paquetes
@@ -389,7 +389,7 @@ namespace ObveVik
 			try
 			{
 				_tipoEmpaque = (string)argumentos[0];
-				App.ModeloGarlarel.Liquidador.SetPaquetes(PaquetesRecogidos, _diceContener, _tipoEmpaque,
+				App.ModeloBlu.Liquidador.SetPaquetes(PaquetesRecogidos, _diceContener, _tipoEmpaque,
 					 ValorDeclaradoTotal);
 				res.Codigo = 1;
 				res.Error = "";
@@ -711,7 +711,7 @@ namespace ObveVik
 
 				if (KilosVolumenTotal < 80000 && PesoTotal < 80000)
 				{
-					if (App.ModeloGarlarel.LosClientes.ClienteSeleccionado.SmallBox == 1)
+					if (App.ModeloBlu.LosClientes.ClienteSeleccionado.SmallBox == 1)
 					{
 						if (KilosVolumenTotal > 10 || PesoTotal > 10)
 						{
@@ -719,7 +719,7 @@ namespace ObveVik
 						}
 						else
 						{
-							App.ModeloGarlarel.Liquidador.SetPaquetes(PaquetesRecogidos, _diceContener, _tipoEmpaque,
+							App.ModeloBlu.Liquidador.SetPaquetes(PaquetesRecogidos, _diceContener, _tipoEmpaque,
 							ValorDeclaradoTotal);
 							res.Codigo = 1;
 						}
@@ -729,7 +729,7 @@ namespace ObveVik
 					}
 
 					{
-						App.ModeloGarlarel.Liquidador.SetPaquetes(PaquetesRecogidos, _diceContener, _tipoEmpaque,
+						App.ModeloBlu.Liquidador.SetPaquetes(PaquetesRecogidos, _diceContener, _tipoEmpaque,
 											 ValorDeclaradoTotal);
 						res.Codigo = 1;
 					}

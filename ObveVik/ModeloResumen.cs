@@ -20,7 +20,7 @@ namespace ObveVik
         /// </summary>
         internal void CargarLista()
         {
-            ListaFacturas = App.ModeloGarlarel.MPC.Cargar<Facturas>();
+            ListaFacturas = App.ModeloBlu.MPC.Cargar<Facturas>();
             CalcularTotales();
         }
 
@@ -35,7 +35,7 @@ namespace ObveVik
             res.Codigo = -1;
             if (busqueda.Length == 0)
             {
-                ListaFacturas = App.ModeloGarlarel.MPC.Cargar<Facturas>();
+                ListaFacturas = App.ModeloBlu.MPC.Cargar<Facturas>();
                 CalcularTotales();
                 res.Codigo = 1;
             }
@@ -52,7 +52,7 @@ namespace ObveVik
         {
             List<Facturas> filtro = new List<Facturas>();
 
-            filtro = App.ModeloGarlarel.MPC.Cargar<Facturas>().FindAll(c =>
+            filtro = App.ModeloBlu.MPC.Cargar<Facturas>().FindAll(c =>
                    (c.NombreCliente != null && c.NombreCliente.IndexOf(cadena, 0, StringComparison.OrdinalIgnoreCase) != -1) ||
                    (c.IdFactura != null && c.IdFactura.IndexOf(cadena, 0, StringComparison.OrdinalIgnoreCase) != -1) ||
                    (c.IdCliente != null && c.IdCliente.IndexOf(cadena, 0, StringComparison.OrdinalIgnoreCase) != -1)
@@ -75,7 +75,7 @@ namespace ObveVik
             List<string> f = new List<string>();
             if (ListaFacturas == null)
             {
-                ListaFacturas = App.ModeloGarlarel.MPC.Cargar<Facturas>();
+                ListaFacturas = App.ModeloBlu.MPC.Cargar<Facturas>();
             }
 
             if (ListaFacturas != null)

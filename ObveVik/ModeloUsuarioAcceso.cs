@@ -15,23 +15,23 @@ namespace ObveVik
         public  Respuesta ValidarUsuario(string usuario, string clave)
         {
             // Validando....
-            string idMaquina = !string.IsNullOrEmpty(App.ModeloGarlarel.IdDispositivoBD) 
-                              ? App.ModeloGarlarel.IdDispositivoBD : App.ModeloGarlarel.IdMaquina ;
+            string idMaquina = !string.IsNullOrEmpty(App.ModeloBlu.IdDispositivoBD) 
+                              ? App.ModeloBlu.IdDispositivoBD : App.ModeloBlu.IdMaquina ;
 
-            string versionApp = App.ModeloGarlarel.Version;
+            string versionApp = App.ModeloBlu.Version;
 
             UsuarioSesion usu = new UsuarioSesion() { Login = usuario, Password = clave, Serial=idMaquina, VersionApp = versionApp };
 
-            Respuesta usuarioMovil = App.ModeloGarlarel.MPC.Autenticar<Usuarios>(usu);
+            Respuesta usuarioMovil = App.ModeloBlu.MPC.Autenticar<Usuarios>(usu);
 
             if (usuarioMovil.Codigo > 0)
             {
                 Usuario = (UsuarioSesion)usuarioMovil.Datos;
                 EstaValidado = true;
                 SetHoraInicioLabor(); // si no existe, se crea.
-                App.ModeloGarlarel.Liquidador.SetCiudadUsuario(Usuario.IdCiudad);
-                App.ModeloGarlarel.LasTablas.CargarTablas();
-                App.ModeloGarlarel.LasTablas.SetPropiedadesEnvio();
+                App.ModeloBlu.Liquidador.SetCiudadUsuario(Usuario.IdCiudad);
+                App.ModeloBlu.LasTablas.CargarTablas();
+                App.ModeloBlu.LasTablas.SetPropiedadesEnvio();
             }
             return usuarioMovil;
         }
@@ -47,12 +47,12 @@ namespace ObveVik
             int res = -1;
             try
             {
-                var hora = App.ModeloGarlarel.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "HoraInicio" } });
+                var hora = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "HoraInicio" } });
                 if (hora.Count == 0)
                 {
                     Parametros para = new Parametros() { IdParametro = "HoraInicio" };
                     para.Dato = DateTime.Now.ToString("MM/dd/yyyy hh:mm", CultureInfo.InvariantCulture); 
-                    App.ModeloGarlarel.MPC.Guardar(para);
+                    App.ModeloBlu.MPC.Guardar(para);
                 }
             }
             catch (Exception ex)
@@ -67,12 +67,12 @@ namespace ObveVik
             int res = -1;
             try
             {
-                var hora = App.ModeloGarlarel.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "HoraSincro" } });
+                var hora = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "HoraSincro" } });
                 if (hora.Count == 0)
                 {
                     Parametros para = new Parametros() { IdParametro = "HoraSincro" };
                     para.Dato = DateTime.Now.ToString("MM/dd/yyyy hh:mm", CultureInfo.InvariantCulture);
-                    App.ModeloGarlarel.MPC.Guardar(para);
+                    App.ModeloBlu.MPC.Guardar(para);
                 }
             }
             catch (Exception ex)
@@ -90,12 +90,12 @@ namespace ObveVik
             Respuesta res = new Respuesta() { Codigo = -1, Error = "Error en SetId" };
             try
             {
-                var parametroIdMaquina = App.ModeloGarlarel.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "IdMaquina" } });
+                var parametroIdMaquina = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "IdMaquina" } });
                 if (parametroIdMaquina.Count == 0)
                 {
                     Parametros para = new Parametros() { IdParametro = "IdMaquina" };
                     para.Dato = id;
-                    App.ModeloGarlarel.MPC.Guardar(para);
+                    App.ModeloBlu.MPC.Guardar(para);
                     res.Codigo = 1;
                     res.Mensaje = "Guardado el Id en BD";
                 }
@@ -112,7 +112,7 @@ namespace ObveVik
             string id = string.Empty;
             try
             {
-                var parametroIdMaquina = App.ModeloGarlarel.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "IdMaquina" } });
+                var parametroIdMaquina = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "IdMaquina" } });
                 if (parametroIdMaquina.Count != 0)
                 {
                     id = parametroIdMaquina[0].Dato;

@@ -77,7 +77,7 @@ namespace ObveVik
 
         public Respuesta Sincronizar<T>() where T : new()
         {
-            Usuarios us = App.ModeloGarlarel.Acceso.Usuario;
+            Usuarios us = App.ModeloBlu.Acceso.Usuario;
             return _conector.Ejecutar<T>(new object[] { (Usuarios)us });
         }
 
@@ -118,7 +118,7 @@ namespace ObveVik
                 if (_conector.EstaConectado())
                 {
                     if (HayObjetosEnCola()) _Gestor.EnviarLosAlmacenados();
-                    res = _conector.Enviar(App.ModeloGarlarel.Acceso.Usuario, objeto);
+                    res = _conector.Enviar(App.ModeloBlu.Acceso.Usuario, objeto);
 
                     if (res.Codigo < 0 && objeto is Facturas)
                     {
@@ -175,7 +175,7 @@ namespace ObveVik
 
         internal Respuesta Enviar<T>(object objeto)
         {
-            return _conector.Enviar(App.ModeloGarlarel.Acceso.Usuario, objeto);
+            return _conector.Enviar(App.ModeloBlu.Acceso.Usuario, objeto);
         }
 
         internal bool Limpiar<T>() where T:new()
@@ -312,7 +312,7 @@ namespace ObveVik
             RutaInicial = rs == RutaServicio.Produccion ? RutaProduccion : RutaTest;
             _conector.SetUrlServicio(RutaInicial);
             para.Dato = (int)rs + string.Empty;
-            res = App.ModeloGarlarel?.MPC.Guardar(para);
+            res = App.ModeloBlu?.MPC.Guardar(para);
             if (res.Codigo > 0)
             {
                 res.Error = string.Empty;

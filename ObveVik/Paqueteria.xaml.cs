@@ -49,9 +49,9 @@ namespace ObveVik
         
         protected override void OnAppearing()
         {
-            if (!App.ModeloGarlarel.Liquidador.FacturaIniciadaPaqueteria)
+            if (!App.ModeloBlu.Liquidador.FacturaIniciadaPaqueteria)
             {
-                App.ModeloGarlarel.Liquidador.FacturaIniciadaPaqueteria = true;
+                App.ModeloBlu.Liquidador.FacturaIniciadaPaqueteria = true;
                 ((PaqueteriaViewModel)this.BindingContext).LimpiarValores();
             }
             ((PaqueteriaViewModel)this.BindingContext).Actualizar();

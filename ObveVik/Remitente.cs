@@ -25,9 +25,9 @@ namespace ObveVik
 
         protected override void OnAppearing()
         {
-            if (!App.ModeloGarlarel.Liquidador.FacturaIniciadaRemitente)
+            if (!App.ModeloBlu.Liquidador.FacturaIniciadaRemitente)
             {
-                App.ModeloGarlarel.Liquidador.FacturaIniciadaRemitente = true;
+                App.ModeloBlu.Liquidador.FacturaIniciadaRemitente = true;
                 barraBusquedaCiudadesOrigen.Text = string.Empty;
                 ((RemitenteViewModel)BindingContext).LimpiarValores();
             }

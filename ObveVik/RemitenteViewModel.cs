@@ -9,10 +9,10 @@ namespace ObveVik
     {
         List<Ciudades> _ciudades = new List<Ciudades>();
 
-        ModeloLiquidacion Liquidador => App.ModeloGarlarel.Liquidador;
-        Clientes ClienteActual => App.ModeloGarlarel.LosClientes.ClienteSeleccionado;
+        ModeloLiquidacion Liquidador => App.ModeloBlu.Liquidador;
+        Clientes ClienteActual => App.ModeloBlu.LosClientes.ClienteSeleccionado;
 
-        public bool ConFacturacionAlternativa => App.ModeloGarlarel.FacturacionAlternativa;
+        public bool ConFacturacionAlternativa => App.ModeloBlu.FacturacionAlternativa;
         public bool TGLiquidacion
         {
             get { return Liquidador.TipoGestionLiquidacion.FE; }

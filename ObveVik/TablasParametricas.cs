@@ -17,28 +17,28 @@ namespace ObveVik
         public void CargarTablas()
         {
             TiposUnidad = new List<string>();
-            var listaUnidades = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 1 } });
+            var listaUnidades = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 1 } });
             foreach (var item in listaUnidades)
             {
                 TiposUnidad.Add(item.Descripcion);
             }
 
             TiposObservacion = new ObservableCollection<string>();
-            var listaTiposObs = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 3 } });
+            var listaTiposObs = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 3 } });
             foreach (var item in listaTiposObs)
             {
                 TiposObservacion.Add(item.Descripcion);
             }
 
             TiposAnexos = new ObservableCollection<string>();
-            var listaTiposAnexos = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 4 } });
+            var listaTiposAnexos = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 4 } });
             foreach (var item in listaTiposAnexos)
             {
                 TiposAnexos.Add(item.Descripcion);
             }
 
             Encabezado = new ObservableCollection<string>();
-            var items = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 6 } });
+            var items = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 6 } });
             foreach (var item in items)
             {
                 Encabezado.Add(item.Descripcion);
@@ -46,7 +46,7 @@ namespace ObveVik
 
             //Ciudades
             Ciudades  = new ObservableCollection<Ciudades>();
-            var ciudadesort = App.ModeloGarlarel.MPC.Cargar<Ciudades>();
+            var ciudadesort = App.ModeloBlu.MPC.Cargar<Ciudades>();
             ciudadesort.Sort((x, y) => {
                 if (x.Nombre == null && y.Nombre == null) return 0;
                 else if (x.Nombre == null)
@@ -67,40 +67,40 @@ namespace ObveVik
         {
             // Obtener de la Tabla "Propio" la Empresa y CodigoProducto
             string empresa = "";
-            var itemEmpresa = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Empresa" } });
+            var itemEmpresa = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Empresa" } });
             if (itemEmpresa.Count > 0)
             {
                 empresa = itemEmpresa[0].Descripcion;
             }
 
             string codpro = "";
-            var itemCodPro = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "CodProducto" } });
+            var itemCodPro = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "CodProducto" } });
             if (itemCodPro.Count > 0)
             {
                 codpro = itemCodPro[0].Descripcion;
             }
 
             string centroOperativo = ""; 
-            var itemCentroOperativo = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Pais" } });
+            var itemCentroOperativo = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Pais" } });
             if (itemCentroOperativo.Count > 0)
             {
                 centroOperativo = itemCentroOperativo[0].Descripcion;
             }
 
             string preguntarTarifa = "";
-            var itemPregunta = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 2 }, { "IdPropio", "Tarifa" } });
+            var itemPregunta = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 2 }, { "IdPropio", "Tarifa" } });
             if (itemPregunta.Count > 0)
             {
                 preguntarTarifa = itemPregunta[0].Campo1;
             }
 
-            var itemParaUnidad = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 8 } });
+            var itemParaUnidad = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 8 } });
             if(itemParaUnidad.Count > 0)
             {
-                App.ModeloGarlarel.FacturacionAlternativa = Convert.ToBoolean( itemParaUnidad[0].Descripcion);
+                App.ModeloBlu.FacturacionAlternativa = Convert.ToBoolean( itemParaUnidad[0].Descripcion);
             }
 
-            App.ModeloGarlarel.ModeloFac.SetcamposEnvio(empresa, codpro, centroOperativo, preguntarTarifa);
+            App.ModeloBlu.ModeloFac.SetcamposEnvio(empresa, codpro, centroOperativo, preguntarTarifa);
         }
 
         internal ObservableCollection<string> GetTiposUnidad()
@@ -113,7 +113,7 @@ namespace ObveVik
             if (Encabezado.Count == 0)
             {
                 Encabezado = new ObservableCollection<string>();
-                var itemsEncabezado = App.ModeloGarlarel.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 6 } });
+                var itemsEncabezado = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 6 } });
                 foreach (var item in itemsEncabezado)
                 {
                     Encabezado.Add(item.Descripcion);
