@@ -42,9 +42,9 @@ namespace ObveVik.Droid
             }
 
             Type t = typeof(T);
-            Type Tipo = (Type)MetodoXTipo[t];
+            Type Tipo = MetodoXTipo[t];
 
-            System.Reflection.ConstructorInfo cTabla = (System.Reflection.ConstructorInfo)Tipo.GetConstructor(new Type[] { });
+            System.Reflection.ConstructorInfo cTabla = Tipo.GetConstructor(new Type[] { });
             XConector Comunicador = (XConector)cTabla.Invoke(new object[] { });
             Respuesta rta = Comunicador.OperarMetodo(argumentos);
 
@@ -137,7 +137,7 @@ namespace ObveVik.Droid
                 f1.Identificacion = f.Identificacion;
                 f1.IdFactura = f.IdFactura;
                 f1.IdOrigen = f.IdOrigen;
-                f1.Kilos = (float)(int)f.Kilos.Value;
+                f1.Kilos = f.Kilos.Value;
                 f1.KilosXvolumen = (int)f.KilosXvolumen.Value;
                 f1.Manejo = f.Manejo;
                 f1.NombreCliente = f.NombreCliente;
@@ -202,7 +202,7 @@ namespace ObveVik.Droid
 
                 var propInfo = info as System.Reflection.PropertyInfo[];
 
-                System.Reflection.ConstructorInfo cTabla = (System.Reflection.ConstructorInfo)clase.GetConstructor(new Type[] { });
+                System.Reflection.ConstructorInfo cTabla = clase.GetConstructor(new Type[] { });
 
                 List<T> _lstObjetosEnviar = new List<T>();
 

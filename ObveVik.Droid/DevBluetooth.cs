@@ -80,7 +80,7 @@ namespace ObveVik.Droid
 
         public void BuscarDispositivos()
         {
-            bool res = adapter.StartDiscovery();
+            adapter.StartDiscovery();
         }
 
         private static string CambiarCaracteres(string cadenaEnvio)

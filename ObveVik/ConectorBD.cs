@@ -153,7 +153,7 @@ namespace ObveVik
 
         resultado.Codigo = 1;
         resultado.Error = "";
-        resultado.Mensaje = string.Format ((string.Format ("Se insertó {0} {1}.", n, typeof (T).Name)));
+        resultado.Mensaje = string.Format ("Se insertó {0} {1}.", n, typeof (T).Name);
         return resultado;
       }
     }
@@ -171,7 +171,7 @@ namespace ObveVik
 
         resultado.Codigo = 1;
         resultado.Error = "";
-        resultado.Mensaje = string.Format ((string.Format ("Se actualizó {0} {1}.", n, typeof (T).Name)));
+        resultado.Mensaje = string.Format ("Se actualizó {0} {1}.", n, typeof (T).Name);
         return resultado;
       }
     }
@@ -202,7 +202,7 @@ namespace ObveVik
 
           resultado.Codigo = 1;
           resultado.Error = "";
-          resultado.Mensaje = string.Format (("Se insertaron " + n + " " + typeof (T).Name));
+          resultado.Mensaje = "Se insertaron " + n + " " + typeof (T).Name;
         }
         catch (SQLiteException ex) { Debug.WriteLine (string.Format ("Error: " + ex.Message + " con " + typeof (T).Name)); }
         catch (Exception ex) { Debug.WriteLine (string.Format ("Error: " + ex.Message + " con " + typeof (T).Name)); }
@@ -222,11 +222,8 @@ namespace ObveVik
       lock (bloqueo) 
       {
         var tipo = typeof (T);
-        IEnumerable<PropertyInfo> propiedades = tipo.GetRuntimeProperties ();
-        var properties = propiedades as PropertyInfo[];
-        var listaPropiedades = properties.ToList ();
 
-        var listUsuarios = new List<T> ();
+        var registros = new List<T> ();
 
         string query = "";
         string concat = " WHERE ";
@@ -249,11 +246,10 @@ namespace ObveVik
           {
             if (tipo.Name == "Tablas")
             {
-              var listUsuarios1 = database.Query<T> ("SELECT * FROM Tablas").ToList ();
-              Debug.WriteLine (listUsuarios1);
+              var tablas = database.Query<T> ("SELECT * FROM Tablas").ToList ();
+              Debug.WriteLine (tablas);
             }
-            var listUsuarios2 = database.Query<T> (query, parametros.ToArray ()).ToList ();            
-            listUsuarios = listUsuarios2;
+            registros = database.Query<T> (query, parametros.ToArray ()).ToList ();
           }
           catch (Exception ex2) 
           {
@@ -266,7 +262,7 @@ namespace ObveVik
           Debug.WriteLine ("ERROR {0}", ex.Message);
         }
 
-        return listUsuarios; 
+        return registros; 
       }        
     }
 
@@ -292,19 +288,16 @@ namespace ObveVik
 
       if (objetosE.Count () > 0)
       {
-        var tipoDestinatario = typeof (T);
-
-        var tipoPadre = typeof(M);
+        var tipoDestino = typeof (T);
 
         var tipoHijo = objetosE[0].GetType();
-        IEnumerable<PropertyInfo> propiedadesHijo = tipoHijo.GetRuntimeProperties();
-        var propertiesHijo = propiedadesHijo as PropertyInfo[];
+        var propertiesHijo = tipoHijo.GetRuntimeProperties() as PropertyInfo[];
 
         string query = "";
         string cadena = "";
         try 
         {
-          cadena = "INSERT INTO " + tipoDestinatario.Name + "(";
+          cadena = "INSERT INTO " + tipoDestino.Name + "(";
           var cantPropiedadesHijo = propertiesHijo.Count ();
 
           for (int i = 0; i < cantPropiedadesHijo; i++)
@@ -336,7 +329,7 @@ namespace ObveVik
 
             try 
             {
-              var listUsuario1 = database.Query<T> (query);
+              database.Query<T> (query);
               contador++;
             }
             catch (Exception ex2) 
@@ -357,12 +350,12 @@ namespace ObveVik
           if (hayError)
           {
             resultado.Codigo = -1;
-            resultado.Datos = "Actualizados " + contador + " " + tipoDestinatario.Name.Substring(2,tipoDestinatario.Name.Length-2) + ". se presentaron (" + registrosConErrores + ") errores al guardar.";
+            resultado.Datos = "Actualizados " + contador + " " + tipoDestino.Name.Substring(2,tipoDestino.Name.Length-2) + ". se presentaron (" + registrosConErrores + ") errores al guardar.";
           }
           else
           {
             resultado.Codigo = 1;
-            resultado.Datos = "Actualizados " + contador + " "+ tipoDestinatario.Name.Substring(2,tipoDestinatario.Name.Length-2);
+            resultado.Datos = "Actualizados " + contador + " "+ tipoDestino.Name.Substring(2,tipoDestino.Name.Length-2);
           }
         }       
       }     
@@ -443,13 +436,13 @@ namespace ObveVik
           break;								
         case "System.String[]":	
           var cadenaArreglo = (String[])propiedad.GetValue (objeto, null);
-          string kk = string.Empty;
+          string unidos = string.Empty;
           foreach (string llave in cadenaArreglo)
           {
-            kk += "|" + llave;
+            unidos += "|" + llave;
           }
 
-          Valor += " '" + kk.Replace ("'", "''") + "' ";
+          Valor += " '" + unidos.Replace ("'", "''") + "' ";
           break;	
         case "System.Byte":	
           Valor += " '" + ((byte)propiedad.GetValue (objeto, null)).ToString (CultureInfo.InvariantCulture) + "' ";	

@@ -1244,8 +1244,8 @@ namespace ObveVik
         {
             List<string> cadenasProc = new List<string>();
             int tam = item.Length;
-            double tamanio1 = (double)tamano;
-            double tamanio2 = (double)tam;
+            double tamanio1 = tamano;
+            double tamanio2 = tam;
             double t1 = (Math.Ceiling(tamanio2 / tamanio1));
             int totalProc = (int)t1;
             int i = 0;

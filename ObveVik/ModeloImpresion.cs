@@ -241,7 +241,7 @@ namespace ObveVik
 
                 IBluetooth _bluetooth = DependencyService.Get<IBluetooth>();
 
-                ObservableCollection<string> items = _bluetooth.PairedDevices();
+                _bluetooth.PairedDevices();
                 _bluetooth.Imprimir(Impresora, 100, cadenaEnvio, cerrarConexion);
                 resp.Codigo=1;
                 resp.Error=String.Empty;
@@ -444,9 +444,7 @@ namespace ObveVik
 
         private string ConstruirLineaTextoCPCL(int filaT,int columnaT,int tamañoLetraT,int tipoLetra,String texto)
         {
-            string sLinha = string.Empty;
-            sLinha ="T " + tipoLetra + " " + tamañoLetraT + " " + columnaT + " " + filaT + " " + texto + _cr;
-            return sLinha;
+            return "T " + tipoLetra + " " + tamañoLetraT + " " + columnaT + " " + filaT + " " + texto + _cr;
         }
 
         public Respuesta ImprimirListaAntigua(System.Collections.Generic.List<object[]> lista)
@@ -623,7 +621,7 @@ namespace ObveVik
         public string FormateaCampo(int longitudCampo, int valor)
         {
             string sLinha = string.Empty;
-            int t = (int)Math.Pow((double)10, (double)longitudCampo);
+            int t = (int)Math.Pow(10, longitudCampo);
 
             if (valor < t)
             {

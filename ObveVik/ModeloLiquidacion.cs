@@ -398,15 +398,15 @@ namespace ObveVik
             switch (_ruta.TipoRuta)
             {
                 case "Urbana":
-                    int manejoUrb = Math.Max((int)_acuerdo.CargoMinUnidad * _cantidad, (int)((decimal)ValorDeclaradoTotal * descuentoEfectivoTasaManejo / 100));
+                    int manejoUrb = Math.Max((int)_acuerdo.CargoMinUnidad * _cantidad, (int)(ValorDeclaradoTotal * descuentoEfectivoTasaManejo / 100));
                     manejo = Math.Max((int)_acuerdo.CargoMinDespacho, manejoUrb);
                     break;
                 case "Nacional":
-                    int manejoNal = Math.Max((int)_acuerdo.CargoMinUnidadNal * _cantidad, (int)((decimal)ValorDeclaradoTotal * descuentoEfectivoTasaManejoNal / 100));
+                    int manejoNal = Math.Max((int)_acuerdo.CargoMinUnidadNal * _cantidad, (int)(ValorDeclaradoTotal * descuentoEfectivoTasaManejoNal / 100));
                     manejo = Math.Max((int)_acuerdo.CargoMinDespachoNal, manejoNal);
                     break;
                 case "Regional":
-                    int manejoReg = Math.Max((int)_acuerdo.CargoMinUnidadReg * _cantidad, (int)((decimal)ValorDeclaradoTotal * descuentoEfectivoTasaManejoReg / 100));
+                    int manejoReg = Math.Max((int)_acuerdo.CargoMinUnidadReg * _cantidad, (int)(ValorDeclaradoTotal * descuentoEfectivoTasaManejoReg / 100));
                     manejo = Math.Max((int)_acuerdo.CargoMinDespachoReg, manejoReg);
                     break;
                 case "Reexpedición":
@@ -594,14 +594,14 @@ namespace ObveVik
 
         private int Maximo(int tarifa, int valorKilo)
         {
-            decimal desc1 = (decimal)tarifa * (decimal)valorKilo / 100;
+            decimal desc1 = (decimal)tarifa * valorKilo / 100;
             decimal desc2 = tarifa - desc1;
             decimal desc3 = _pesoNormal * desc2;
             return (int)Math.Max((decimal)_acuerdo.MinimoDespachoVal, desc3);
         }
         private int MaximoNal(int tarifa, int valorKilo)
         {
-            decimal desc1 = (decimal)tarifa * (decimal)valorKilo / 100;
+            decimal desc1 = (decimal)tarifa * valorKilo / 100;
             decimal desc2 = tarifa - desc1;
             decimal desc3 = _pesoNormal * desc2;
             return (int)Math.Max((decimal)_acuerdo.MinimoDespachoValNal, desc3);
@@ -879,7 +879,7 @@ namespace ObveVik
         }
         private int MaximoReg(int tarifa, int valorKilo)
         {
-            decimal desc1 = (decimal)tarifa * (decimal)valorKilo / 100;
+            decimal desc1 = (decimal)tarifa * valorKilo / 100;
             decimal desc2 = tarifa - desc1;
             decimal desc3 = _pesoNormal * desc2;
             return (int)Math.Max((decimal)_acuerdo.MinimoDespachoValReg, desc3);

@@ -577,7 +577,7 @@ namespace ObveVik
 		/// </summary>
 		public decimal GetValorPesoVolumen()
 		{
-			return (decimal)(int)KilosVolumenTotal;
+			return (int)KilosVolumenTotal;
 		}
 		
 		/// <summary>

@@ -78,7 +78,7 @@ namespace ObveVik
         public Respuesta Sincronizar<T>() where T : new()
         {
             Usuarios us = App.ModeloBlu.Acceso.Usuario;
-            return _conector.Ejecutar<T>(new object[] { (Usuarios)us });
+            return _conector.Ejecutar<T>(new object[] { us });
         }
 
         public int CuantosHay<T>() where T : new()

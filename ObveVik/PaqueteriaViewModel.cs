@@ -339,7 +339,7 @@ namespace ObveVik
                 resultado = "Revise los valores ingresados porque el peso calculado es muy elevado.";
 
             }
-            int valorDecinteger = ObtenerValorDeclarado(ValorDeclarado);
+            ObtenerValorDeclarado(ValorDeclarado);
 
             return resultado;
         }

@@ -107,7 +107,6 @@ namespace ObveVik
             int total = 0;
             int totalCon = 0;
             int totalContra = 0;
-            int cantidadFacturas = 0;
             List<string> lsIndex = new List<string>();
             if (listaFacturas == null)
             {
@@ -115,7 +114,6 @@ namespace ObveVik
             }
             if (listaFacturas != null)
             {
-                cantidadFacturas = listaFacturas.Count();
                 foreach (var factura in listaFacturas)
                 {
                     if (factura.FormaPago.ToLower() == "contado")
