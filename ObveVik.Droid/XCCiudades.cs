@@ -6,14 +6,14 @@ namespace ObveVik.Droid
     {
         protected override void ConsumirServicio(ref Respuesta rta)
         {
-            ECiudades[] cuidades = new ECiudades[] { };
-            EError err = _servicioBlu.SolicitarCiudades(ref cuidades);
+            ECiudades[] ciudades = new ECiudades[] { };
+            EError err = _servicioBlu.SolicitarCiudades(ref ciudades);
 
             if (err.Codigo > 0)
             {
-                if (cuidades.Length > 0)
+                if (ciudades.Length > 0)
                 {
-                    rta = ComunicadorBlu.Instancia.Cast<Ciudades, ECiudades>(cuidades);
+                    rta = ComunicadorBlu.Instancia.Cast<Ciudades, ECiudades>(ciudades);
                 }
                 else
                 {

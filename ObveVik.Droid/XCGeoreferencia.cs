@@ -21,12 +21,12 @@ namespace ObveVik.Droid
 
                     _servicioBlu.Timeout = 150000;
 
-                    String cliente1Json = (string)argumentos[1];
-                    string lat1 = (string)argumentos[2];
+                    String idDestino = (string)argumentos[1];
+                    string direccion = (string)argumentos[2];
 
                     EUbicacion ubicacion = new EUbicacion();
 
-                    EError respuesta = _servicioBlu.GetGeoreferenciacion(cliente1Json, lat1, ref ubicacion);
+                    EError respuesta = _servicioBlu.GetGeoreferenciacion(idDestino, direccion, ref ubicacion);
                     
                     if (respuesta.Codigo > 0)
                     {

@@ -11,8 +11,8 @@ namespace ObveVik.Droid
 
             if (err.Codigo > 0)
             {
-                EManejoGuia[] lst_g = new EManejoGuia[] { g };
-                rta = ComunicadorBlu.Instancia.Cast<NumerosGuia, EManejoGuia>(lst_g);
+                EManejoGuia[] guias = new EManejoGuia[] { g };
+                rta = ComunicadorBlu.Instancia.Cast<NumerosGuia, EManejoGuia>(guias);
             }
             else
             {

@@ -13,12 +13,12 @@ namespace ObveVik
 			};
 			lblNombre.SetBinding(Label.TextProperty, "Nombre");
 
-			var lblEstado = new Label
+			var lblDepartamento = new Label
 			{
 				FontSize = 12,
 				HorizontalTextAlignment = TextAlignment.End,
 			};
-			lblEstado.SetBinding(Label.TextProperty, "Departamento");
+			lblDepartamento.SetBinding(Label.TextProperty, "Departamento");
 			var grid = new Grid()
 			{
 				VerticalOptions = LayoutOptions.FillAndExpand,
@@ -34,7 +34,7 @@ namespace ObveVik
 			};
 
 			grid.Children.Add(lblNombre, 0, 0);
-			grid.Children.Add(lblEstado, 1, 0);
+			grid.Children.Add(lblDepartamento, 1, 0);
 			View = grid;
 		}
 	}

@@ -7,20 +7,20 @@ namespace ObveVik
 	{
 		public ClientesCell ()
 		{
-			Label accType = new Label {
+			Label razonSocial = new Label {
 				FontSize=16,
 			};
-			accType.SetBinding (Label.TextProperty, "RazonSocial");
+			razonSocial.SetBinding (Label.TextProperty, "RazonSocial");
 
 			Label contacto = new Label { 
 				FontSize = 12,
 			};
 			contacto.SetBinding (Label.TextProperty, "Contacto");
 
-			Label Rpta = new Label {
+			Label direccion = new Label {
 				FontSize = 10,
 			};
-			Rpta.SetBinding (Label.TextProperty, "Direccion");
+			direccion.SetBinding (Label.TextProperty, "Direccion");
 
 			Label id = new Label {
 				FontSize = 10,
@@ -28,7 +28,7 @@ namespace ObveVik
 			id.SetBinding (Label.TextProperty, "IdCliente");
 
 
-			var car = new Image {Source = "userBlancos.jpeg"};
+			var imagen = new Image {Source = "userBlancos.jpeg"};
 
 			var grid = new Grid{ 
 				VerticalOptions = LayoutOptions.FillAndExpand, 
@@ -52,10 +52,10 @@ namespace ObveVik
 				}
 			};
 			grid.SetBinding(VisualElement.BackgroundColorProperty,new Binding("HabilitadoCartera", converter: new BooleanoToAlertaColorConverter  ()));
-			grid.Children.Add (car, 1, 2, 1, 4);
-			grid.Children.Add (accType, 2, 3, 1, 2);
+			grid.Children.Add (imagen, 1, 2, 1, 4);
+			grid.Children.Add (razonSocial, 2, 3, 1, 2);
 			grid.Children.Add (contacto, 2, 3, 2, 3);
-			grid.Children.Add (Rpta, 2, 3, 3, 4);
+			grid.Children.Add (direccion, 2, 3, 3, 4);
 			grid.Children.Add (id, 5, 4);
 
 			View = grid;

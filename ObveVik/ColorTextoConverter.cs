@@ -8,8 +8,8 @@ namespace ObveVik
 	{
 		public object Convert (object value, Type targetType, object parameter, CultureInfo culture)
 		{ 
-			bool velectivo = (bool)value;
-			if (velectivo){
+			bool resaltado = (bool)value;
+			if (resaltado){
 				return Color.FromHex("005279");
 			}else{
 				return Color.White;

@@ -63,7 +63,7 @@ namespace ObveVik
         {
             try
             {
-                Task task = new Task(() => ((DestinatarioViewModel)this.BindingContext).PonerlaCiudad((OrigenDestino)((Picker)sender).SelectedItem));
+                Task task = new Task(() => ((DestinatarioViewModel)this.BindingContext).PonerCiudad((OrigenDestino)((Picker)sender).SelectedItem));
                 task.Start();
             }
             catch (Exception ex)
@@ -87,7 +87,7 @@ namespace ObveVik
 
         private void CiudadesListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            ((DestinatarioViewModel)this.BindingContext).PonerlaCiudad((OrigenDestino)e.Item);
+            ((DestinatarioViewModel)this.BindingContext).PonerCiudad((OrigenDestino)e.Item);
             LasCiudades.IsVisible = false;
             LabelCiudadMasMenos.Text = LasCiudades.IsVisible ? " - " : " + ";
         }

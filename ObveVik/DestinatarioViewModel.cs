@@ -25,7 +25,7 @@ namespace ObveVik
         public string Observacion { get { return Liquidador.Obs; } set { Liquidador.Obs = value; OnPropertyChanged("Observacion"); } }
         public string Anexo { get { return Liquidador.Anexo; } set { Liquidador.Anexo = value; OnPropertyChanged("Anexo"); } }
 
-        public void PonerlaCiudad(OrigenDestino destino)
+        public void PonerCiudad(OrigenDestino destino)
         {
             var res = Liquidador.SetDestino(destino);
             Ciudad = res.Codigo > 0 ? destino.CiudadDestino : res.Error;

@@ -296,8 +296,8 @@ namespace ObveVik
 				Parametros p = new Parametros();
 				p.IdParametro = "HoraSincro";
 				p.Dato = DateTime.Now.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
-				List<Parametros> pHsincro = App.ModeloBlu.MPC.BuscarAtributos<Parametros> (new[,]{ { "IdParametro", "HoraSincro" } });
-				if (pHsincro.Count == 0) {
+				List<Parametros> horaSincro = App.ModeloBlu.MPC.BuscarAtributos<Parametros> (new[,]{ { "IdParametro", "HoraSincro" } });
+				if (horaSincro.Count == 0) {
 					App.ModeloBlu.MPC.Guardar<Parametros> (p);
 				} else {
 					App.ModeloBlu.MPC.Actualizar<Parametros> (p);

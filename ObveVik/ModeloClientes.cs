@@ -12,9 +12,8 @@ namespace ObveVik
             Respuesta res = new Respuesta() { Codigo = -1, Mensaje = "", Error = "Ejecución de método CrearCliente con errores." };
             try
             {
-                var resPersistencia = App.ModeloBlu.MPC;
-                var conAbierto = resPersistencia.BuscarAtributos<Clientes>(new object[,] { { "Identificacion", cli.Identificacion } });
-                if (conAbierto.Count == 0)
+                var existentes = App.ModeloBlu.MPC.BuscarAtributos<Clientes>(new object[,] { { "Identificacion", cli.Identificacion } });
+                if (existentes.Count == 0)
                 {
                     cli.IdCliente = GeneradorNumRaiz.GenIdCliente();
                     cli.Creado = true;

@@ -87,7 +87,7 @@ namespace ObveVik
 
             try
             {
-                _facturaActual = App.ModeloBlu.Liquidador.GetLiguidacion();
+                _facturaActual = App.ModeloBlu.Liquidador.GetLiquidacion();
                 _facturaActual.FE = App.ModeloBlu.Liquidador.TipoGestionLiquidacion.FE;
                 _facturaActual.FechaHoraFactura = DateTime.Now;
                 // datos de cliente

@@ -592,69 +592,68 @@ namespace ObveVik
 
         private string ConstruirLineaTexto(int filaT, int columnaT, int altoLetraT,int anchoLetraT,int tipoLetra, String texto)
         {
-            string sLinha = string.Empty;
+            string linea = string.Empty;
             string alturaLetra = FormateaCampo(1, altoLetraT);
             string anchoLetra = FormateaCampo(1, anchoLetraT);
             string fila = FormateaCampo(4, filaT);
             string columna = FormateaCampo(4, columnaT);
-            string sfTipoFonte = FormateaCampo(1, tipoLetra);
-            sLinha = sLinha + "1" + sfTipoFonte + alturaLetra + anchoLetra + "000" + fila + columna + texto + _cr;
+            string tipoFuente = FormateaCampo(1, tipoLetra);
+            linea = linea + "1" + tipoFuente + alturaLetra + anchoLetra + "000" + fila + columna + texto + _cr;
 
-            return sLinha;
+            return linea;
         }
 
         private string ConstruirCaja(int filaC, int columnaC,int anchoC,int altoC,int espesorC)
         {
-            string sLinha = string.Empty;
+            string linea = string.Empty;
             string fila = FormateaCampo(4,filaC);
             string columna = FormateaCampo(4, columnaC);
             string refRelativa = "1X11000";
             string altoCaja = FormateaCampo(3, altoC);
             string anchoCaja = FormateaCampo(3, anchoC);
-            string cO9_Espesor=FormateaCampo(3,espesorC);
-            string espesor=cO9_Espesor;
-            sLinha = sLinha + refRelativa + fila + columna + "B" + anchoCaja + altoCaja + espesor + cO9_Espesor + _cr;
+            string espesor=FormateaCampo(3,espesorC);
+            linea = linea + refRelativa + fila + columna + "B" + anchoCaja + altoCaja + espesor + espesor + _cr;
 
-            return sLinha;
+            return linea;
         }
 
         public string FormateaCampo(int longitudCampo, int valor)
         {
-            string sLinha = string.Empty;
+            string linea = string.Empty;
             int t = (int)Math.Pow(10, longitudCampo);
 
             if (valor < t)
             {
-                sLinha = valor.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                int s = sLinha.Length;
+                linea = valor.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                int s = linea.Length;
                 for (int i = s; i < longitudCampo; i++)
                 {
-                    sLinha = "0" + sLinha;
+                    linea = "0" + linea;
                 }
             }
             else
             {
                 for (int i = 1; i < longitudCampo; i++)
                 {
-                    sLinha = sLinha + "9";
+                    linea = linea + "9";
                 }
             }
 
-            return sLinha;
+            return linea;
         }
 
         private string ConstruirRaya(int filaC, int columnaC,int anchoC,int altoC)
         {
-            string sLinha = string.Empty;
+            string linea = string.Empty;
             string fila = FormateaCampo(4, filaC);
             string columna = FormateaCampo(4, columnaC);
             string refRelativa = "1X11000";
             string altoCaja = FormateaCampo(3, altoC);
             string anchoCaja = FormateaCampo(3, anchoC);
 
-            sLinha = sLinha + refRelativa + fila + columna + "L" + anchoCaja + altoCaja + _cr;
+            linea = linea + refRelativa + fila + columna + "L" + anchoCaja + altoCaja + _cr;
 
-            return sLinha;
+            return linea;
         }
 
         public ObservableCollection<string> GetDispositivos()

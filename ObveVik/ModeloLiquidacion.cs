@@ -301,7 +301,7 @@ namespace ObveVik
 
                 if (_fleteXProm == 0 & _fleteXRango == 0 & _fleteXRangoNal == 0)
                 {
-                    totalDespacho += FleteXTarifaNal();
+                    totalDespacho += FleteXTarifaAntigua();
                     totalDespacho += FleteXTarifa();
                 }
                 ValorFlete = totalDespacho;
@@ -373,8 +373,8 @@ namespace ObveVik
             decimal pesoReal = 0;
             int minimoKil = 0, minimoUnidaKil = 0, minimoPromKil = 0;
             int pesoresultado = 0, pesoresultado2 = 0, pesoresultado3 = 0;
-            pesoReal = KilosXvolumenTotal;
-            pesoVolumen = PesoTotal;
+            pesoReal = PesoTotal;
+            pesoVolumen = KilosXvolumenTotal;
 
             if (_acuerdo != null)
             {
@@ -552,7 +552,7 @@ namespace ObveVik
             }
             return flete;
         }
-        private int FleteXTarifaNal()
+        private int FleteXTarifaAntigua()
         {
             int flete = 0;
             if (_tarifa == "Tarifa2")
@@ -821,7 +821,7 @@ namespace ObveVik
             Obs = string.Empty;
             Anexo = string.Empty;
         }
-        internal Facturas GetLiguidacion()
+        internal Facturas GetLiquidacion()
         {
             Facturas t = new Facturas
             {

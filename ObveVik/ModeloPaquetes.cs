@@ -68,10 +68,10 @@ namespace ObveVik
 				int alto = pac.Alto.Value;
 				int ancho = pac.Ancho.Value;
 				int largo = pac.Largo.Value;
-				decimal kilorVolumen = pac.KilosVolumen.Value;
-				if (peso > 0 || kilorVolumen > 0)
+				decimal kilosVolumen = pac.KilosVolumen.Value;
+				if (peso > 0 || kilosVolumen > 0)
 				{
-					decimal kilosxVol = cant * kilorVolumen;
+					decimal kilosxVol = cant * kilosVolumen;
 					decimal kilos = cant * peso;
 					if (kilosxVol < 80000 && kilos < 80000)
 					{
@@ -94,7 +94,7 @@ namespace ObveVik
 									Ancho = ancho,
 									ValorDeclarado = valorDeclarado,
 									DiceContener = diceContener,
-									KilosVolumen = kilorVolumen
+									KilosVolumen = kilosVolumen
 
 								};
 
@@ -113,7 +113,7 @@ namespace ObveVik
 									Ancho = ancho,
 									ValorDeclarado = valorDeclarado,
 									DiceContener = diceContener,
-									KilosVolumen = kilorVolumen
+									KilosVolumen = kilosVolumen
 
 								};
 								PaquetesRecogidos.Add(nuevoObjeto);

@@ -157,13 +157,13 @@ namespace ObveVik
             Respuesta res = new Respuesta() { Codigo = -1, Error = "No se pudo efectuar la operación de Encolar. " };
             try
             {
-                AlmacenTransacciones list = new AlmacenTransacciones();
-                list.Enviado = false;
-                list.IdAlmacenamiento = Generador.GenIdAlmacenamiento();
+                AlmacenTransacciones transaccion = new AlmacenTransacciones();
+                transaccion.Enviado = false;
+                transaccion.IdAlmacenamiento = Generador.GenIdAlmacenamiento();
                 string json = Newtonsoft.Json.JsonConvert.SerializeObject(objeto);
-                list.Objeto = json;
-                list.Tipo = tipo.FullName; // Facturas, Clientes, Paquetes, ObjetoCierre, Tablas, 
-                res = _persistencia.InsertarX<AlmacenTransacciones>(list);
+                transaccion.Objeto = json;
+                transaccion.Tipo = tipo.FullName; // Facturas, Clientes, Paquetes, ObjetoCierre, Tablas, 
+                res = _persistencia.InsertarX<AlmacenTransacciones>(transaccion);
             }
             catch (Exception ex)
             {
