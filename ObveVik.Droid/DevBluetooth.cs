@@ -17,23 +17,23 @@ namespace ObveVik.Droid
 
         public void Imprimir(string nombreImpresora, int intSleepTime, string cadenaEnvio, bool CerrarConexion)
         {
-            string nombreDispositivo = string.Empty;
+            string direccionDispositivo = string.Empty;
             try
             {
-                nombreDispositivo = adapter.BondedDevices.Where(d => d.Name == nombreImpresora).FirstOrDefault().ToString();
+                direccionDispositivo = adapter.BondedDevices.Where(d => d.Name == nombreImpresora).FirstOrDefault().ToString();
             }
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine("La Impresora no esta disponible para conexión: " + ex.Message);
             }
 
-            if (!string.IsNullOrEmpty(nombreDispositivo))
+            if (!string.IsNullOrEmpty(direccionDispositivo))
             {
                 try
                 {
                     if (socket == null)
                     {
-                        device = adapter.GetRemoteDevice(nombreDispositivo);
+                        device = adapter.GetRemoteDevice(direccionDispositivo);
 
                         var uuid = Java.Util.UUID.FromString("00001101-0000-1000-8000-00805f9b34fb");
 

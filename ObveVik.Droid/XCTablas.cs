@@ -6,12 +6,12 @@ namespace ObveVik.Droid
     {
         protected override void ConsumirServicio(ref Respuesta rta)
         {
-            ETablas[] _tablas = new ETablas[] { };
-            EError err = _servicioBlu.SolicitarTablas(ref _tablas);
+            ETablas[] tablas = new ETablas[] { };
+            EError err = _servicioBlu.SolicitarTablas(ref tablas);
 
             if (err.Codigo > 0)
             {
-                rta = ComunicadorBlu.Instancia.Cast<Tablas, ETablas>(_tablas);
+                rta = ComunicadorBlu.Instancia.Cast<Tablas, ETablas>(tablas);
             }
             else
             {

@@ -53,10 +53,10 @@ namespace ObveVik
             try
             {
                 DesdeResumen = desdeResumen;
-                List<Facturas> resbusFac = App.ModeloBlu.MPC.BuscarAtributos<Facturas>(new object[,] { { "IdFactura", idFactura } });
-                if (resbusFac != null && resbusFac.Count() > 0)
+                List<Facturas> facturas = App.ModeloBlu.MPC.BuscarAtributos<Facturas>(new object[,] { { "IdFactura", idFactura } });
+                if (facturas != null && facturas.Count() > 0)
                 {
-                    _facturaActual = resbusFac[0];
+                    _facturaActual = facturas[0];
                     ConfigurarCamposFactura(true);
                     GetFacturaActual();
                     res.Codigo = 1;
@@ -1289,7 +1289,7 @@ namespace ObveVik
             FacturoExitosamente = false;
         }
 
-        internal void SetcamposEnvio(string porDefecto, string codigoProducto, string codigoPais, string tarifa)
+        internal void SetCamposEnvio(string porDefecto, string codigoProducto, string codigoPais, string tarifa)
         {
             _porDefecto = porDefecto;
             _codigoProducto = codigoProducto;

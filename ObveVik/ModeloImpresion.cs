@@ -31,12 +31,12 @@ namespace ObveVik
         #region [metodos]
         public void ConfiguracionExistente()
         {
-            List<Parametros> ListaParam = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "Impresora" } });
-            if (ListaParam.Count > 0)
-                Impresora = ListaParam.First().Dato;
-            List<Parametros> ListaParam2 = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "TipoImp" } });
-            if (ListaParam2.Count > 0)
-                TipoImpresoraEsTSC = Convert.ToBoolean(ListaParam2.First().Dato);
+            List<Parametros> parametrosImpresora = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "Impresora" } });
+            if (parametrosImpresora.Count > 0)
+                Impresora = parametrosImpresora.First().Dato;
+            List<Parametros> parametrosTipo = App.ModeloBlu.MPC.BuscarAtributos<Parametros>(new object[,] { { "IdParametro", "TipoImp" } });
+            if (parametrosTipo.Count > 0)
+                TipoImpresoraEsTSC = Convert.ToBoolean(parametrosTipo.First().Dato);
         }
         /// <summary>
         /// set actual printer address and type
@@ -239,10 +239,10 @@ namespace ObveVik
             {
                 //Envía la impresión
 
-                IBluetooth _bluetooth = DependencyService.Get<IBluetooth>();
+                IBluetooth bluetooth = DependencyService.Get<IBluetooth>();
 
-                _bluetooth.PairedDevices();
-                _bluetooth.Imprimir(Impresora, 100, cadenaEnvio, cerrarConexion);
+                bluetooth.PairedDevices();
+                bluetooth.Imprimir(Impresora, 100, cadenaEnvio, cerrarConexion);
                 resp.Codigo=1;
                 resp.Error=String.Empty;
             }
@@ -658,8 +658,8 @@ namespace ObveVik
 
         public ObservableCollection<string> GetDispositivos()
         {
-            IBluetooth _bluetooth = DependencyService.Get<IBluetooth>();
-            return _bluetooth.PairedDevices();
+            IBluetooth bluetooth = DependencyService.Get<IBluetooth>();
+            return bluetooth.PairedDevices();
         }
 
         #endregion

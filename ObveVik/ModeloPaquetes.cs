@@ -55,13 +55,12 @@ namespace ObveVik
 			};
 			try
 			{
-				List<Paquetes> oldPaqueteList = new List<Paquetes>();
+				List<Paquetes> paquetesAnteriores = new List<Paquetes>();
 				if (PaquetesRecogidos != null)
 				{
-					oldPaqueteList = PaquetesRecogidos.ToList();
+					paquetesAnteriores = PaquetesRecogidos.ToList();
 				}
 
-				int cant = cantidad;
 				string diceContener = pac.DiceContener;
 				int valorDeclarado = pac.ValorDeclarado.Value;
 				decimal peso = pac.Peso.Value;
@@ -71,13 +70,13 @@ namespace ObveVik
 				decimal kilosVolumen = pac.KilosVolumen.Value;
 				if (peso > 0 || kilosVolumen > 0)
 				{
-					decimal kilosxVol = cant * kilosVolumen;
-					decimal kilos = cant * peso;
+					decimal kilosxVol = cantidad * kilosVolumen;
+					decimal kilos = cantidad * peso;
 					if (kilosxVol < 80000 && kilos < 80000)
 					{
-						for (int i = 0; i < cant; i++)
+						for (int i = 0; i < cantidad; i++)
 						{
-							string pacId = GenerarIdPaquete();
+							GenerarIdPaquete();
 							if (PaquetesRecogidos == null)
 							{
 								PaquetesRecogidos = new ObservableCollection<Paquetes>();
@@ -128,10 +127,10 @@ namespace ObveVik
 						}
 						else
 						{
-							if (oldPaqueteList.Count > 0)
+							if (paquetesAnteriores.Count > 0)
 							{
 								PaquetesRecogidos = new
-									ObservableCollection<Paquetes>(oldPaqueteList);
+									ObservableCollection<Paquetes>(paquetesAnteriores);
 							}
 							else
 							{
@@ -689,10 +688,10 @@ namespace ObveVik
 					KilosVolumenTotal = 0;
 					PesoTotal = 0;
 					CantidadTotal = PaquetesRecogidos.Count;
-					foreach (Paquetes ca in PaquetesRecogidos)
+					foreach (Paquetes paquete in PaquetesRecogidos)
 					{
-						KilosVolumenTotal = KilosVolumenTotal + ca.KilosVolumen.Value;
-						PesoTotal = PesoTotal + ca.Peso.Value;
+						KilosVolumenTotal = KilosVolumenTotal + paquete.KilosVolumen.Value;
+						PesoTotal = PesoTotal + paquete.Peso.Value;
 					}
 					if (KilosVolumenTotal > 20000)
 					{

@@ -107,7 +107,6 @@ namespace ObveVik
             int total = 0;
             int totalCon = 0;
             int totalContra = 0;
-            List<string> lsIndex = new List<string>();
             if (listaFacturas == null)
             {
                 listaFacturas = App.ModeloBlu.MPC.Cargar<Facturas>();
@@ -124,7 +123,6 @@ namespace ObveVik
                     {
                         totalContra = totalContra + factura.Total.Value;
                     }
-                    lsIndex.Add(factura.IdFactura);
                     total = total + factura.Total.Value;
                 }
             }

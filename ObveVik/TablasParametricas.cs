@@ -80,11 +80,11 @@ namespace ObveVik
                 codpro = itemCodPro[0].Descripcion;
             }
 
-            string centroOperativo = ""; 
-            var itemCentroOperativo = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Pais" } });
-            if (itemCentroOperativo.Count > 0)
+            string codigoPais = ""; 
+            var itemPais = App.ModeloBlu.MPC.BuscarAtributos<Tablas>(new object[,] { { "IndiceTabla", 5 }, { "IdPropio", "Pais" } });
+            if (itemPais.Count > 0)
             {
-                centroOperativo = itemCentroOperativo[0].Descripcion;
+                codigoPais = itemPais[0].Descripcion;
             }
 
             string preguntarTarifa = "";
@@ -100,7 +100,7 @@ namespace ObveVik
                 App.ModeloBlu.FacturacionAlternativa = Convert.ToBoolean( itemParaUnidad[0].Descripcion);
             }
 
-            App.ModeloBlu.ModeloFac.SetcamposEnvio(empresa, codpro, centroOperativo, preguntarTarifa);
+            App.ModeloBlu.ModeloFac.SetCamposEnvio(empresa, codpro, codigoPais, preguntarTarifa);
         }
 
         internal ObservableCollection<string> GetTiposUnidad()
