@@ -78,7 +78,7 @@ namespace ObveVik {
                         string almacenado = (string) LeerRegWM("NumeroFactura");
                         if (numeroFactura != almacenado){
                             respuesta.Codigo = 1;
-                            respuesta.Datos = new[]{ConfigurarNumeroFactura(resolucionVigente.NumeroFacturaProxima, resolucionVigente.LimiteNumeroFactura, resolucionVigente.Prefijo),resolucionVigente.Resolucion};
+                            respuesta.Datos = new[]{numeroFactura,resolucionVigente.Resolucion};
                             _resolucionActual = resolucionVigente;
                         }else{
                             respuesta.Error = "Existe inconsistencia con el número de factura.";
