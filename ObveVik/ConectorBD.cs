@@ -244,11 +244,6 @@ namespace ObveVik
 
           try 
           {
-            if (tipo.Name == "Tablas")
-            {
-              var tablas = database.Query<T> ("SELECT * FROM Tablas").ToList ();
-              Debug.WriteLine (tablas);
-            }
             registros = database.Query<T> (query, parametros.ToArray ()).ToList ();
           }
           catch (Exception ex2) 

@@ -241,7 +241,6 @@ namespace ObveVik
 
                 IBluetooth bluetooth = DependencyService.Get<IBluetooth>();
 
-                bluetooth.PairedDevices();
                 bluetooth.Imprimir(Impresora, 100, cadenaEnvio, cerrarConexion);
                 resp.Codigo=1;
                 resp.Error=String.Empty;
