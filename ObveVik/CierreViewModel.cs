@@ -55,6 +55,7 @@ namespace ObveVik
 			catch (Exception ex)
 			{
 				Mensaje = ex.Message;
+				OnPropertyChanged("Mensaje");
 				EnProgreso = false;
 				OnPropertyChanged("EnProgreso"); 
 			}
@@ -86,6 +87,7 @@ namespace ObveVik
 			catch (Exception ex)
 			{
 				Mensaje = ex.Message;
+				OnPropertyChanged("Mensaje");
 				EnProgreso = false;
 				OnPropertyChanged("EnProgreso"); 
 			}

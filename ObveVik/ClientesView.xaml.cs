@@ -44,6 +44,7 @@ namespace ObveVik
                 {
                     Debug.WriteLine(exception.Message);
                     Debug.WriteLine(exception.StackTrace);
+                    await DisplayAlert("Aviso", exception.Message, "Ok");
                 }
             }
             else

@@ -49,6 +49,7 @@ namespace ObveVik
       catch (Exception ex) 
       {
         Debug.WriteLine ("ERROR {0}", ex.Message);
+        throw;
       }
     }
 
@@ -57,23 +58,26 @@ namespace ObveVik
       var resultado = new Respuesta { Codigo = -1, Error = "Insersión  con errores" };
       try 
       {
-        database = DependencyService.Get<ISqlite> ().GetConnection ();
-        database.DeleteAll<Usuarios> ();
-        database.DeleteAll<Clientes> ();
-        database.DeleteAll<Acuerdos> ();
-        database.DeleteAll<Ciudades> ();
-        database.DeleteAll<Destinatarios> ();
-        database.DeleteAll<Descuentos> ();
-        database.DeleteAll<OrigenDestino> ();
-        database.DeleteAll<ResolucionFactura> ();
-        database.DeleteAll<Tablas> ();
-        database.DeleteAll<Paquetes> ();
-        database.DeleteAll<GestionPedido> ();
-        database.DeleteAll<NumerosGuia> ();
-        database.DeleteAll<AlmacenTransacciones> ();
-        database.DeleteAll<Facturas> ();
-        database.DeleteAll<ParametrosLiquidacion> ();
-        database.DeleteAll<Parametros> ();
+        lock (bloqueo) 
+        {
+          database = DependencyService.Get<ISqlite> ().GetConnection ();
+          database.DeleteAll<Usuarios> ();
+          database.DeleteAll<Clientes> ();
+          database.DeleteAll<Acuerdos> ();
+          database.DeleteAll<Ciudades> ();
+          database.DeleteAll<Destinatarios> ();
+          database.DeleteAll<Descuentos> ();
+          database.DeleteAll<OrigenDestino> ();
+          database.DeleteAll<ResolucionFactura> ();
+          database.DeleteAll<Tablas> ();
+          database.DeleteAll<Paquetes> ();
+          database.DeleteAll<GestionPedido> ();
+          database.DeleteAll<NumerosGuia> ();
+          database.DeleteAll<AlmacenTransacciones> ();
+          database.DeleteAll<Facturas> ();
+          database.DeleteAll<ParametrosLiquidacion> ();
+          database.DeleteAll<Parametros> ();
+        }
 
         resultado.Codigo = 1;
         resultado.Error = "";
@@ -196,9 +200,12 @@ namespace ObveVik
       { 
         try 
         {
-          database.DeleteAll<T> ();
-          
-          var n = database.InsertAll (objetos, runInTransaction: true);
+          var n = 0;
+          database.RunInTransaction (() => 
+          {
+            database.DeleteAll<T> ();
+            n = database.InsertAll (objetos, runInTransaction: false);
+          });
 
           resultado.Codigo = 1;
           resultado.Error = "";

@@ -59,12 +59,13 @@ namespace ObveVik
             entObs.Text = ((Picker)sender).SelectedItem.ToString();
         }
 
-        private void picCiudadDestino_SelectedIndexChanged(object sender, EventArgs e)
+        private async void picCiudadDestino_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
                 Task task = new Task(() => ((DestinatarioViewModel)this.BindingContext).PonerCiudad((OrigenDestino)((Picker)sender).SelectedItem));
                 task.Start();
+                await task;
             }
             catch (Exception ex)
             {

@@ -100,7 +100,10 @@ namespace ObveVik
 				} 
 				catch (Exception ex) 
 				{
+					MostrarMensajes = true;
+					OnPropertyChanged ("MostrarMensajes");
 					Mensaje = ex.Message;
+					OnPropertyChanged ("Mensaje");
 					EnProgreso = false;
 					OnPropertyChanged ("EnProgreso");
 				}
@@ -123,6 +126,7 @@ namespace ObveVik
 			Respuesta rta = new Respuesta { Codigo = -1, Error = "Sin ejecutar" };
 			Task t1 = new Task (() =>  rta = App.ModeloBlu.Acceso.ValidarUsuario (Usuario, Clave));
 			t1.Start ();
+			await t1;
 			await t1.ContinueWith(async t => await ConfigurarSesion(rta)).Unwrap();
 		}
 
@@ -210,7 +214,10 @@ namespace ObveVik
 			} 
 			catch (Exception ex) 
 			{
+				MostrarMensajes = true;
+				OnPropertyChanged ("MostrarMensajes");
 				Mensaje = ex.Message;
+				OnPropertyChanged ("Mensaje");
 				EnProgreso = false;
 				OnPropertyChanged ("EnProgreso");
 			}
@@ -253,7 +260,10 @@ namespace ObveVik
 			} 
 			catch (Exception ex) 
 			{
+				MostrarMensajes = true;
+				OnPropertyChanged ("MostrarMensajes");
 				Mensaje = ex.Message;
+				OnPropertyChanged ("Mensaje");
 				EnProgreso = false;
 				OnPropertyChanged ("EnProgreso");
 			}
@@ -271,6 +281,7 @@ namespace ObveVik
 				});
 				t1.Start ();
 				await t1;
+				Device.BeginInvokeOnMainThread(() => DependencyService.Get<IMensaje>().AlertaCorta(rta.Mensaje));
 				await t1.ContinueWith(t => rta = App.ModeloBlu.MPC.Sincronizar<Ciudades>());
 				Device.BeginInvokeOnMainThread(() => DependencyService.Get<IMensaje>().AlertaCorta(rta.Mensaje));
 				await t1.ContinueWith(t => rta = App.ModeloBlu.MPC.Sincronizar<Clientes>());
@@ -306,6 +317,7 @@ namespace ObveVik
 			} catch (Exception ex) 
 			{
 				System.Diagnostics.Debug.WriteLine (ex);
+				Device.BeginInvokeOnMainThread(() => DependencyService.Get<IMensaje>().AlertaCorta(ex.Message));
 			}
 		}
 

@@ -1088,6 +1088,7 @@ namespace ObveVik
             catch (Exception e)
             {
                 System.Diagnostics.Debug.WriteLine("Error: " + e.Message);
+                FacturaEnTexto = "Error: " + e.Message;
             }
         }
 
@@ -1112,7 +1113,7 @@ namespace ObveVik
                     bld.Append(configEncabezado[3].ToUpper() ?? "").Append(salto);
                     bld.Append(configEncabezado[4].ToUpper() ?? "").Append(salto);
                     bld.Append(configEncabezado[5].ToUpper() ?? "").Append(salto);
-                    bld.Append("Resolución: " + configEncabezado[6].ToUpper());
+                    bld.Append("Resolución: " + configEncabezado[configEncabezado.Count >= 9 ? 8 : 6].ToUpper());
                 }
                 else
                 {
@@ -1163,6 +1164,7 @@ namespace ObveVik
             catch (Exception e)
             {
                 System.Diagnostics.Debug.WriteLine("Error: " + e.Message);
+                FacturaEnTexto = "Error: " + e.Message;
             }
         }
 

@@ -190,7 +190,7 @@ namespace ObveVik
                 {
                     detalle.Indice= i;
                     string etqStr=ConstruirEtiquetaTSC(detalle);
-                    Task.Delay(1000);
+                    Task.Delay(1000).Wait();
                     bool cerrarConexion=(i==final);
                     resp=Imprimir(etqStr, cerrarConexion);
                     if (resp.Codigo == -1) return resp;
@@ -199,6 +199,7 @@ namespace ObveVik
             catch (Exception e)
             {
                 System.Diagnostics.Debug.WriteLine("<Error>  ImprimirRangoEtiquetas: " + e);
+                resp.Codigo = -1;
             }
 
             return resp;
@@ -632,7 +633,7 @@ namespace ObveVik
             }
             else
             {
-                for (int i = 1; i < longitudCampo; i++)
+                for (int i = 0; i < longitudCampo; i++)
                 {
                     linea = linea + "9";
                 }

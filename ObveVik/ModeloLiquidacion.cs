@@ -251,18 +251,22 @@ namespace ObveVik
             catch (ArgumentNullException ex)
             {
                 Debug.WriteLine("Error> SetRuta: " + ex.Message);
+                r.Error = "Error> SetRuta: " + ex.Message;
             }
             catch (ArgumentException ex)
             {
                 Debug.WriteLine("Error> SetRuta: " + ex.Message);
+                r.Error = "Error> SetRuta: " + ex.Message;
             }
             catch (IndexOutOfRangeException ex)
             {
                 Debug.WriteLine("Error> SetRuta: " + ex.Message);
+                r.Error = "Error> SetRuta: " + ex.Message;
             }
             catch (Exception ex)
             {
                 Debug.WriteLine("Error>  SetRuta() " + ex.Message);
+                r.Error = "Error> SetRuta: " + ex.Message;
             }
             return r;
         }

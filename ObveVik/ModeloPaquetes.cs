@@ -501,6 +501,10 @@ namespace ObveVik
 			{
 				pacActual = PaquetesRecogidos.First(x => x.IdPaquete == id);
 				PaquetesRecogidos.Remove(pacActual);
+				for (int i = 0; i < PaquetesRecogidos.Count; i++)
+				{
+					PaquetesRecogidos[i].IdPaquete = (i + 1).ToString(CultureInfo.InvariantCulture);
+				}
 				codigoResultado = 1;
 			}
 
@@ -586,7 +590,7 @@ namespace ObveVik
 		public decimal CalculoKgVol(int alto, int ancho, int largo)
 		{
 			decimal result = _factorVolumetrico * alto * ancho * largo;
-			if ((int)result > 0)
+			if (result > 0)
 			{
 				result = Math.Round(result);
 				return result;

@@ -51,7 +51,7 @@ namespace ObveVik
                 if (hora.Count == 0)
                 {
                     Parametros para = new Parametros() { IdParametro = "HoraInicio" };
-                    para.Dato = DateTime.Now.ToString("MM/dd/yyyy hh:mm", CultureInfo.InvariantCulture); 
+                    para.Dato = DateTime.Now.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture); 
                     App.ModeloBlu.MPC.Guardar(para);
                 }
             }
@@ -71,8 +71,13 @@ namespace ObveVik
                 if (hora.Count == 0)
                 {
                     Parametros para = new Parametros() { IdParametro = "HoraSincro" };
-                    para.Dato = DateTime.Now.ToString("MM/dd/yyyy hh:mm", CultureInfo.InvariantCulture);
+                    para.Dato = DateTime.Now.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
                     App.ModeloBlu.MPC.Guardar(para);
+                }
+                else
+                {
+                    hora[0].Dato = DateTime.Now.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
+                    App.ModeloBlu.MPC.Actualizar(hora[0]);
                 }
             }
             catch (Exception ex)

@@ -73,7 +73,7 @@ namespace ObveVik
                     {
                         _peso = Convert.ToDecimal(value, MainModelo.MiCultura);
                     }
-                    catch (Exception) { }
+                    catch (Exception) { _peso = 0; }
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace ObveVik
             {
                 if (!string.IsNullOrEmpty(value))
                 {
-                    _kgvol = Convert.ToDecimal(value);
+                    _kgvol = Convert.ToDecimal(value, MainModelo.MiCultura);
                 }
             }
         }
@@ -112,6 +112,8 @@ namespace ObveVik
                     else
                     {
                         _alto = 0;
+                        _kgvol = 0;
+                        OnPropertyChanged("KgVol");
                     }
                 }
                 OnPropertyChanged("Alto");
@@ -130,13 +132,15 @@ namespace ObveVik
                 {
                     if (!string.IsNullOrEmpty(value))
                     {
-                        KgVol = App.ModeloBlu.LosPaquetes.CalculoKgVol(_alto, Convert.ToInt32(value), _largo).ToString();
+                        KgVol = App.ModeloBlu.LosPaquetes.CalculoKgVol(_alto, Convert.ToInt32(value), _largo).ToString(MainModelo.MiCultura);
                         OnPropertyChanged("KgVol");
                         _ancho = Convert.ToInt32(value);
                     }
                     else
                     {
                         _ancho = 0;
+                        _kgvol = 0;
+                        OnPropertyChanged("KgVol");
                     }
                 }
                 OnPropertyChanged("Ancho");
@@ -155,13 +159,15 @@ namespace ObveVik
                 {
                     if (!string.IsNullOrEmpty(value))
                     {
-                        KgVol = App.ModeloBlu.LosPaquetes.CalculoKgVol(_alto, _ancho, Convert.ToInt32(value)).ToString();
+                        KgVol = App.ModeloBlu.LosPaquetes.CalculoKgVol(_alto, _ancho, Convert.ToInt32(value)).ToString(MainModelo.MiCultura);
                         OnPropertyChanged("KgVol");
                         _largo = Convert.ToInt32(value);
                     }
                     else
                     {
                         _largo = 0;
+                        _kgvol = 0;
+                        OnPropertyChanged("KgVol");
                     }
                 }
                 OnPropertyChanged("Largo");
@@ -380,7 +386,9 @@ namespace ObveVik
             OnPropertyChanged("TiposdeUnidad");
 
             _peso = default(decimal);
+            OnPropertyChanged("Peso");
             _kgvol = default(decimal);
+            OnPropertyChanged("KgVol");
 
             _cantidad = default(int);
             OnPropertyChanged("Cantidad");

@@ -173,6 +173,7 @@ namespace ObveVik
                 catch (Exception ex)
                 {
                     Mensaje = ex.Message;
+                    OnPropertyChanged("Mensaje");
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
                 }

@@ -14,6 +14,7 @@ namespace ObveVik
         public string Mensaje { get; set; }
         public ICommand SincronizarCommand { get; private set; }
         public ICommand SincronizarDestinatariosCommand { get; private set; }
+        private bool _conErrores;
         #endregion
 
         #region Constructor
@@ -35,6 +36,7 @@ namespace ObveVik
                 OnPropertyChanged("EnProgreso");
                 var rta = new Respuesta() { Codigo = -1, Error = "Sin ejecutar" };
                 Mensaje = "Iniciando sincronización...\r\n";
+                _conErrores = false;
                 OnPropertyChanged("Mensaje");
                 Task t1 = new Task(() =>
                     {
@@ -72,7 +74,7 @@ namespace ObveVik
                 App.ModeloBlu.LasTablas.SetPropiedadesEnvio();
                 EnProgreso = false;
                 OnPropertyChanged("EnProgreso");
-                Mensaje += "La sincronización terminó correctamente.";
+                Mensaje += _conErrores ? "La sincronización terminó con errores, vuelva a intentarlo." : "La sincronización terminó correctamente.";
                 OnPropertyChanged("Mensaje");
             }
             catch (Exception ex)
@@ -97,6 +99,7 @@ namespace ObveVik
                     OnPropertyChanged("EnProgreso");
                     var rta = new Respuesta() { Codigo = -1, Error = "Sin ejecutar" };
                     Mensaje = "Iniciando sincronización de Destinatarios...\r\n";
+                    _conErrores = false;
                     OnPropertyChanged("Mensaje");
                     Task t1 = new Task(() =>
                     {
@@ -107,7 +110,7 @@ namespace ObveVik
                     t1.ContinueWith((p) => Mostrar(rta)).Wait();
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
-                    Mensaje += "La sincronización terminó correctamente.";
+                    Mensaje += _conErrores ? "La sincronización terminó con errores, vuelva a intentarlo." : "La sincronización terminó correctamente.";
                     OnPropertyChanged("Mensaje");
                 }
             }
@@ -124,6 +127,7 @@ namespace ObveVik
         private void Mostrar(Respuesta rta)
         {
             Mensaje += rta.Codigo > 0 ? rta.Mensaje + "\r\n" : rta.Error + "\r\n";
+            _conErrores |= rta.Codigo <= 0;
             OnPropertyChanged("Mensaje");
         }
         #endregion

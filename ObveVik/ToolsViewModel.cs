@@ -36,7 +36,7 @@ namespace ObveVik
             get { return _administrador; }
             set {
                 _administrador = value;
-                OnPropertyChanged("Operador");
+                OnPropertyChanged("Administrador");
             }
         }
         #endregion
@@ -68,18 +68,18 @@ namespace ObveVik
                 var rta = new Respuesta() { Codigo = -1, Error = "Sin ejecutar" };
                 if (ServicioSeleccionado == "Produccion")
                 {
+                    rta = await LimpiarBaseDatos(rta);
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
-                    rta = await LimpiarBaseDatos(rta);
                     if (rta.Codigo < 0) return;
                     App.ModeloBlu.MPC.ConfigurarRutaServicio(RutaServicio.Produccion);
                     DependencyService.Get<IMensaje>().AlertaCorta("Fue configurado: Producción");
                 }
                 else
                 {
+                    rta = await LimpiarBaseDatos(rta);
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
-                    rta = await LimpiarBaseDatos(rta);
                     if (rta.Codigo < 0) return;
                     App.ModeloBlu.MPC.ConfigurarRutaServicio(RutaServicio.Pruebas);
                     DependencyService.Get<IMensaje>().AlertaCorta("Fue configurado: Pruebas");
@@ -90,6 +90,7 @@ namespace ObveVik
             catch (Exception ex)
             {
                 Mensaje = ex.Message;
+                OnPropertyChanged("Mensaje");
                 EnProgreso = false;
                 OnPropertyChanged("EnProgreso");
             }
@@ -166,6 +167,7 @@ namespace ObveVik
             catch (Exception ex)
             {
                 Mensaje = ex.Message;
+                OnPropertyChanged("Mensaje");
                 EnProgreso = false;
                 OnPropertyChanged("EnProgreso");
             }
@@ -183,6 +185,8 @@ namespace ObveVik
             catch (Exception ex)
             {
                 Debug.WriteLine("Error: " + ex.Message);
+                Mensaje = ex.Message;
+                OnPropertyChanged("Mensaje");
             }
         }
 
@@ -209,17 +213,17 @@ namespace ObveVik
                 var rta = new Respuesta() { Codigo = -1, Error = "Sin ejecutar" };
                 if (ServicioSeleccionado == "Produccion")
                 {
+                    rta =await LimpiarBaseDatos(rta);
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
-                    rta =await LimpiarBaseDatos(rta);
                     App.ModeloBlu.MPC.ConfigurarRutaServicio(RutaServicio.Produccion);
                     DependencyService.Get<IMensaje>().AlertaCorta("Fue configurado: Producción");
                 }
                 else
                 {
+                    rta =await LimpiarBaseDatos(rta);
                     EnProgreso = false;
                     OnPropertyChanged("EnProgreso");
-                    rta =await LimpiarBaseDatos(rta);
                     App.ModeloBlu.MPC.ConfigurarRutaServicio(RutaServicio.Pruebas);
                     DependencyService.Get<IMensaje>().AlertaCorta("Fue configurado: Pruebas");
                 }
@@ -229,6 +233,7 @@ namespace ObveVik
             catch (Exception ex)
             {
                 Mensaje = ex.Message;
+                OnPropertyChanged("Mensaje");
                 EnProgreso = false;
                 OnPropertyChanged("EnProgreso");
             }
