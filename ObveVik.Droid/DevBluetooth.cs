@@ -25,6 +25,7 @@ namespace ObveVik.Droid
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine("La Impresora no esta disponible para conexión: " + ex.Message);
+                throw;
             }
 
             if (!string.IsNullOrEmpty(direccionDispositivo))
@@ -52,12 +53,13 @@ namespace ObveVik.Droid
                 {
                     CerrarConexion = true;
                     System.Diagnostics.Debug.WriteLine("Error>  Imprimir() " + ex.Message);
+                    throw;
                 }
                 finally
                 {
                     if(CerrarConexion)
                     {
-                        socket.Dispose();
+                        socket?.Dispose();
                         socket = null;
                     }
                     

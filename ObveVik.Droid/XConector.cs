@@ -37,6 +37,7 @@ namespace ObveVik.Droid
             catch (WebException wex)
             {
                 Debug.WriteLine("<Error> No hay conexión " + wex.Message);
+                wex.Response?.Close();
             }
             catch (Exception ex)
             {
@@ -134,6 +135,10 @@ namespace ObveVik.Droid
                     rta.Codigo = Err.Codigo;
                     rta.Mensaje = Err.Descripcion;
                     rta.Error = "";
+                }
+                else
+                {
+                    rta.Error = Err.Descripcion;
                 }
             }
             else if (t1 == typeof(EFacturas))

@@ -55,9 +55,9 @@ namespace ObveVik.Tests
                 // Si el servicio lo rechaza, el otro teléfono no lo guarda.
                 otro.Hacer("tap LClientes");
                 Pasos.CrearCliente(otro, "1015000111");
-                Assert.Contains("Label: Error al enviar.", otro.Pantalla);
+                Assert.Contains("Label: Ya existe un cliente con identificación 1015000111.", otro.Pantalla);
                 otro.Hacer("tap Guardar");
-                Assert.Contains("Label: Error al enviar.", otro.Pantalla);
+                Assert.Contains("Label: Ya existe un cliente con identificación 1015000111.", otro.Pantalla);
 
                 app.Hacer("back", "tap LSincro", "tap Sincronizar todo");
                 foreach (var tabla in new[] { "Acuerdos", "Ciudades", "Clientes", "Descuentos", "OrigenDestino", "Tablas", "ResolucionFactura", "Destinatarios", "NumerosGuia" })
